@@ -1,0 +1,252 @@
+using System.IO;
+using System.Management;
+using System.Runtime.CompilerServices;
+using System.Security.Cryptography;
+
+namespace Checksums
+{
+	internal sealed partial class CryptoHelper
+	{
+		/// <summary>
+		/// Builds a report with up to three sections, one per management class queried, and returns
+		/// it as the bytes written to an in-memory stream.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public byte[] CollectSystemReport()
+		{
+			ReportDocument reportDocument = new ReportDocument();
+			ManagementClass managementClass = new ManagementClass(StringTable.StringLookup.vSatqHeNly(2640));
+			ManagementObjectCollection managementObjectCollection = managementClass.GetInstances();
+			using (ManagementObjectCollection.ManagementObjectEnumerator enumerator = managementObjectCollection.GetEnumerator())
+			{
+				// Only the first instance of each class is read. If the class returns no
+				// instances, no section is added for it.
+				if (enumerator.MoveNext())
+				{
+					ManagementObject managementObject = (ManagementObject)enumerator.Current;
+					ReportSection reportSection = new ReportSection(StringTable.StringLookup.vSatqHeNly(2664));
+					if (managementObject[StringTable.StringLookup.vSatqHeNly(2676)] != null)
+					{
+						InvokeThreeStringMethod(reportSection, StringTable.StringLookup.vSatqHeNly(2704), managementObject[StringTable.StringLookup.vSatqHeNly(2732)].ToString(), "");
+					}
+					else
+					{
+						// When the property is null, an entry is still added with empty values, so
+						// the section keeps the same entries either way.
+						InvokeThreeStringMethod(reportSection, StringTable.StringLookup.vSatqHeNly(2760), "", "");
+					}
+					if (managementObject[StringTable.StringLookup.vSatqHeNly(2788)] != null)
+					{
+						InvokeThreeStringMethod(reportSection, StringTable.StringLookup.vSatqHeNly(2806), managementObject[StringTable.StringLookup.vSatqHeNly(2824)].ToString(), "");
+					}
+					else
+					{
+						InvokeThreeStringMethod(reportSection, StringTable.StringLookup.vSatqHeNly(2842), "", "");
+					}
+					if (managementObject[StringTable.StringLookup.vSatqHeNly(2860)] != null)
+					{
+						InvokeThreeStringMethod(reportSection, StringTable.StringLookup.vSatqHeNly(2898), managementObject[StringTable.StringLookup.vSatqHeNly(2936)].ToString(), "");
+					}
+					else
+					{
+						InvokeThreeStringMethod(reportSection, StringTable.StringLookup.vSatqHeNly(2974), "", "");
+					}
+					// The section is handed to the document only after all of its entries are
+					// filled.
+					InvokeWithArgument(InvokeParameterlessMethod(reportDocument), reportSection);
+				}
+			}
+			ManagementClass managementClass2 = new ManagementClass(StringTable.StringLookup.vSatqHeNly(3012));
+			ManagementObjectCollection managementObjectCollection2 = managementClass2.GetInstances();
+			using (ManagementObjectCollection.ManagementObjectEnumerator enumerator2 = managementObjectCollection2.GetEnumerator())
+			{
+				if (enumerator2.MoveNext())
+				{
+					ManagementObject managementObject2 = (ManagementObject)enumerator2.Current;
+					ReportSection reportSection2 = new ReportSection(StringTable.StringLookup.vSatqHeNly(3046));
+					if (managementObject2[StringTable.StringLookup.vSatqHeNly(3060)] != null)
+					{
+						InvokeThreeStringMethod(reportSection2, StringTable.StringLookup.vSatqHeNly(3088), managementObject2[StringTable.StringLookup.vSatqHeNly(3116)].ToString(), "");
+					}
+					else
+					{
+						InvokeThreeStringMethod(reportSection2, StringTable.StringLookup.vSatqHeNly(3144), "", "");
+					}
+					InvokeWithArgument(InvokeParameterlessMethod(reportDocument), reportSection2);
+				}
+			}
+			ManagementClass managementClass3 = new ManagementClass(StringTable.StringLookup.vSatqHeNly(3172));
+			ManagementObjectCollection managementObjectCollection3 = managementClass3.GetInstances();
+			using (ManagementObjectCollection.ManagementObjectEnumerator enumerator3 = managementObjectCollection3.GetEnumerator())
+			{
+				if (enumerator3.MoveNext())
+				{
+					ManagementObject managementObject3 = (ManagementObject)enumerator3.Current;
+					ReportSection reportSection3 = new ReportSection(StringTable.StringLookup.vSatqHeNly(3206));
+					if (managementObject3[StringTable.StringLookup.vSatqHeNly(3228)] != null)
+					{
+						InvokeThreeStringMethod(reportSection3, StringTable.StringLookup.vSatqHeNly(3256), managementObject3[StringTable.StringLookup.vSatqHeNly(3284)].ToString(), "");
+					}
+					else
+					{
+						InvokeThreeStringMethod(reportSection3, StringTable.StringLookup.vSatqHeNly(3312), "", "");
+					}
+					if (managementObject3[StringTable.StringLookup.vSatqHeNly(3340)] != null)
+					{
+						InvokeThreeStringMethod(reportSection3, StringTable.StringLookup.vSatqHeNly(3352), managementObject3[StringTable.StringLookup.vSatqHeNly(3364)].ToString(), "");
+					}
+					else
+					{
+						InvokeThreeStringMethod(reportSection3, StringTable.StringLookup.vSatqHeNly(3376), "", "");
+					}
+					if (managementObject3[StringTable.StringLookup.vSatqHeNly(3388)] != null)
+					{
+						InvokeThreeStringMethod(reportSection3, StringTable.StringLookup.vSatqHeNly(3414), managementObject3[StringTable.StringLookup.vSatqHeNly(3440)].ToString(), "");
+					}
+					else
+					{
+						InvokeThreeStringMethod(reportSection3, StringTable.StringLookup.vSatqHeNly(3466), "", "");
+					}
+					InvokeWithArgument(InvokeParameterlessMethod(reportDocument), reportSection3);
+				}
+			}
+			MemoryStream memoryStream = new MemoryStream();
+			StreamWriter streamWriter = new StreamWriter(memoryStream);
+			InvokeWithWriter(reportDocument, streamWriter);
+			return memoryStream.ToArray();
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static string ComputeObjectHashText(object e)
+		{
+			// The input is Unicode-encoded before hashing, so the SHA-256 result depends on that
+			// encoding and not only on the text.
+			byte[] m = (byte[])GetEncodingBytes(GetUnicodeEncoding(), e);
+			HashAlgorithm o = (HashAlgorithm)CreateSha256();
+			byte[] p = o.ComputeHash(m);
+			return (string)ConvertBytesToText(p);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static byte[] ComputeObjectHash(object e)
+		{
+			byte[] m = (byte[])GetEncodingBytes(GetUnicodeEncoding(), e);
+			HashAlgorithm o = (HashAlgorithm)CreateSha256();
+			return o.ComputeHash(m);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static byte[] ComputeObjectDigest(object e)
+		{
+			byte[] m = (byte[])GetEncodingBytes(GetUnicodeEncoding(), e);
+			// Reversing the encoded bytes makes this digest differ from ComputeObjectHash for the
+			// same input. A value built here only matches one built the same way.
+			ReverseArray(m);
+			HashAlgorithm o = (HashAlgorithm)CreateSha256();
+			return o.ComputeHash(m);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static string ComputeObjectHashHex(object e)
+		{
+			byte[] m = (byte[])GetEncodingBytes(GetUnicodeEncoding(), e);
+			HashAlgorithm o = (HashAlgorithm)CreateSha256();
+			byte[] p = o.ComputeHash(m);
+			// The 32-byte hash is converted with ToBase64Text rather than ConvertBytesToText, so
+			// this returns different text than ComputeObjectHashText for the same input.
+			return (string)ToBase64Text(p);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static void SaveReportToFile(object e)
+		{
+			ReportDocument reportDocument = (ReportDocument)GetSharedInstance();
+			byte[] array = (byte[])ResolveAlias(reportDocument);
+			// FileMode.Create replaces any existing file. The report bytes come from the shared
+			// instance and are not built here.
+			using (FileStream fileStream = new FileStream((string)e, FileMode.Create, FileAccess.ReadWrite))
+			{
+				fileStream.Write(array, 0, array.Length);
+			}
+		}
+
+		/// <summary>
+		/// A separator is added only when text is already non-empty, so the result never starts
+		/// with one. With all flags false it returns an empty string. With only m and p set it
+		/// returns B, a separator, then D.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static string BuildOptionsString(bool e, bool m, bool o, bool p)
+		{
+			string text = "";
+			if (e)
+			{
+				text = (string)ProvideStateA();
+			}
+			if (m)
+			{
+				if (text.Length > 0)
+				{
+					text += StringTable.StringLookup.vSatqHeNly(3492);
+				}
+				text += ProvideStateB();
+			}
+			if (o)
+			{
+				if (text.Length > 0)
+				{
+					text += StringTable.StringLookup.vSatqHeNly(3498);
+				}
+				text += ProvideStateC();
+			}
+			if (p)
+			{
+				if (text.Length > 0)
+				{
+					text += StringTable.StringLookup.vSatqHeNly(3504);
+				}
+				text += ProvideStateD();
+			}
+			return text;
+		}
+
+		/// <summary>
+		/// Differs from BuildOptionsString only in the first item, which comes from ProvideStateE
+		/// instead of ProvideStateA.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal static string BuildExtendedOptionsString(bool e, bool m, bool o, bool p)
+		{
+			string text = "";
+			if (e)
+			{
+				text = (string)ProvideStateE();
+			}
+			if (m)
+			{
+				if (text.Length > 0)
+				{
+					text += StringTable.StringLookup.vSatqHeNly(3510);
+				}
+				text += ProvideStateB();
+			}
+			if (o)
+			{
+				if (text.Length > 0)
+				{
+					text += StringTable.StringLookup.vSatqHeNly(3516);
+				}
+				text += ProvideStateC();
+			}
+			if (p)
+			{
+				if (text.Length > 0)
+				{
+					text += StringTable.StringLookup.vSatqHeNly(3522);
+				}
+				text += ProvideStateD();
+			}
+			return text;
+		}
+	}
+}

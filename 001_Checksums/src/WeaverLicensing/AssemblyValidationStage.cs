@@ -1,0 +1,183 @@
+using System;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using App.Startup;
+using HardwareLicensing;
+using LicenseGate;
+using LicenseModels;
+using LicenseStatusModels;
+using LicensingModels;
+using Mono.Cecil;
+using StringTable;
+using ValidationModels;
+using ValidationSeverity;
+using Lanlafen.Orm.Weaver;
+
+namespace WeaverLicensing
+{
+    /// <summary>
+    /// Checks the product license before the target assembly is processed.
+    /// </summary>
+    [LicenseProvider(typeof (LicenseProviders.LicenseProvider))]
+    internal sealed partial class AssemblyValidationStage : ProcessorStage
+    {
+        public AssemblyValidationStage()
+        {
+            // LicenseManager.Validate throws when the provider grants no license, so construction
+            // stops before Bootstrapper runs.
+            LicenseManager.Validate(typeof (AssemblyValidationStage));
+            Bootstrapper.Initialize();
+            mbXK2sxW5U8RLFI64Sw(this);
+        }
+
+        /// <inheritdoc/>
+        public override ActionResult Execute(ProcessorContext context)
+        {
+            // Non-interactive builds, such as build servers and services, skip every license check
+            // and succeed.
+            if (!Environment.UserInteractive)
+                return ActionResult.Success;
+            // A target that already references the looked-up assembly with the Lanlafen public key
+            // token passes without any license check.
+            if (ReferencesLanlafenAssembly(context))
+                return ActionResult.Success;
+            if (Ti1MHEIEe(context))
+                return ActionResult.Success;
+
+            var loader = new LicenseLoader(context.ApplicationDirectory);
+            var license = (LicenseInfo) loader.FindLicense();
+            if (license.hplto1Q6ox == LicenseKind.LicenseKeyAndEulaAvailable && !HasRequiredReference(context))
+                return ActionResult.Failure;
+            if (!CheckLicense(context, loader, license))
+                return ActionResult.Failure;
+            if (!CheckSubscription(context, license))
+                return ActionResult.Failure;
+            if (license.hplto1Q6ox == LicenseKind.Expired && !CheckEntityLimit(context))
+                return ActionResult.Failure;
+            return ActionResult.Success;
+        }
+
+        private bool CheckEntityLimit(ProcessorContext context)
+        {
+            var entityCount = context.PersistentTypes.Count(IsEntity);
+            // More than 20 entities fails, and exactly 20 passes. Execute only applies this limit
+            // to an Expired license.
+            if (entityCount > 20) {
+                context.Logger.Write(MessageCode.ErrorEntityLimitIsExceeded);
+                return false;
+            }
+            return true;
+        }
+
+        private bool CheckSubscription(ProcessorContext context, LicenseInfo license)
+        {
+            var ormAssembly = context.AssemblyResolver.Resolve(context.References.OrmAssembly);
+            var buildDate = GetBuildDate(ormAssembly);
+            // A library built on the subscription date itself still passes, because the comparison
+            // is inclusive.
+            if (buildDate <= license.DqMt1OqiBp)
+                return true;
+            context.Logger.Write(MessageCode.ErrorSubscriptionExpired);
+            ShowLicenseMessage(context);
+            return false;
+        }
+
+        private bool ReferencesLanlafenAssembly(ProcessorContext context)
+        {
+            return Extensions.HasReferenceTo(context.TargetModule, StringLookup.vSatqHeNly(182), WellKnown.LanlafenPublicKeyToken);
+        }
+
+        private DateTime GetBuildDate(AssemblyDefinition assembly)
+        {
+            // This date is used when the attribute is missing, has no argument, holds a short
+            // string or fails to parse. Any subscription date on or after it then passes.
+            var defaultDate = new DateTime(2010, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+            var attribute = assembly.CustomAttributes.FirstOrDefault(IsBuildInfoAttribute);
+            if (attribute == null)
+                return defaultDate;
+            var argument = attribute.ConstructorArguments.FirstOrDefault();
+            // CustomAttributeArgument is a struct, so an attribute with no arguments yields a
+            // default whose Type is null.
+            if (argument.Type == null)
+                return defaultDate;
+            var value = argument.Value as string;
+            if (value == null || value.Length < StringLookup.vSatqHeNly(258).Length)
+                return defaultDate;
+            // The date is taken from the end of the string, so any prefix before it is ignored.
+            var datePart = value.Substring(value.Length - StringLookup.vSatqHeNly(282).Length);
+            DateTime buildDate;
+            // A parsed value with no zone is read as UTC, which keeps it comparable with the UTC
+            // fallback.
+            if (DateTime.TryParseExact(datePart, StringLookup.vSatqHeNly(306), CultureInfo.InvariantCulture,
+                    DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal, out buildDate))
+                return buildDate;
+            return defaultDate;
+        }
+
+        private bool HasRequiredReference(ProcessorContext context)
+        {
+            var filter = (ValidationResult2) ValidationResult2.kA4tM2rEK();
+            if (context.TargetModule.AssemblyReferences.Any(filter.QVPiHPwhk))
+                return true;
+            context.Logger.Write(MessageCode.ErrorLicenseIsInvalid, StringLookup.vSatqHeNly(330));
+            return false;
+        }
+
+        private bool CheckLicense(ProcessorContext context, LicenseLoader loader, LicenseInfo license)
+        {
+            // Only a valid license that is outdated gets refreshed. IsValid is read again
+            // afterwards rather than cached.
+            if (license.IsValid && loader.IsLicenseOutdated())
+                RefreshLicense(loader, license);
+            if (license.IsValid)
+                return true;
+            context.Logger.Write(MessageCode.ErrorLicenseIsInvalid, (string) license.iRet2ujKrX);
+            ShowLicenseMessage(context);
+            return false;
+        }
+
+        private void RefreshLicense(LicenseLoader loader, LicenseInfo license)
+        {
+            // The default kind sends no license text.
+            var licenseText = license.hplto1Q6ox == default(LicenseKind) ? null : (string) loader.ReadLicenseText();
+            var record = new LicenseRecord(licenseText, license.DqMt1OqiBp, (string) loader.YBatjMAGAW, (string) loader.ProductId);
+            var status = (LicenseStatus) LicenseServiceHelper.ValidateLicense(record);
+            // A rejected license has its files deleted, and an accepted one gets a new file.
+            if (status.IsValid == false) {
+                loader.DeleteLicenseFiles();
+                license.Q47tDrA0Yu = false;
+            }
+            else
+                loader.CreateLicenseFile();
+        }
+
+        private void ShowLicenseMessage(ProcessorContext context)
+        {
+            var path = Path.Combine(context.ApplicationDirectory, StringLookup.vSatqHeNly(416));
+            // The notice tool runs only interactively, on Windows NT, and when the file exists.
+            // Otherwise nothing is shown.
+            var canShow = Environment.UserInteractive
+                && Environment.OSVersion.Platform == PlatformID.Win32NT
+                && File.Exists(path);
+            if (!canShow)
+                return;
+            var startInfo = new ProcessStartInfo(path);
+            startInfo.UseShellExecute = false;
+            // The build does not wait for the started process.
+            Process.Start(startInfo);
+        }
+
+        private static bool IsEntity(TypeInfo type)
+        {
+            return type.Kind == PersistentTypeKind.Entity;
+        }
+
+        private static bool IsBuildInfoAttribute(CustomAttribute attribute)
+        {
+            return attribute.AttributeType.FullName == StringLookup.vSatqHeNly(456);
+        }
+    }
+}

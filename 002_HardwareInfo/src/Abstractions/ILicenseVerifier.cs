@@ -1,0 +1,10 @@
+namespace Abstractions
+{
+	internal interface ILicenseVerifier
+	{
+		/// <summary>
+		/// Implementations check a license using the given request handler callback.
+		/// </summary>
+		RMAN5KkV9LSQfJccA6.eIMysFjaca1wPEExa0 Verify(Execution.LicenseRequestHandler callback);
+	}
+}

@@ -1,0 +1,20 @@
+using RMAN5KkV9LSQfJccA6;
+using Abstractions;
+using Execution;
+using Licensing;
+using LicenseLauncher;
+namespace AssemblyResources
+{
+    abstract class AssemblyResourceLocatorBase : ILicenseVerifier
+    {
+        protected LicenseManager2 resourceLocator;
+        public abstract CommandResult Verify(LicenseRequestHandler handler);
+
+        protected AssemblyResourceLocatorBase()
+        {
+            // Every derived verifier gets a LicenseManager2 bound to the path of the assembly
+            // containing Program.
+            resourceLocator = new LicenseManager2(typeof(Program).Assembly.Location);
+        }
+    }
+}

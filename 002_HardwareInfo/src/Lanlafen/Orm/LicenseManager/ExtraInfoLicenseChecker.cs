@@ -1,0 +1,69 @@
+using AssemblyResources;
+using EHL6APRwHBE4334fWm0;
+using Execution;
+using Licensing;
+using Licensing2;
+using Q63bH5RyuAVVjI850o2;
+using Qvcaw4RbXvR9ZC1Txnq;
+using RMAN5KkV9LSQfJccA6;
+using Sessions;
+using Utilities;
+using Lanlafen.Orm.LicenseManager.Properties;
+
+namespace Lanlafen.Orm.LicenseManager
+{
+  internal class ExtraInfoLicenseChecker : AssemblyResourceLocatorBase
+  {
+    private string extraInfo;
+
+    public override eIMysFjaca1wPEExa0 Verify(LicenseRequestHandler handler)
+    {
+      var licenseManager = (LicenseManager2) resourceLocator;
+      var licenseText = (string) licenseManager.ReadLicenseFile();
+
+      if (licenseText == null)
+        return new SessionState(Resources.ErrLicenseFileIsNotFoundInstalLicenseBeforeHardwareLockActivation);
+
+      var hardwareId = (string) licenseManager.hardwareId;
+
+      // Extra info is optional. When given, it must load as text and parse as configuration before
+      // activation is tried.
+      if (!string.IsNullOrEmpty(extraInfo)) {
+        string text;
+        if (!SafeFileLoader.TryLoadText(extraInfo, out text))
+          return new SessionState(string.Format(Resources.ErrUnableToFindFheFileX, extraInfo.Trim('@')));
+
+        if (!SafeFileLoader.TryLoadConfiguration(text))
+          return new SessionState(Resources.ErrTheFormatOfExtraInformationIsIncorrect);
+      }
+
+      var args = string.IsNullOrEmpty(extraInfo)
+        ? new ActivationArgs(licenseText, hardwareId)
+        : new ActivationArgs(licenseText, hardwareId, extraInfo);
+
+      var outcome = (ActivationOutcome) DataSerializer.phQa4XhxR7(args);
+
+      if (outcome.HasError)
+        return new SessionState(outcome.ErrorText);
+
+      return ValidateContent((string) outcome.XYqa18tQyU());
+    }
+
+    /// <summary>
+    /// The content is parsed together with the installed licence file. An expired result returns
+    /// its metadata as the error and nothing is saved.
+    /// </summary>
+    protected eIMysFjaca1wPEExa0 ValidateContent(string content)
+    {
+      var licenseManager = (LicenseManager2) resourceLocator;
+      var licenseText = (string) licenseManager.ReadLicenseFile();
+      var license = (LicenseInfo) licenseManager.ParseLicense(licenseText, content);
+
+      if (!license.NotExpired)
+        return new SessionState((string) license.Metadata);
+
+      licenseManager.SaveHardwareLicense(content);
+      return eIMysFjaca1wPEExa0.SuccessValue;
+    }
+  }
+}

@@ -1,0 +1,26 @@
+using AssemblyResources;
+using Execution;
+using LicenseModels;
+using Licensing;
+using Licensing2;
+using RMAN5KkV9LSQfJccA6;
+
+namespace Lanlafen.Orm.LicenseManager
+{
+  internal class HardwareLicenseChecker : AssemblyResourceLocatorBase
+  {
+    public override eIMysFjaca1wPEExa0 Verify(LicenseRequestHandler handler)
+    {
+      var licenseManager = (LicenseManager2) resourceLocator;
+      var hardwareId = (string) licenseManager.hardwareId;
+      var license = (LicenseInfo) licenseManager.LoadLicense();
+
+      // A missing installed licence still gives a result that carries the hardware id, not an
+      // error.
+      if (license == null)
+        return new LicenseInfoResult(hardwareId);
+
+      return new LicenseInfoResult(hardwareId, license);
+    }
+  }
+}

@@ -1,0 +1,46 @@
+using System.Collections.Generic;
+using Licensing2;
+using RMAN5KkV9LSQfJccA6;
+
+namespace LicenseModels
+{
+    internal class LicenseInfoResult : OperationResult
+    {
+        private LicenseInfo licenseData;
+
+        public string HardwareId { get; private set; }
+
+        public LicenseInfo GetLicenseData()
+        {
+            return licenseData;
+        }
+
+        private void SetLicenseData(LicenseInfo value)
+        {
+            licenseData = value;
+        }
+
+        /// <summary>
+        /// The hardware id is always added, even when null. License fields are added only when
+        /// license data is present.
+        /// </summary>
+        public override Dictionary<string, object> ToDictionary()
+        {
+            Dictionary<string, object> values = base.ToDictionary();
+            values.Add(StringTable.StringTable.zruZWkbSuP(568), HardwareId);
+            if (GetLicenseData() != null)
+            {
+                values.Add(StringTable.StringTable.zruZWkbSuP(592), GetLicenseData().Payload);
+                values.Add(StringTable.StringTable.zruZWkbSuP(612), GetLicenseData().Edition.ToString());
+                // Edition appears twice: once as its name and once as its numeric value.
+                values.Add(StringTable.StringTable.zruZWkbSuP(638), (int)GetLicenseData().Edition);
+                values.Add(StringTable.StringTable.zruZWkbSuP(672), GetLicenseData().ExpiresOn);
+                values.Add(StringTable.StringTable.zruZWkbSuP(692), GetLicenseData().IsHardwareBound);
+                values.Add(StringTable.StringTable.zruZWkbSuP(732), GetLicenseData().NotExpired);
+                values.Add(StringTable.StringTable.zruZWkbSuP(772), GetLicenseData().IsValid);
+                values.Add(StringTable.StringTable.zruZWkbSuP(804), GetLicenseData().RequiresHardwareLicense);
+            }
+            return values;
+        }
+    }
+}

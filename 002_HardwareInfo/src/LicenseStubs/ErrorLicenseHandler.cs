@@ -1,0 +1,26 @@
+using Abstractions;
+using Execution;
+using RMAN5KkV9LSQfJccA6;
+using Sessions;
+
+namespace LicenseStubs
+{
+    /// <summary>
+    /// Always fails verification with the message given at construction, whatever the request.
+    /// </summary>
+    internal class ErrorLicenseHandler : ILicenseVerifier
+    {
+        private readonly string errorMessage;
+
+        public OperationResult Verify(LicenseRequestHandler request)
+        {
+            SessionState result = new SessionState(errorMessage);
+            return result;
+        }
+
+        public ErrorLicenseHandler(string errorMessage)
+        {
+            this.errorMessage = errorMessage;
+        }
+    }
+}
