@@ -1,3 +1,4 @@
+using System.IO;
 using System.Reflection;
 
 namespace Lanlafen.ProjectTool.Model
@@ -21,6 +22,8 @@ namespace Lanlafen.ProjectTool.Model
     {
       // The product version is the running tool's own assembly version.
       ProductVersion = Assembly.GetExecutingAssembly().GetName().Version;
+      // The tool runs from the product's install directory, which holds Lib\ and the targets file.
+      ProductDirectory = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
     }
   }
 }
