@@ -403,6 +403,14 @@ namespace LicenseModels
         
         private System.DateTime latestVersionExpiryDateField;
         
+        public LicenseRecord(string license, global::System.DateTime latestVersionExpiryDate, string version, string hardwareId) : base(license, hardwareId)
+        {
+            ValidateLicenseType(GetTypeFromHandle(typeof(LicenseRecord).TypeHandle));
+            InitializeLicensing();
+            this.SetExpiryDate(latestVersionExpiryDate);
+            this.Version=version;
+        }
+        
         public string Version
         {
             [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

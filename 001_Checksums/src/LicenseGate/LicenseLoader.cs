@@ -37,6 +37,11 @@ namespace LicenseGate
             public readonly object ProductId;
             public readonly object Version;
 
+            public object YBatjMAGAW
+            {
+                get { return Version; }
+            }
+
             [MethodImpl(MethodImplOptions.NoInlining)]
             public string ReadLicenseText()
             {

@@ -85,6 +85,12 @@ namespace WeaverLicensing
             return false;
         }
 
+        private bool Ti1MHEIEe(ProcessorContext context)
+        {
+            // The vendor's own assemblies, signed with its key, are processed without a check.
+            return context.TargetModule.Assembly.Name.GetPublicKeyTokenText() == WellKnown.LanlafenPublicKeyToken;
+        }
+
         private bool ReferencesLanlafenAssembly(ProcessorContext context)
         {
             return Extensions.HasReferenceTo(context.TargetModule, StringLookup.vSatqHeNly(182), WellKnown.LanlafenPublicKeyToken);

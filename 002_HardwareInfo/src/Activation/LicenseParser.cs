@@ -90,7 +90,7 @@ namespace Activation
 
         private KeyValuePair<string, string>[] filterparameters(IList<KeyValuePair<string, string>> parameters)
         {
-            var supportedParameters = new string[] { CommandLineKeySet.CompanyIdentifierkey, CommandLineKeySet.FeaturesToActivateKey, CommandLineKeySet.PathToLicenceFileKey, CommandLineKeySet.PayloadKey, CommandLineKeySet.PartnerIdentifierKey };
+            var supportedParameters = new string[] { CommandLineKeySet.Commandkey, CommandLineKeySet.CompanyIdentifierkey, CommandLineKeySet.FeaturesToActivateKey, CommandLineKeySet.PathToLicenceFileKey, CommandLineKeySet.PayloadKey, CommandLineKeySet.PartnerIdentifierKey };
             var preparedparameters = parameters.Where(el => !supportedParameters.Contains(el.Key)).ToArray();
             return preparedparameters;
         }

@@ -8,7 +8,7 @@ namespace AssemblyResources
     abstract class AssemblyResourceLocatorBase : ILicenseVerifier
     {
         protected LicenseManager2 resourceLocator;
-        public abstract CommandResult Verify(LicenseRequestHandler handler);
+        public abstract OperationResult Verify(LicenseRequestHandler handler);
 
         protected AssemblyResourceLocatorBase()
         {

@@ -43,7 +43,12 @@ namespace Editions
         /// <summary>
         /// OemUltimate
         /// </summary>
-        OemUltimate
+        OemUltimate,
+
+        /// <summary>
+        /// Undefined
+        /// </summary>
+        Undefined
     }
 
 }

@@ -13,7 +13,7 @@ namespace Execution
         {
             // Exceptions from Verify become a SessionState carrying the full exception text, so
             // the client still gets a reply; send failures propagate.
-            CommandResult handleResult;
+            OperationResult handleResult;
             try
             {
                 handleResult = verifier.Verify(this);

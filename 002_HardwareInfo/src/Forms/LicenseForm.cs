@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using Activation2;
 using App.InputDialogs;
 using EHL6APRwHBE4334fWm0;
+using Editions;
 using Licensing;
 using Licensing2;
 using Q63bH5RyuAVVjI850o2;
@@ -170,7 +171,7 @@ namespace Forms
       // this gives 10. At -0.5 it gives 0, which still counts as expired below.
       var daysToExpire = (int)licenseInfo.ExpiresOn.Subtract(DateTime.UtcNow.Date).TotalDays;
       SetReadOnlyText(textBoxEdition, licenseInfo.Edition.ToString());
-      SetReadOnlyText(textBoxPayload, licenseInfo.Payload);
+      SetReadOnlyText(textBoxPayload, (string)licenseInfo.Payload);
       SetReadOnlyText(textBoxExpirationDate, licenseInfo.ExpiresOn.Date.ToLongDateString());
       SetReadOnlyText(textBoxHardwareId, (string)licenseProvider.hardwareId);
       labelCaption.ForeColor = Color.DarkRed;
@@ -297,7 +298,7 @@ namespace Forms
       }
 
       // Surrounding whitespace is removed before the length checks run.
-      return ((string)keyForm.GetKey()).Trim();
+      return ((string)keyForm.GetInputText()).Trim();
     }
 
     private void SaveLicenseKey(string key)

@@ -81,7 +81,7 @@ namespace LicenseClient
 
         private SettingsBinding GetLicense()
         {
-            GetLicenseRequest request = new GetLicenseRequest(licenseId, licenseCode);
+            ProductLicenseRequest request = new ProductLicenseRequest(licenseId, licenseCode);
             HttpWebResponse response = (HttpWebResponse)request.SendRequest();
             HttpStatusCode statusCode = response.StatusCode;
 
@@ -115,6 +115,12 @@ namespace LicenseClient
 
             resourceLocator.SaveLicense(license);
             return (OperationResult)OperationResult.SuccessValue;
+        }
+
+        public LicenseHandler(System.Guid licenseId, string licenseCode)
+        {
+            this.licenseId = licenseId;
+            this.licenseCode = licenseCode;
         }
     }
 }

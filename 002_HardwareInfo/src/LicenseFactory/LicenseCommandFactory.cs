@@ -5,9 +5,7 @@ using Lanlafen.Orm.LicenseManager;
 using Lanlafen.Orm.LicenseManager.Properties;
 using nISmkemyT5a93Fmq39;
 using yHBjUsIiULlPjx7juP;
-using oWL9qOtUeg5LSKBH9J;
 using LicenseClient;
-using f7Ok0tPyXmdRYrHfrg;
 using LicenseStubs;
 using Abstractions;
 namespace LicenseFactory
@@ -43,7 +41,7 @@ namespace LicenseFactory
 
             // Surrounding spaces and quotes are stripped, so "\"C:\My Files\lic.key\"" becomes
             // C:\My Files\lic.key.
-            var activatecommand = new CompanyLicenseChecker(authorizationParameter.Value.Trim(' ', '"', '\''));
+            var activatecommand = new CompanyLicenseChecker(() => authorizationParameter.Value.Trim(' ', '"', '\''));
 
             return activatecommand;
         }

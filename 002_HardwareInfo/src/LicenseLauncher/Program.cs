@@ -15,7 +15,7 @@ using Licensing;
 
 namespace LicenseLauncher
 {
-	[LicenseProvider(typeof (AppLicenseProvider))]
+	[LicenseProvider(typeof (LicenseProviders.LicenseProvider))]
 	public static class Program
 	{
 		[DllImport("user32.dll", CharSet = CharSet.Auto)]

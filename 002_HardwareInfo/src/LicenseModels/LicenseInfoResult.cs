@@ -42,5 +42,11 @@ namespace LicenseModels
             }
             return values;
         }
+
+        public LicenseInfoResult(string hardwareId, LicenseInfo licenseData = null)
+        {
+            HardwareId = hardwareId;
+            SetLicenseData(licenseData);
+        }
     }
 }

@@ -36,5 +36,10 @@ namespace Licensing2
     {
       SetDefaults(this);
     }
+
+    private static void SetDefaults(LicenseInfo license)
+    {
+      license.Edition = LicenseEdition.Undefined;
+    }
   }
 }

@@ -106,6 +106,12 @@ namespace GetPartnerLicense
             parameters.Add(StringTable.StringTable.zruZWkbSuP(1334), PartnerIdentifier.ToString());
             return parameters;
         }
+
+        public GetPartnerLicenseRequest(System.Guid partnerIdentifier, string licenseKey)
+            : base(partnerIdentifier)
+        {
+            this.licenseKey = licenseKey;
+        }
     }
 }
 
@@ -132,6 +138,12 @@ namespace zooo2WCI0OrCT2mUqd
             parameters.Add(StringTable.StringTable.zruZWkbSuP(1624), PartnerIdentifier.ToString());
             parameters.Add(StringTable.StringTable.zruZWkbSuP(1662), StringTable.StringTable.zruZWkbSuP(1680));
             return parameters;
+        }
+
+        public ProductLicenseRequest(System.Guid partnerIdentifier, string licenseKey)
+            : base(partnerIdentifier)
+        {
+            this.licenseKey = licenseKey;
         }
     }
 }

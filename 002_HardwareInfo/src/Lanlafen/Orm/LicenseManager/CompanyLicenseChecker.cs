@@ -15,7 +15,7 @@ namespace Lanlafen.Orm.LicenseManager
     private string value;
     private readonly Func<string> pathProvider;
 
-    public override eIMysFjaca1wPEExa0 Verify(LicenseRequestHandler handler)
+    public override OperationResult Verify(LicenseRequestHandler handler)
     {
       var fileName = pathProvider.Invoke();
 
@@ -40,7 +40,7 @@ namespace Lanlafen.Orm.LicenseManager
       }
     }
 
-    private eIMysFjaca1wPEExa0 ValidateLicense(string content)
+    private OperationResult ValidateLicense(string content)
     {
       var licenseManager = (LicenseManager2) resourceLocator;
       // No hardware content is passed, so only the file's own signature decides the result.
@@ -52,7 +52,7 @@ namespace Lanlafen.Orm.LicenseManager
       // Saved only after the signature is verified. A failure returns the licence metadata as the
       // message.
       licenseManager.SaveLicense(content);
-      return eIMysFjaca1wPEExa0.SuccessValue;
+      return (OperationResult) OperationResult.SuccessValue;
     }
 
     private string GetValue()

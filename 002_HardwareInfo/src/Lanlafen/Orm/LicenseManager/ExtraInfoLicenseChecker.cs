@@ -16,7 +16,7 @@ namespace Lanlafen.Orm.LicenseManager
   {
     private string extraInfo;
 
-    public override eIMysFjaca1wPEExa0 Verify(LicenseRequestHandler handler)
+    public override OperationResult Verify(LicenseRequestHandler handler)
     {
       var licenseManager = (LicenseManager2) resourceLocator;
       var licenseText = (string) licenseManager.ReadLicenseFile();
@@ -53,7 +53,7 @@ namespace Lanlafen.Orm.LicenseManager
     /// The content is parsed together with the installed licence file. An expired result returns
     /// its metadata as the error and nothing is saved.
     /// </summary>
-    protected eIMysFjaca1wPEExa0 ValidateContent(string content)
+    protected OperationResult ValidateContent(string content)
     {
       var licenseManager = (LicenseManager2) resourceLocator;
       var licenseText = (string) licenseManager.ReadLicenseFile();
@@ -63,7 +63,12 @@ namespace Lanlafen.Orm.LicenseManager
         return new SessionState((string) license.Metadata);
 
       licenseManager.SaveHardwareLicense(content);
-      return eIMysFjaca1wPEExa0.SuccessValue;
+      return (OperationResult) OperationResult.SuccessValue;
+    }
+
+    public ExtraInfoLicenseChecker(string extraInfo = null)
+    {
+      this.extraInfo = extraInfo;
     }
   }
 }

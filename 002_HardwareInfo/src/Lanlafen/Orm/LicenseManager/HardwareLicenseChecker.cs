@@ -9,7 +9,7 @@ namespace Lanlafen.Orm.LicenseManager
 {
   internal class HardwareLicenseChecker : AssemblyResourceLocatorBase
   {
-    public override eIMysFjaca1wPEExa0 Verify(LicenseRequestHandler handler)
+    public override OperationResult Verify(LicenseRequestHandler handler)
     {
       var licenseManager = (LicenseManager2) resourceLocator;
       var hardwareId = (string) licenseManager.hardwareId;

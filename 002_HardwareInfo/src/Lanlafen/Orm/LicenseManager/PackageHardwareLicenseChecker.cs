@@ -15,7 +15,7 @@ namespace Lanlafen.Orm.LicenseManager
   {
     private string fileName;
 
-    public override eIMysFjaca1wPEExa0 Verify(LicenseRequestHandler handler)
+    public override OperationResult Verify(LicenseRequestHandler handler)
     {
       var licenseManager = (LicenseManager2) resourceLocator;
       var licenseText = (string) licenseManager.ReadLicenseFile();

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.ServiceModel;
 using LicenseProviders;
 
-[LicenseProviderAttribute(typeof(LicenseProvider))]
+[LicenseProviderAttribute(typeof(LicenseProviders.LicenseProvider))]
 internal class LicenseCounters
 {
     #region Static fields
@@ -14,7 +14,7 @@ internal class LicenseCounters
     #endregion
 }
 
-[LicenseProviderAttribute(typeof(LicenseProvider))]
+[LicenseProviderAttribute(typeof(LicenseProviders.LicenseProvider))]
 internal static class ProductInfo
 {
     #region Static fields
@@ -48,7 +48,7 @@ namespace Lanlafen.Orm.Licensing.Service
     }
 }
 
-[LicenseProviderAttribute(typeof(LicenseProvider))]
+[LicenseProviderAttribute(typeof(LicenseProviders.LicenseProvider))]
 internal static class ProductDetails
 {
     #region Static fields

@@ -54,6 +54,12 @@ namespace Lanlafen.Orm.LicenseManager.Properties {
             }
         }
         
+        internal static string ErrCommandNameNotDefined {
+            get {
+                return ResourceManager.GetString("ErrCommandNameNotDefined", resourceCulture);
+            }
+        }
+        
         internal static string ErrLicenseFileIsNotFoundInstalLicenseBeforeHardwareLockActivation {
             get {
                 return ResourceManager.GetString("ErrLicenseFileIsNotFoundInstalLicenseBeforeHardwareLockActivation", resourceCulture);
@@ -93,6 +99,12 @@ namespace Lanlafen.Orm.LicenseManager.Properties {
         internal static string ErrUnableToGetLicenseAtTheMomentTryToRepeatRequestLater {
             get {
                 return ResourceManager.GetString("ErrUnableToGetLicenseAtTheMomentTryToRepeatRequestLater", resourceCulture);
+            }
+        }
+        
+        internal static string ErrUnexpectedArgumentX {
+            get {
+                return ResourceManager.GetString("ErrUnexpectedArgumentX", resourceCulture);
             }
         }
         

@@ -1,0 +1,24 @@
+using Lanlafen.Orm.Weaver;
+using Mono.Cecil;
+
+namespace ValidationModels
+{
+    /// <summary>
+    /// The filter that the stage runs over the target's references when the license asks for a
+    /// required reference: one to an assembly signed with the vendor's key.
+    /// </summary>
+    internal sealed class ValidationResult2
+    {
+        private static readonly ValidationResult2 instance = new ValidationResult2();
+
+        public static object kA4tM2rEK()
+        {
+            return instance;
+        }
+
+        public bool QVPiHPwhk(AssemblyNameReference reference)
+        {
+            return reference.GetPublicKeyTokenText() == WellKnown.LanlafenPublicKeyToken;
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using System;
+
+namespace dKsfuZGklC0nTpvly2
+{
+    /// <summary>
+    /// A request for a hardware license; the extra info, when given, selects the extended call.
+    /// </summary>
+    public class LicenseRequest : imyBBn5P22yHyDMyi8.LicenseDataBase
+    {
+        private readonly string extraInfo;
+
+        public string SkFi4I6Mwp()
+        {
+            return extraInfo;
+        }
+
+        // The service's name field is given the machine's name; no caller hands another.
+        public string RFLiGr4TYV()
+        {
+            return Environment.MachineName;
+        }
+
+        public LicenseRequest(string license, string hardwareId, string extraInfo = null)
+            : base(license, hardwareId)
+        {
+            this.extraInfo = extraInfo;
+        }
+    }
+}

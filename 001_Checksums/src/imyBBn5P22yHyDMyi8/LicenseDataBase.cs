@@ -1,0 +1,27 @@
+namespace imyBBn5P22yHyDMyi8
+{
+    /// <summary>
+    /// What every request to the licensing service carries: the license text and the hardware id.
+    /// </summary>
+    public abstract class LicenseDataBase
+    {
+        private readonly string license;
+        private readonly string hardwareId;
+
+        public string YNSiNVEFfV()
+        {
+            return license;
+        }
+
+        public string XNxiTOVNbx()
+        {
+            return hardwareId;
+        }
+
+        protected LicenseDataBase(string license, string hardwareId)
+        {
+            this.license = license;
+            this.hardwareId = hardwareId;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Activation2
+{
+  public abstract class ActivationResponseBase
+  {
+    public string ErrorText { get; private set; }
+
+    protected ActivationResponseBase(string errorText)
+    {
+      ErrorText = errorText;
+    }
+  }
+}

@@ -1,0 +1,220 @@
+using System;
+using System.IO;
+using System.Management;
+using System.Security.Cryptography;
+using System.Text;
+
+namespace HardwareInfo
+{
+    internal sealed partial class Archive
+    {
+        private object SMUse536Mt;
+
+        private object initVector;
+
+        private object alternateKey;
+
+        private object alternateInitVector;
+
+        private static object cachedUuid;
+
+        /// <summary>
+        /// The key texts come from the string table; their entries follow the twin part's,
+        /// shifted as the rest of this part's table is.
+        /// </summary>
+        public Archive()
+        {
+            SMUse536Mt = Strings.Lookup.Get(7042);
+            initVector = Strings.Lookup.Get(7110);
+            alternateKey = Strings.Lookup.Get(7146);
+            alternateInitVector = Strings.Lookup.Get(7214);
+        }
+
+        public byte[] EncryptStream(MemoryStream input, bool useAlternateKey)
+        {
+            try
+            {
+                string key = (string)SMUse536Mt;
+                string iv = (string)initVector;
+                if (useAlternateKey)
+                {
+                    key = (string)alternateKey;
+                    iv = (string)alternateInitVector;
+                }
+
+                byte[] keyBytes = new byte[key.Length];
+                for (int i = 0; i < key.Length; i++)
+                {
+                    keyBytes[i] = Convert.ToByte((int)key[i]);
+                }
+
+                byte[] ivBytes = new byte[iv.Length];
+                for (int i = 0; i < iv.Length; i++)
+                {
+                    ivBytes[i] = Convert.ToByte((int)iv[i]);
+                }
+
+                RijndaelManaged rijndAlg = new RijndaelManaged();
+                rijndAlg.Mode = CipherMode.CBC;
+                ICryptoTransform encryptor = rijndAlg.CreateEncryptor(keyBytes, ivBytes);
+
+                MemoryStream msEncrypt = new MemoryStream();
+                CryptoStream csEncrypt = new CryptoStream(msEncrypt, encryptor, CryptoStreamMode.Write);
+                byte[] data = input.ToArray();
+
+                csEncrypt.Write(data, 0, data.Length);
+                csEncrypt.FlushFinalBlock();
+                byte[] result = msEncrypt.ToArray();
+                csEncrypt.Close();
+                msEncrypt.Close();
+
+                return result;
+            }
+            catch
+            {
+                return new byte[1];
+            }
+        }
+
+        public byte[] ProcessStreamWithKey(MemoryStream input, byte[] key, bool useAlternateInitVector)
+        {
+            try
+            {
+                string iv = (string)initVector;
+                if (useAlternateInitVector)
+                {
+                    iv = (string)alternateInitVector;
+                }
+
+                byte[] ivBytes = new byte[iv.Length];
+                for (int i = 0; i < iv.Length; i++)
+                {
+                    ivBytes[i] = Convert.ToByte((int)iv[i]);
+                }
+
+                RijndaelManaged rijndAlg = new RijndaelManaged();
+                rijndAlg.Mode = CipherMode.CBC;
+                ICryptoTransform encryptor = rijndAlg.CreateEncryptor(key, ivBytes);
+
+                MemoryStream msEncrypt = new MemoryStream();
+                CryptoStream csEncrypt = new CryptoStream(msEncrypt, encryptor, CryptoStreamMode.Write);
+                byte[] data = input.ToArray();
+
+                csEncrypt.Write(data, 0, data.Length);
+                csEncrypt.FlushFinalBlock();
+                byte[] result = msEncrypt.ToArray();
+                csEncrypt.Close();
+                msEncrypt.Close();
+
+                return result;
+            }
+            catch
+            {
+                return new byte[1];
+            }
+        }
+
+        /// <summary>
+        /// The machine's hardware inventory, written out as a document.
+        /// </summary>
+        private byte[] cuus3c1xor()
+        {
+            MemoryStream stream = new MemoryStream();
+            StreamWriter writer = new StreamWriter(stream);
+            CollectInventory().zKqQMh9Nmq(writer);
+            return stream.ToArray();
+        }
+
+        internal static object GetRecord(object bridge) { return ((CallBridge)bridge).ebkgDZaNn(); }
+
+        internal static void AddRecord(object host, object record) { ((ChannelHost)host).Add2((LicenseRecord)record); }
+
+        internal static void WriteRecord(object record, object name, object value, object comment) { ((LicenseRecord)record).PJHy6YFc6Y((string)name, (string)value, (string)comment); }
+
+        /// <summary>
+        /// Each byte as three decimal digits, so {20, 255} gives "020255": the form that
+        /// DecodeDateCode reads back.
+        /// </summary>
+        internal static string ComputeIdentifierText(object bytes)
+        {
+            string text = "";
+            foreach (byte value in (byte[])bytes)
+            {
+                text += value.ToString("000");
+            }
+            return text;
+        }
+
+        /// <summary>
+        /// The SHA-256 of the text's UTF-16 bytes, as three-digit groups.
+        /// </summary>
+        internal static string ComputeHashText(object text)
+        {
+            return ComputeIdentifierText(SHA256.Create().ComputeHash(Encoding.Unicode.GetBytes((string)text)));
+        }
+
+        /// <summary>
+        /// The first non-empty value of a management property over the class's instances; any
+        /// failure gives an empty string.
+        /// </summary>
+        private static string ReadWmiText(string className, string propertyName)
+        {
+            try
+            {
+                foreach (ManagementObject managementObject in new ManagementClass(className).GetInstances())
+                {
+                    object value = managementObject.Properties[propertyName].Value;
+                    if (value != null && value.ToString().Length != 0)
+                    {
+                        return value.ToString();
+                    }
+                }
+            }
+            catch
+            {
+            }
+            return "";
+        }
+
+        private static string GetFallbackValue()
+        {
+            return ReadWmiText("Win32_BIOS", "SerialNumber");
+        }
+
+        /// <summary>
+        /// Queried once per process.
+        /// </summary>
+        private static string GetCachedUuid()
+        {
+            if (cachedUuid == null)
+            {
+                cachedUuid = ReadWmiText("Win32_ComputerSystemProduct", "UUID");
+            }
+            return (string)cachedUuid;
+        }
+
+        private static string GetSecondaryIdentifier()
+        {
+            return ReadWmiText("Win32_BaseBoard", "SerialNumber");
+        }
+
+        /// <summary>
+        /// The first adapter's address from the native adapter list, or else from the management
+        /// classes without its colons.
+        /// </summary>
+        private static string GetNetworkAdapterAddress()
+        {
+            string address = (string)ReadSourceText();
+            if (address.Length == 0)
+            {
+                address = ReadWmiText("Win32_NetworkAdapterConfiguration", "MACAddress").Replace(":", "");
+            }
+            return address;
+        }
+
+        private static string GetAdapterSerial()
+        {
+            return ReadWmiText("Win32_DiskDrive", "SerialNumber");
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using System.IO.Pipes;
+using BinarySerialization;
+using LicenseConfiguration;
+using RMAN5KkV9LSQfJccA6;
+
+namespace PipeClients
+{
+    internal class PipeClient
+    {
+        public static PipeClient GetInstance()
+        {
+            return new PipeClient();
+        }
+
+        /// <summary>
+        /// Waits for the caller's pipe server, then writes the result's dictionary to it.
+        /// </summary>
+        public void SendRequest(OperationResult result)
+        {
+            using (NamedPipeClientStream stream = new NamedPipeClientStream(".", LicenseConstants.PipeConfiguration.PipeName, PipeDirection.Out))
+            {
+                stream.Connect();
+                BinarySerializer.Serialize2(result.ToDictionary(), stream);
+            }
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using YF0bLFlggJekFKXxx1;
+
+namespace Q63bH5RyuAVVjI850o2
+{
+    internal class ActivationOutcome : LicenseResult
+    {
+        public string XYqa18tQyU()
+        {
+            return GetKey();
+        }
+
+        public ActivationOutcome(string hardwareLicense, string errorText)
+            : base(hardwareLicense, errorText)
+        {
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using Activation2;
+using HardwareLicensing;
+using LicenseStatusModels;
+using Q63bH5RyuAVVjI850o2;
+using YF0bLFlggJekFKXxx1;
+
+namespace Qvcaw4RbXvR9ZC1Txnq
+{
+    /// <summary>
+    /// Calls the licensing service through part 001's client and hands its answers back as this
+    /// part's result types.
+    /// </summary>
+    internal static class DataSerializer
+    {
+        public static ActivationOutcome Activate(object args)
+        {
+            LicenseResult result = LicenseServiceHelper.FetchHardwareLicense(args);
+            return new ActivationOutcome(result.GetKey(), result.ErrorText);
+        }
+
+        public static ActivationOutcome phQa4XhxR7(object args)
+        {
+            return Activate(args);
+        }
+
+        public static ActivationResult CheckActivation(object request)
+        {
+            LicenseStatus status = LicenseServiceHelper.ValidateLicense(request);
+            return new ActivationResult(status.IsValid, status.LatestVersion, status.ErrorText);
+        }
+    }
+}

@@ -1,0 +1,38 @@
+using EHL6APRwHBE4334fWm0;
+using Execution;
+using Lanlafen.Orm.LicenseManager;
+using Q63bH5RyuAVVjI850o2;
+using Qvcaw4RbXvR9ZC1Txnq;
+using RMAN5KkV9LSQfJccA6;
+using Sessions;
+
+namespace nISmkemyT5a93Fmq39
+{
+  /// <summary>
+  /// Asks the service for this machine's hardware license on behalf of a company, with no licence
+  /// file installed; the partner identifier, when given, goes as extra info. The answer is checked
+  /// and saved as in the parent.
+  /// </summary>
+  internal class TrialLicenseChecker : ExtraInfoLicenseChecker
+  {
+    private readonly string companyIdentifier;
+    private readonly string partnerIdentifier;
+
+    public override OperationResult Verify(LicenseRequestHandler handler)
+    {
+      var args = new ActivationArgs(companyIdentifier, (string) resourceLocator.hardwareId, partnerIdentifier);
+      var outcome = DataSerializer.Activate(args);
+
+      if (outcome.HasError)
+        return new SessionState(outcome.ErrorText);
+
+      return ValidateContent(outcome.GetKey());
+    }
+
+    public TrialLicenseChecker(string companyIdentifier, string partnerIdentifier = null)
+    {
+      this.companyIdentifier = companyIdentifier;
+      this.partnerIdentifier = partnerIdentifier;
+    }
+  }
+}
