@@ -5,16 +5,23 @@ namespace yHBjUsIiULlPjx7juP
     internal static class WmiManagementObjectReader
     {
         /// <summary>
-        /// The BIOS serial number of this machine, or null when WMI reports none.
+        /// The BIOS serial number of this machine, or null when WMI reports none or fails (as it
+        /// does off Windows), as the runtime's own WMI reads swallow a failing query.
         /// </summary>
         public static string SerialNumber
         {
             get
             {
-                using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT SerialNumber FROM Win32_BIOS"))
+                try
                 {
-                    foreach (ManagementBaseObject item in searcher.Get())
-                        return (string) item["SerialNumber"];
+                    using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT SerialNumber FROM Win32_BIOS"))
+                    {
+                        foreach (ManagementBaseObject item in searcher.Get())
+                            return (string) item["SerialNumber"];
+                    }
+                }
+                catch
+                {
                 }
                 return null;
             }
