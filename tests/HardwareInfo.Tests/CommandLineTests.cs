@@ -17,6 +17,8 @@ namespace HardwareInfo.Tests
   // exe's file path), where nothing here installs a license.
   public class CommandLineTests : IDisposable
   {
+    static readonly string PipeName = (string) typeof(Forms.LicenseForm).Assembly.GetType("LicenseConfiguration.LicenseConstants+PipeConfiguration").GetField("PipeName").GetValue(null);
+
     readonly string home = Path.Combine(Path.GetTempPath(), "hwinfo-" + Guid.NewGuid().ToString("N"));
 
     public CommandLineTests()
@@ -32,7 +34,7 @@ namespace HardwareInfo.Tests
     Dictionary<string, object> Run(params string[] args)
     {
       var exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "HardwareInfo.exe");
-      using (var server = new NamedPipeServerStream("DataObjectsLicenseManagerPipe", PipeDirection.In, 1, PipeTransmissionMode.Byte, PipeOptions.Asynchronous)) {
+      using (var server = new NamedPipeServerStream(PipeName, PipeDirection.In, 1, PipeTransmissionMode.Byte, PipeOptions.Asynchronous)) {
         var info = new ProcessStartInfo("mono", string.Join(" ", new[] { exe }.Concat(args).Select(a => "\"" + a + "\""))) { UseShellExecute = false };
         info.EnvironmentVariables["HOME"] = home;
         info.EnvironmentVariables.Remove("XDG_DATA_HOME");

@@ -16,7 +16,7 @@ namespace Lanlafen.ProjectTool.Tests
       MSBuildLocator.RegisterDefaults();
     }
 
-    private const string OldProject = @"<?xml version=""1.0"" encoding=""utf-8""?>
+    private static readonly string OldProject = @"<?xml version=""1.0"" encoding=""utf-8""?>
 <Project ToolsVersion=""4.0"" xmlns=""http://schemas.microsoft.com/developer/msbuild/2003"">
   <PropertyGroup>
     <AssemblyName>Model</AssemblyName>
@@ -27,7 +27,7 @@ namespace Lanlafen.ProjectTool.Tests
     <Reference Include=""Lanlafen.Storage"" />
     <Reference Include=""System"" />
   </ItemGroup>
-  <Import Project=""$(MSBuildExtensionsPath)\Lanlafen\DataObjects.Net.targets"" />
+  <Import Project=""$(MSBuildExtensionsPath)\Lanlafen\" + Environment.TargetsFileName + @""" />
 </Project>";
 
     private static string WriteProject(string text)
@@ -43,7 +43,7 @@ namespace Lanlafen.ProjectTool.Tests
       var environment = new Environment();
       var loadResult = new ProjectLoader(environment).Load(path);
       Assert.True(loadResult.IsLoaded, loadResult.Message);
-      Assert.DoesNotContain("DataObjects.Net.targets", loadResult.Project.Xml.RawXml);
+      Assert.DoesNotContain(Environment.TargetsFileName, loadResult.Project.Xml.RawXml);
       var inspectionResult = new ProjectInspector(environment).Inspect(loadResult.Project, kind);
       new ActionExecutor(environment).Execute(inspectionResult.Project, inspectionResult.Actions);
       inspectionResult.Project.Save();
@@ -63,7 +63,7 @@ namespace Lanlafen.ProjectTool.Tests
       Assert.Contains("PublicKeyToken=93a6c53d77a5296c", text);
       Assert.Contains("<SpecificVersion>True</SpecificVersion>", text);
       Assert.Matches("<HintPath>.*Lanlafen.Orm.dll</HintPath>", text);
-      Assert.Matches("<Import Project=\".*DataObjects.Net.targets\" />\\s*</Project>", text);
+      Assert.Matches("<Import Project=\".*" + Environment.TargetsFileName + "\" />\\s*</Project>", text);
     }
 
     [Fact]
