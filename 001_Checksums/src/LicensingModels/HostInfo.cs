@@ -138,7 +138,7 @@ namespace LicensingModels
         /// The runtime keeps no evaluation state, so the facade keeps it in the plainest place: a
         /// file in the user's local application data holding the first-run time and the latest
         /// time the clock has shown. A missing file starts the evaluation now; a file that cannot
-        /// be read counts as an evaluation that is over. The file is read once per process and
+        /// be read or kept counts as an evaluation that is over. The file is read once per process and
         /// written again when the day changes.
         /// </summary>
         private static void LoadEvaluation()
@@ -185,6 +185,7 @@ namespace LicensingModels
                 }
                 catch
                 {
+                    firstRun = now.AddDays(-(TrialDays + 1));
                 }
             }
         }
