@@ -2,11 +2,13 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using HardwareLicensing;
+using Lanlafen.Orm.Weaver;
 using LicenseGate;
 using LicenseModels;
 using LicensingModels;
 using MessageBoxDialog;
 using ValidationSeverity;
+using WeaverLicensing;
 using Xunit;
 
 namespace Checksums.Tests
@@ -87,6 +89,14 @@ namespace Checksums.Tests
       var status = LicenseServiceHelper.ValidateLicense(new LicenseRecord("license", DateTime.UtcNow, "1.0", "id"));
       Assert.Null(status.IsValid);
       Assert.False(string.IsNullOrEmpty(status.ErrorText));
+    }
+
+    [Fact]
+    public void NonInteractiveStageRunSucceedsAtOnce()
+    {
+      // Mono's Environment.UserInteractive is always false, as on a build server: no context
+      // member is touched.
+      Assert.Equal(ActionResult.Success, new AssemblyValidationStage().Execute(new ProcessorContext()));
     }
 
     [Fact]
