@@ -34,40 +34,33 @@ namespace HardwareInfo
         {
             try
             {
-                string key = (string)SMUse536Mt;
-                string iv = (string)initVector;
-                if (useAlternateKey)
-                {
-                    key = (string)alternateKey;
-                    iv = (string)alternateInitVector;
-                }
+                return ProcessStreamWithKey(input, ToKeyBytes((string)(useAlternateKey ? alternateKey : SMUse536Mt)), useAlternateKey);
+            }
+            catch
+            {
+                return new byte[1];
+            }
+        }
 
-                byte[] keyBytes = new byte[key.Length];
-                for (int i = 0; i < key.Length; i++)
-                {
-                    keyBytes[i] = Convert.ToByte((int)key[i]);
-                }
-
-                byte[] ivBytes = new byte[iv.Length];
-                for (int i = 0; i < iv.Length; i++)
-                {
-                    ivBytes[i] = Convert.ToByte((int)iv[i]);
-                }
-
+        /// <summary>
+        /// Encrypts with the given key and the part's init vector (the alternate one when asked);
+        /// any failure gives a single zero byte, as the decrypting twins in Archive.cs do.
+        /// </summary>
+        public byte[] ProcessStreamWithKey(MemoryStream input, byte[] key, bool useAlternateInitVector)
+        {
+            try
+            {
+                byte[] ivBytes = ToKeyBytes((string)(useAlternateInitVector ? alternateInitVector : initVector));
                 RijndaelManaged rijndAlg = new RijndaelManaged();
                 rijndAlg.Mode = CipherMode.CBC;
-                ICryptoTransform encryptor = rijndAlg.CreateEncryptor(keyBytes, ivBytes);
-
                 MemoryStream msEncrypt = new MemoryStream();
-                CryptoStream csEncrypt = new CryptoStream(msEncrypt, encryptor, CryptoStreamMode.Write);
+                CryptoStream csEncrypt = new CryptoStream(msEncrypt, rijndAlg.CreateEncryptor(key, ivBytes), CryptoStreamMode.Write);
                 byte[] data = input.ToArray();
-
                 csEncrypt.Write(data, 0, data.Length);
                 csEncrypt.FlushFinalBlock();
                 byte[] result = msEncrypt.ToArray();
                 csEncrypt.Close();
                 msEncrypt.Close();
-
                 return result;
             }
             catch
@@ -76,42 +69,17 @@ namespace HardwareInfo
             }
         }
 
-        public byte[] ProcessStreamWithKey(MemoryStream input, byte[] key, bool useAlternateInitVector)
+        /// <summary>
+        /// A key text's characters as bytes; a character above 255 throws.
+        /// </summary>
+        private static byte[] ToKeyBytes(string text)
         {
-            try
+            byte[] bytes = new byte[text.Length];
+            for (int i = 0; i < text.Length; i++)
             {
-                string iv = (string)initVector;
-                if (useAlternateInitVector)
-                {
-                    iv = (string)alternateInitVector;
-                }
-
-                byte[] ivBytes = new byte[iv.Length];
-                for (int i = 0; i < iv.Length; i++)
-                {
-                    ivBytes[i] = Convert.ToByte((int)iv[i]);
-                }
-
-                RijndaelManaged rijndAlg = new RijndaelManaged();
-                rijndAlg.Mode = CipherMode.CBC;
-                ICryptoTransform encryptor = rijndAlg.CreateEncryptor(key, ivBytes);
-
-                MemoryStream msEncrypt = new MemoryStream();
-                CryptoStream csEncrypt = new CryptoStream(msEncrypt, encryptor, CryptoStreamMode.Write);
-                byte[] data = input.ToArray();
-
-                csEncrypt.Write(data, 0, data.Length);
-                csEncrypt.FlushFinalBlock();
-                byte[] result = msEncrypt.ToArray();
-                csEncrypt.Close();
-                msEncrypt.Close();
-
-                return result;
+                bytes[i] = Convert.ToByte((int)text[i]);
             }
-            catch
-            {
-                return new byte[1];
-            }
+            return bytes;
         }
 
         /// <summary>
