@@ -100,6 +100,42 @@ namespace Checksums.Tests
     }
 
     [Fact]
+    public void CipherEngineTakesTheImportedKeysSize()
+    {
+      using (var rsa = new System.Security.Cryptography.RSACryptoServiceProvider(2048)) {
+        var engine = new CryptoHelper.CipherEngine();
+        engine.ImportParameters(rsa.ExportParameters(true));
+        Assert.True(engine.CheckKeyConsistency());
+        var data = new byte[] { 1, 2, 3 };
+        Assert.Equal(data, engine.RemoveEncryptionPadding(engine.PadForEncryption(data, false), false));
+      }
+    }
+
+    [Fact]
+    public void StreamEncryptionGivesAReadableStreamThatDecrypts()
+    {
+      var helper = new CryptoHelper();
+      foreach (var field in new[] { "primaryKey", "keyText" })
+        typeof(CryptoHelper).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(helper, "0123456789abcdef");
+      var plain = new byte[] { 1, 2, 3 };
+      var encrypted = helper.EncryptToStream(new MemoryStream(plain), false);
+      var cipher = new byte[encrypted.Length];
+      encrypted.Read(cipher, 0, cipher.Length);
+      Assert.Equal(plain, helper.CipherStreamToBytes(new MemoryStream(cipher), false));
+    }
+
+    [Fact]
+    public void QuotedValueKeepsItsCommentMarker()
+    {
+      using (var reader = new CryptoHelper.ChunkReader(new StringReader("key = \"a;b\" ; note"))) {
+        Assert.True(reader.ReadEntry());
+        Assert.Equal("key", reader.Name);
+        Assert.Equal("a;b", reader.Value);
+        Assert.Equal("note", reader.Comment);
+      }
+    }
+
+    [Fact]
     public void ProgressWindowOpens()
     {
       using (var form = new ProgressForm()) {

@@ -22,6 +22,7 @@ namespace Checksums
             public override void ImportParameters(RSAParameters parameters)
             {
                 cachedStateA = new BigNumber(parameters.Modulus);
+                B9VeeqD1J3 = parameters.Modulus.Length;
                 cachedStateB = new BigNumber(parameters.Exponent);
                 BTbe3CtkeP = parameters.P != null ? new BigNumber(parameters.P) : null;
                 cachedStateD = parameters.Q != null ? new BigNumber(parameters.Q) : null;
@@ -128,6 +129,7 @@ namespace Checksums
                 padding = new byte[paddingLength];
                 RNGCryptoServiceProvider random = new RNGCryptoServiceProvider();
                 FillRandomBytes(random, padding);
+                random.Dispose();
                 for (int i = 0; i < paddingLength; ++i)
                 {
                     if (padding[i] == 0)

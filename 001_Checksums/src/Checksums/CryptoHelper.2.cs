@@ -239,7 +239,7 @@ namespace Checksums
                 rijndael = new RijndaelManaged();
                 rijndael.Mode = CipherMode.CBC;
                 ICryptoTransform transform;
-                transform = (ICryptoTransform)CreateDecryptorTransform(rijndael, keyBytes, ivBytes);
+                transform = (ICryptoTransform)CreateEncryptorTransform(rijndael, keyBytes, ivBytes);
                 System.IO.MemoryStream output;
                 output = new System.IO.MemoryStream();
                 CryptoStream cryptoStream;
@@ -250,7 +250,7 @@ namespace Checksums
                 cryptoStream.FlushFinalBlock();
                 output.Close();
                 cryptoStream.Close();
-                return output;
+                return new System.IO.MemoryStream(output.ToArray());
             }
             catch
             {

@@ -22,8 +22,8 @@ namespace Checksums
             }
 
             /// <summary>
-            /// Defaults to true. While set, a comment marker ends a value, so text after it on the
-            /// line is not part of the value.
+            /// Defaults to true. While set, a comment marker ends an unquoted value, so text after it
+            /// on the line is not part of the value.
             /// </summary>
             public bool Terminated
             {
@@ -233,7 +233,7 @@ namespace Checksums
                         // Leading blanks are skipped and the line is then dispatched again on its
                         // first visible character.
                         SkipWhitespace();
-                        ReadValue();
+                        e = ReadValue();
                         break;
                     case '\n':
                         // An empty line consumes its newline and yields an Empty field while
@@ -260,7 +260,10 @@ namespace Checksums
                 do
                 {
                     e = ReadChar();
-                    ((StringBuilder)this.chunkText).Append((char)e);
+                    if (e != -1)
+                    {
+                        ((StringBuilder)this.chunkText).Append((char)e);
+                    }
                 }
                 while (!IsLineEnd(e));
 
@@ -384,9 +387,10 @@ namespace Checksums
                         // This is not a continuation, so the backslash and the blanks after it are
                         // kept literally.
                         alias.Append(p.ToString());
+                        continue;
                     }
 
-                    if (this.isPending && IsCommentChar(e))
+                    if (this.isPending && !m && IsCommentChar(e))
                     {
                         break;
                     }

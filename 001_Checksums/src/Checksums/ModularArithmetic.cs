@@ -111,7 +111,7 @@ namespace Checksums
 				BigNumber[] quotients = new BigNumber[2];
 				BigNumber[] remainders = new BigNumber[2];
 				remainders[0] = (BigNumber)IntToLargeInteger(0);
-				remainders[1] = (BigNumber)IntToLargeInteger(0);
+				remainders[1] = (BigNumber)value;
 				int step = 0;
 				BigNumber dividend = modulusNumber;
 				BigNumber divisor = (BigNumber)value;
@@ -142,8 +142,9 @@ namespace Checksums
 				{
 					throw new ArithmeticException(StringTable.StringLookup.vSatqHeNly(8314));
 				}
-				// The loop ends before its last lagged update, so that update is applied here.
-				return (BigNumber)ApplyReduction(context, coefficients[0], Multiply(coefficients[1], quotients[0]));
+				// The loop ends before its last lagged update, so that update is applied here; after a
+				// single division the value is 1, which is its own inverse.
+				return step == 1 ? coefficients[1] : (BigNumber)ApplyReduction(context, coefficients[0], Multiply(coefficients[1], quotients[0]));
 			}
 			
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -67,7 +67,7 @@ namespace HardwareInfo
 				BigNumber[] quotients = new BigNumber[2];
 				BigNumber[] remainders = new BigNumber[2];
 				remainders[0] = (BigNumber)WrapInt(0);
-				remainders[1] = (BigNumber)WrapInt(0);
+				remainders[1] = (BigNumber)value;
 				int step = 0;
 				BigNumber dividend = modulusValue;
 				BigNumber divisor = (BigNumber)value;
@@ -99,8 +99,8 @@ namespace HardwareInfo
 					throw new ArithmeticException(Strings.Lookup.GetString(13100));
 				}
 				// The loop stops before the last pending coefficient update, so it is applied
-				// here.
-				return (BigNumber)ReduceWith(reducer, coefficients[0], Multiply(coefficients[1], quotients[0]));
+				// here; after a single division the value is 1, which is its own inverse.
+				return step == 1 ? coefficients[1] : (BigNumber)ReduceWith(reducer, coefficients[0], Multiply(coefficients[1], quotients[0]));
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]

@@ -23,6 +23,7 @@ namespace HardwareInfo
             public override void ImportParameters(RSAParameters parameters)
             {
                 modulus = new BigNumber(parameters.Modulus);
+                keySizeBytes = parameters.Modulus.Length;
                 primeQ = new BigNumber(parameters.Exponent);
 
                 U8qTAaGrny = parameters.P != null ? new BigNumber(parameters.P) : null;
@@ -152,6 +153,7 @@ namespace HardwareInfo
 
                 RNGCryptoServiceProvider oRandomProvider = new RNGCryptoServiceProvider();
                 oRandomProvider.GetBytes(bPadding);
+                oRandomProvider.Dispose();
 
                 for (int i = 0; i < nPaddingLen; i++)
                 {
