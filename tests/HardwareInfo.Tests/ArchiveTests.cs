@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Reflection;
 using System.Security.Cryptography;
 using Xunit;
 
@@ -15,6 +17,28 @@ namespace HardwareInfo.Tests
         var data = new byte[] { 1, 2, 3 };
         Assert.Equal(data, engine.UnpadEncryptionBlock(engine.PadEncryptionBlock(data, false), false));
       }
+    }
+
+    [Fact]
+    public void SectionsRefuseASecondRecordOfTheSameName()
+    {
+      var sections = new Archive.ChannelHost();
+      sections.Add2(new Archive.LicenseRecord("BIOS"));
+      Assert.Equal("14002", Assert.Throws<ArgumentException>(() => sections.Add2(new Archive.LicenseRecord("BIOS"))).Message);
+      Assert.Equal(1, sections.Count);
+    }
+
+    [Fact]
+    public void DecryptToStreamGivesAReadableStream()
+    {
+      var archive = new Archive();
+      foreach (var field in new[] { "SMUse536Mt", "initVector" })
+        typeof(Archive).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(archive, "0123456789abcdef");
+      var plain = new byte[] { 1, 2, 3 };
+      var decrypted = archive.DecryptToStream(new MemoryStream(archive.EncryptBytes(plain, System.Text.Encoding.ASCII.GetBytes("0123456789abcdef"))), false);
+      var read = new byte[decrypted.Length];
+      decrypted.Read(read, 0, read.Length);
+      Assert.Equal(plain, read);
     }
   }
 }

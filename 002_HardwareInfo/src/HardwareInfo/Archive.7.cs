@@ -73,7 +73,7 @@ namespace HardwareInfo {
             /// ArgumentException is raised before anything is added, so the table is left unchanged
             /// when the check fails.
             /// </summary>
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] public void Add2(LicenseRecord e) { if (ContainsEntry(items, e)) { throw new ArgumentException(Strings.Lookup.GetString(14002)); } AddToTable(items, GetEntryKey(e), e); }
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] public void Add2(LicenseRecord e) { if (ContainsEntry(items, GetEntryKey(e))) { throw new ArgumentException(Strings.Lookup.GetString(14002)); } AddToTable(items, GetEntryKey(e), e); }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] public void Remove2(string e) { RemoveFromTable(items, e); }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] public void CopyTo(Array e, int o) { CopyToTable(items, e, o); }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] public void CopyTo2(LicenseRecord[] e, int o) { CopyToCollection(items, e, o); }

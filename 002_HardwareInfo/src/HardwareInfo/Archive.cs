@@ -205,7 +205,7 @@ namespace HardwareInfo
                 msDecrypt.Close();
                 csDecrypt.Close();
 
-                var retBytes = msDecrypt;
+                var retBytes = new MemoryStream(msDecrypt.ToArray());
 
                 return retBytes;
             }
