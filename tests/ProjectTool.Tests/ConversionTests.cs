@@ -38,9 +38,9 @@ namespace Lanlafen.ProjectTool.Tests
     }
 
     // The services are called in the order MainWindowViewModel's command calls them.
-    private static string Convert(string path, ProjectKind kind)
+    private static string Convert(string path, ProjectKind kind, Environment environment = null)
     {
-      var environment = new Environment();
+      environment = environment ?? new Environment();
       var loadResult = new ProjectLoader(environment).Load(path);
       Assert.True(loadResult.IsLoaded, loadResult.Message);
       Assert.DoesNotContain(Environment.TargetsFileName, loadResult.Project.Xml.RawXml);
@@ -64,6 +64,24 @@ namespace Lanlafen.ProjectTool.Tests
       Assert.Contains("<SpecificVersion>True</SpecificVersion>", text);
       Assert.Matches("<HintPath>.*Lanlafen.Orm.dll</HintPath>", text);
       Assert.Matches("<Import Project=\".*" + Environment.TargetsFileName + "\" />\\s*</Project>", text);
+    }
+
+    [Fact]
+    public void PathsWithASpaceAreWrittenPlainAndTheProjectOpensAgain()
+    {
+      var environment = new Environment { ProductDirectory = Path.Combine(Path.GetTempPath(), "Program Files") };
+      var path = WriteProject(OldProject);
+      var text = Convert(path, ProjectKind.DomainModel, environment);
+      Assert.Contains(@"Program Files\Lib\Net40\Lanlafen.Orm.dll</HintPath>", text);
+      Assert.Contains(@"Program Files\" + Environment.TargetsFileName + "\" />", text);
+      Assert.True(new ProjectLoader(environment).Load(path).IsLoaded);
+    }
+
+    [Fact]
+    public void SkipPostSharpUnderAFalseConditionDoesNotStopTheConversion()
+    {
+      var text = Convert(WriteProject(OldProject.Replace("<SkipPostSharp>", "<SkipPostSharp Condition=\"'$(Configuration)'=='Release'\">")), ProjectKind.DomainModel);
+      Assert.Contains("Lanlafen.Orm, Version=", text);
     }
 
     [Fact]

@@ -28,10 +28,11 @@ namespace Lanlafen.ProjectTool.Services
     private void Execute(Project project, IEnumerable<RemovePropertyAction> actions)
     {
       foreach (var action in actions) {
-        // GetProperty returns null for a missing name, which RemoveProperty may not accept;
-        // inspection only emits removals for properties it found.
+        // GetProperty returns null for a name that is defined only under a false condition, which
+        // RemoveProperty does not accept; such a definition has no effect and stays.
         var property = project.GetProperty(action.Name);
-        project.RemoveProperty(property);
+        if (property!=null)
+          project.RemoveProperty(property);
       }
     }
 

@@ -110,8 +110,9 @@ namespace Lanlafen.ProjectTool.Services
           var root = new System.Uri(project.FullPath);
           var componentFullPath = Path.Combine(Environment.ProductDirectory, libDirectory + component.Name + ".dll");
           var path = root.MakeRelativeUri(new System.Uri(componentFullPath));
-          // Uri produces forward slashes; project files expect backslashes.
-          action.HintPath = path.ToString().Replace('/', '\\');
+          // Uri produces escaped text with forward slashes; project files expect plain text with
+          // backslashes.
+          action.HintPath = System.Uri.UnescapeDataString(path.ToString()).Replace('/', '\\');
         }
         actions.Add(action);
       }
@@ -142,7 +143,7 @@ namespace Lanlafen.ProjectTool.Services
       var targetsFilePath = Path.Combine(Environment.ProductDirectory, Environment.TargetsFileName);
       var importPath = root.MakeRelativeUri(new System.Uri(targetsFilePath));
       actions.Add(new AddImportAction() {
-        ProjectPath = importPath.ToString().Replace('/', '\\')
+        ProjectPath = System.Uri.UnescapeDataString(importPath.ToString()).Replace('/', '\\')
       });
       return actions;
     }

@@ -45,6 +45,9 @@ namespace Lanlafen.ProjectTool.Services
       var xml = string.Join(System.Environment.NewLine, lines.Where(l => !l.Contains("DataObjects.Net.targets")).ToArray());
       try {
         var reader = XmlReader.Create(new StringReader(xml));
+        // A project loaded earlier from the same file is unloaded, as two can't share a path.
+        foreach (var loaded in ProjectCollection.GlobalProjectCollection.GetLoadedProjects(path).ToList())
+          ProjectCollection.GlobalProjectCollection.UnloadProject(loaded);
         // FullPath is set afterwards because a reader-based project has no path of its own, which
         // relative hint paths need.
         var project = new Project(reader) {
