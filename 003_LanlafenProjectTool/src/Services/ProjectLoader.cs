@@ -42,7 +42,7 @@ namespace Lanlafen.ProjectTool.Services
       var lines = File.ReadAllLines(path);
       // Lines mentioning the targets file are dropped before parsing so a missing targets file
       // cannot stop loading; those imports never reach the loaded project.
-      var xml = string.Join(System.Environment.NewLine, lines.Where(l => !l.Contains("DataObjects.Net.targets")).ToArray());
+      var xml = string.Join(System.Environment.NewLine, lines.Where(l => !l.Contains(Environment.TargetsFileName)).ToArray());
       try {
         var reader = XmlReader.Create(new StringReader(xml));
         // A project loaded earlier from the same file is unloaded, as two can't share a path.

@@ -14,8 +14,8 @@ namespace Lanlafen.ProjectTool
         {
           base.OnStartup(e);
           
-          var mainWindow = new Lanlafen.ProjectTool.View.MainWindow();
-          var viewModel = new Lanlafen.ProjectTool.ViewModel.MainWindowViewModel();
+          var mainWindow = new MainWindow();
+          var viewModel = new MainWindowViewModel();
           mainWindow.DataContext = viewModel;
           mainWindow.Show();
         }
