@@ -28,9 +28,9 @@ namespace Checksums
         }
 
         /// <summary>
-        /// BufferedTextWriter's states; CryptoHelper.9.cs and CryptoHelper.10.cs name them
-        /// differently: before anything is written, after a first empty or comment line, after a
-        /// section header, closed.
+        /// BufferedTextWriter's states; CryptoHelper.SectionsAndWriter.cs and
+        /// CryptoHelper.WriterAndDictionary.cs name them differently: before anything is written,
+        /// after a first empty or comment line, after a section header, closed.
         /// </summary>
         internal enum CsvWriterState
         {
