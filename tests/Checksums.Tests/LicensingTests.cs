@@ -7,7 +7,6 @@ using LicenseGate;
 using LicenseModels;
 using LicensingModels;
 using MessageBoxDialog;
-using ValidationSeverity;
 using WeaverLicensing;
 using Xunit;
 

@@ -9,7 +9,6 @@ using Lanlafen.Orm.Weaver;
 using LicensingModels;
 using Mono.Cecil;
 using Mono.Cecil.Cil;
-using ValidationSeverity;
 using Xunit;
 using TypeAttributes = Mono.Cecil.TypeAttributes;
 using MethodAttributes = Mono.Cecil.MethodAttributes;

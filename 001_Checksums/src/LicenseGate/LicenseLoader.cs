@@ -6,7 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using LicensingModels;
-using ValidationSeverity;
 using System.Runtime.CompilerServices;
 using System.Globalization;
 using StringTable;

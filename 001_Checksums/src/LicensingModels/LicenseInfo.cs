@@ -1,5 +1,4 @@
 using System;
-using ValidationSeverity;
 
 namespace LicensingModels
 {

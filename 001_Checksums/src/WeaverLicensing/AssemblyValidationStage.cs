@@ -13,7 +13,6 @@ using LicensingModels;
 using Mono.Cecil;
 using StringTable;
 using ValidationModels;
-using ValidationSeverity;
 using Lanlafen.Orm.Weaver;
 
 namespace WeaverLicensing

@@ -5,7 +5,7 @@ namespace dKsfuZGklC0nTpvly2
     /// <summary>
     /// A request for a hardware license; the extra info, when given, selects the extended call.
     /// </summary>
-    public class LicenseRequest : imyBBn5P22yHyDMyi8.LicenseDataBase
+    public class LicenseRequest : LicenseModels.LicenseDataBase
     {
         private readonly string extraInfo;
 

@@ -1,4 +1,4 @@
-namespace ValidationSeverity
+namespace LicensingModels
 {
     /// <summary>
     /// The kinds LicenseLoader parses from a license, in the order of its name table; Standard is

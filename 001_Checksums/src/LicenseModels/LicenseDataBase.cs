@@ -1,4 +1,4 @@
-namespace imyBBn5P22yHyDMyi8
+namespace LicenseModels
 {
     /// <summary>
     /// What every request to the licensing service carries: the license text and the hardware id.

@@ -306,13 +306,13 @@ namespace HardwareLicensing {
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object ExtractLicenseId(object e)
         {
-            return ((global::imyBBn5P22yHyDMyi8.LicenseDataBase)e).YNSiNVEFfV();
+            return ((global::LicenseModels.LicenseDataBase)e).YNSiNVEFfV();
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object ExtractProductCode(object e)
         {
-            return ((global::imyBBn5P22yHyDMyi8.LicenseDataBase)e).XNxiTOVNbx();
+            return ((global::LicenseModels.LicenseDataBase)e).XNxiTOVNbx();
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -397,7 +397,7 @@ namespace HardwareLicensing {
 namespace LicenseModels
 {
     [global::System.ComponentModel.LicenseProviderAttribute(typeof(global::LicenseProviders.LicenseProvider))]
-    public class LicenseRecord : global::imyBBn5P22yHyDMyi8.LicenseDataBase
+    public class LicenseRecord : global::LicenseModels.LicenseDataBase
     {
         private string VersionField;
         
