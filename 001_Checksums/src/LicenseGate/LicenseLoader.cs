@@ -36,11 +36,6 @@ namespace LicenseGate
             public readonly object ProductId;
             public readonly object Version;
 
-            public object YBatjMAGAW
-            {
-                get { return Version; }
-            }
-
             [MethodImpl(MethodImplOptions.NoInlining)]
             public string ReadLicenseText()
             {

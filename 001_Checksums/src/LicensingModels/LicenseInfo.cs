@@ -3,8 +3,7 @@ using System;
 namespace LicensingModels
 {
     /// <summary>
-    /// The license state that LicenseLoader fills in. The weaver's stage reads some members under
-    /// their obfuscated names, which stand for the plain ones.
+    /// The license state that LicenseLoader fills in.
     /// </summary>
     public sealed class LicenseInfo
     {
@@ -17,27 +16,6 @@ namespace LicensingModels
         public bool HasActivation;
         public bool IsActivated;
         public string Messages;
-
-        public LicenseKind hplto1Q6ox
-        {
-            get { return Kind; }
-        }
-
-        public DateTime DqMt1OqiBp
-        {
-            get { return ExpirationDate; }
-        }
-
-        public object iRet2ujKrX
-        {
-            get { return Messages; }
-        }
-
-        public bool Q47tDrA0Yu
-        {
-            get { return IsActivated; }
-            set { IsActivated = value; }
-        }
 
         public bool IsExpired()
         {

@@ -48,13 +48,13 @@ namespace WeaverLicensing
 
             var loader = new LicenseLoader(context.ApplicationDirectory);
             var license = (LicenseInfo) loader.FindLicense();
-            if (license.hplto1Q6ox == LicenseKind.LicenseKeyAndEulaAvailable && !HasRequiredReference(context))
+            if (license.Kind == LicenseKind.LicenseKeyAndEulaAvailable && !HasRequiredReference(context))
                 return ActionResult.Failure;
             if (!CheckLicense(context, loader, license))
                 return ActionResult.Failure;
             if (!CheckSubscription(context, license))
                 return ActionResult.Failure;
-            if (license.hplto1Q6ox == LicenseKind.Expired && !CheckEntityLimit(context))
+            if (license.Kind == LicenseKind.Expired && !CheckEntityLimit(context))
                 return ActionResult.Failure;
             return ActionResult.Success;
         }
@@ -77,7 +77,7 @@ namespace WeaverLicensing
             var buildDate = GetBuildDate(ormAssembly);
             // A library built on the subscription date itself still passes, because the comparison
             // is inclusive.
-            if (buildDate <= license.DqMt1OqiBp)
+            if (buildDate <= license.ExpirationDate)
                 return true;
             context.Logger.Write(MessageCode.ErrorSubscriptionExpired);
             ShowLicenseMessage(context);
@@ -139,7 +139,7 @@ namespace WeaverLicensing
                 RefreshLicense(loader, license);
             if (license.IsValid)
                 return true;
-            context.Logger.Write(MessageCode.ErrorLicenseIsInvalid, (string) license.iRet2ujKrX);
+            context.Logger.Write(MessageCode.ErrorLicenseIsInvalid, license.Messages);
             ShowLicenseMessage(context);
             return false;
         }
@@ -147,13 +147,13 @@ namespace WeaverLicensing
         private void RefreshLicense(LicenseLoader loader, LicenseInfo license)
         {
             // The default kind sends no license text.
-            var licenseText = license.hplto1Q6ox == default(LicenseKind) ? null : (string) loader.ReadLicenseText();
-            var record = new LicenseRecord(licenseText, license.DqMt1OqiBp, (string) loader.YBatjMAGAW, (string) loader.ProductId);
+            var licenseText = license.Kind == default(LicenseKind) ? null : (string) loader.ReadLicenseText();
+            var record = new LicenseRecord(licenseText, license.ExpirationDate, (string) loader.Version, (string) loader.ProductId);
             var status = (LicenseStatus) LicenseServiceHelper.ValidateLicense(record);
             // A rejected license has its files deleted, and an accepted one gets a new file.
             if (status.IsValid == false) {
                 loader.DeleteLicenseFiles();
-                license.Q47tDrA0Yu = false;
+                license.IsActivated = false;
             }
             else
                 loader.CreateLicenseFile();
