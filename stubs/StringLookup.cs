@@ -10,10 +10,5 @@ namespace StringTable
     {
       return id.ToString(CultureInfo.InvariantCulture);
     }
-
-    internal static string vSatqHeNly(int id)
-    {
-      return GetString(id);
-    }
   }
 }

@@ -120,7 +120,7 @@ namespace Checksums
                     return CryptoHelper.HashAlgorithmKind.Sha1;
                 }
                 // The same message GetHashAlgorithmKind gives for an unsupported algorithm.
-                throw new ArgumentException(StringTable.StringLookup.vSatqHeNly(7760));
+                throw new ArgumentException(StringTable.StringLookup.GetString(7760));
             }
 
             private static bool SegmentsEqual(byte[] first, int firstOffset, byte[] second, int secondOffset, int count)

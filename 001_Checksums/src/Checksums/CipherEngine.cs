@@ -53,16 +53,16 @@ namespace Checksums
             {
                 if (data.Length != B9VeeqD1J3)
                 {
-                    throw new ArgumentException(StringTable.StringLookup.vSatqHeNly(7178));
+                    throw new ArgumentException(StringTable.StringLookup.GetString(7178));
                 }
                 if (ReferenceEqual(cachedStateA, null))
                 {
-                    throw new ArgumentException(StringTable.StringLookup.vSatqHeNly(7250));
+                    throw new ArgumentException(StringTable.StringLookup.GetString(7250));
                 }
                 BigNumber value = new BigNumber(data);
                 if (IsGreaterOrEqual(value, cachedStateA))
                 {
-                    throw new ArgumentException(StringTable.StringLookup.vSatqHeNly(7276));
+                    throw new ArgumentException(StringTable.StringLookup.GetString(7276));
                 }
                 value = (BigNumber)ModPowValue(value, cachedStateB, cachedStateA);
                 byte[] result = (byte[])GetBigNumberValue(value);
@@ -73,16 +73,16 @@ namespace Checksums
             {
                 if (data.Length != B9VeeqD1J3)
                 {
-                    throw new ArgumentException(StringTable.StringLookup.vSatqHeNly(7322));
+                    throw new ArgumentException(StringTable.StringLookup.GetString(7322));
                 }
                 if (ReferenceEqual(C2Wexfa24t, null))
                 {
-                    throw new ArgumentException(StringTable.StringLookup.vSatqHeNly(7394));
+                    throw new ArgumentException(StringTable.StringLookup.GetString(7394));
                 }
                 BigNumber value = new BigNumber(data);
                 if (IsGreaterOrEqual(value, cachedStateA))
                 {
-                    throw new ArgumentException(StringTable.StringLookup.vSatqHeNly(7436));
+                    throw new ArgumentException(StringTable.StringLookup.GetString(7436));
                 }
                 value = (BigNumber)ModPowValue(value, C2Wexfa24t, cachedStateA);
                 byte[] result = (byte[])GetBigNumberValue(value);
@@ -111,14 +111,14 @@ namespace Checksums
                 int dataLength, paddingLength;
                 if (useOaep)
                 {
-                    throw new ArgumentException(StringTable.StringLookup.vSatqHeNly(7482));
+                    throw new ArgumentException(StringTable.StringLookup.GetString(7482));
                 }
 
                 dataLength = data.Length;
                 paddingLength = B9VeeqD1J3 - 3 - dataLength;
                 if (paddingLength < 8)
                 {
-                    throw new ArgumentException(StringTable.StringLookup.vSatqHeNly(7552));
+                    throw new ArgumentException(StringTable.StringLookup.GetString(7552));
                 }
 
                 block = new byte[B9VeeqD1J3];
@@ -155,19 +155,19 @@ namespace Checksums
                 int length;
                 if (useOaep)
                 {
-                    throw new ArgumentException(StringTable.StringLookup.vSatqHeNly(7584));
+                    throw new ArgumentException(StringTable.StringLookup.GetString(7584));
                 }
 
                 byte[] decrypted = DecryptPrivate(data);
 
                 if (decrypted[0] != 0)
                 {
-                    throw new ArgumentException(StringTable.StringLookup.vSatqHeNly(7654));
+                    throw new ArgumentException(StringTable.StringLookup.GetString(7654));
                 }
 
                 if (decrypted[1] != 2)
                 {
-                    throw new ArgumentException(StringTable.StringLookup.vSatqHeNly(7654));
+                    throw new ArgumentException(StringTable.StringLookup.GetString(7654));
                 }
 
                 length = decrypted.Length;
@@ -177,7 +177,7 @@ namespace Checksums
                 {
                     if (index >= length - 1)
                     {
-                        throw new ArgumentException(StringTable.StringLookup.vSatqHeNly(7704));
+                        throw new ArgumentException(StringTable.StringLookup.GetString(7704));
                     }
                     if (decrypted[index] == 0)
                         break;
@@ -193,11 +193,11 @@ namespace Checksums
             [MethodImpl(MethodImplOptions.NoInlining)]
             public CryptoHelper.HashAlgorithmKind GetHashAlgorithmKind(string name)
             {
-                if (CompareStrings(name, MapNameToOid(StringTable.StringLookup.vSatqHeNly(7738)), true) == 0)
+                if (CompareStrings(name, MapNameToOid(StringTable.StringLookup.GetString(7738)), true) == 0)
                     return CryptoHelper.HashAlgorithmKind.Md5;
-                if (CompareStrings(name, MapNameToOid(StringTable.StringLookup.vSatqHeNly(7748)), true) == 0)
+                if (CompareStrings(name, MapNameToOid(StringTable.StringLookup.GetString(7748)), true) == 0)
                     return CryptoHelper.HashAlgorithmKind.Sha1;
-                throw new ArgumentException(StringTable.StringLookup.vSatqHeNly(7760));
+                throw new ArgumentException(StringTable.StringLookup.GetString(7760));
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             public byte[] SignHash(byte[] hash, string algorithm)
@@ -220,14 +220,14 @@ namespace Checksums
                     case CryptoHelper.HashAlgorithmKind.Md5:
                         if (hashLength != 16)
                         {
-                            throw new ArgumentException(StringTable.StringLookup.vSatqHeNly(7816));
+                            throw new ArgumentException(StringTable.StringLookup.GetString(7816));
                         }
                         paddingLength = B9VeeqD1J3 - 3 - 34;
                         break;
                     case CryptoHelper.HashAlgorithmKind.Sha1:
                         if (hashLength != 20)
                         {
-                            throw new ArgumentException(StringTable.StringLookup.vSatqHeNly(7884));
+                            throw new ArgumentException(StringTable.StringLookup.GetString(7884));
                         }
                         paddingLength = B9VeeqD1J3 - 3 - 35;
                         break;
@@ -235,12 +235,12 @@ namespace Checksums
                         paddingLength = B9VeeqD1J3 - 3 - hashLength;
                         break;
                     default:
-                        throw new ArgumentException(StringTable.StringLookup.vSatqHeNly(7954));
+                        throw new ArgumentException(StringTable.StringLookup.GetString(7954));
                 }
 
                 if (paddingLength < 8)
                 {
-                    throw new ArgumentException(StringTable.StringLookup.vSatqHeNly(7954));
+                    throw new ArgumentException(StringTable.StringLookup.GetString(7954));
                 }
 
                 block = new byte[B9VeeqD1J3];

@@ -18,7 +18,7 @@ namespace Checksums
                 {
                     if (AreStringsEqual(str, string.Empty))
                     {
-                        ManagementClass managementClass = new ManagementClass(StringTable.StringLookup.vSatqHeNly(5018));
+                        ManagementClass managementClass = new ManagementClass(StringTable.StringLookup.GetString(5018));
                         using (ManagementObjectCollection.ManagementObjectEnumerator enumerator = managementClass.GetInstances().GetEnumerator())
                         {
                             while (enumerator.MoveNext())
@@ -31,7 +31,7 @@ namespace Checksums
                                     // lookup.
                                     try
                                     {
-                                        string text2 = current.Properties[StringTable.StringLookup.vSatqHeNly(5060)].Value.ToString();
+                                        string text2 = current.Properties[StringTable.StringLookup.GetString(5060)].Value.ToString();
                                         str = text2;
                                         // The first instance with a non-empty value wins. An empty
                                         // value is cleared so the loop moves on to the next
@@ -71,7 +71,7 @@ namespace Checksums
                 try
                 {
                     string str = string.Empty;
-                    ManagementClass managementClass = new ManagementClass(StringTable.StringLookup.vSatqHeNly(5088));
+                    ManagementClass managementClass = new ManagementClass(StringTable.StringLookup.GetString(5088));
                     using (ManagementObjectCollection.ManagementObjectEnumerator enumerator = managementClass.GetInstances().GetEnumerator())
                     {
                         while (enumerator.MoveNext())
@@ -83,18 +83,18 @@ namespace Checksums
                             }
                             try
                             {
-                                if (current[StringTable.StringLookup.vSatqHeNly(5158)] != null)
+                                if (current[StringTable.StringLookup.GetString(5158)] != null)
                                 {
                                     // The cast throws if the value is not a bool. The catch below
                                     // then skips this instance.
-                                    if ((bool) current[StringTable.StringLookup.vSatqHeNly(5180)])
+                                    if ((bool) current[StringTable.StringLookup.GetString(5180)])
                                     {
-                                        if (current[StringTable.StringLookup.vSatqHeNly(5202)] != null)
+                                        if (current[StringTable.StringLookup.GetString(5202)] != null)
                                         {
-                                            str = current[StringTable.StringLookup.vSatqHeNly(5226)].ToString();
+                                            str = current[StringTable.StringLookup.GetString(5226)].ToString();
                                             // Every occurrence of the looked-up substring is
                                             // removed, not just the first.
-                                            str = str.Replace(StringTable.StringLookup.vSatqHeNly(5250), "");
+                                            str = str.Replace(StringTable.StringLookup.GetString(5250), "");
                                         }
                                     }
                                 }
@@ -133,7 +133,7 @@ namespace Checksums
                     if (GetStringLength(str) == 0)
                     {
                         str = string.Empty;
-                        ManagementClass managementClass = new ManagementClass(StringTable.StringLookup.vSatqHeNly(5256));
+                        ManagementClass managementClass = new ManagementClass(StringTable.StringLookup.GetString(5256));
                         using (ManagementObjectCollection.ManagementObjectEnumerator enumerator = managementClass.GetInstances().GetEnumerator())
                         {
                             while (enumerator.MoveNext())
@@ -147,16 +147,16 @@ namespace Checksums
                                 }
                                 try
                                 {
-                                    if (current[StringTable.StringLookup.vSatqHeNly(5326)] != null)
+                                    if (current[StringTable.StringLookup.GetString(5326)] != null)
                                     {
-                                        if ((bool) current[StringTable.StringLookup.vSatqHeNly(5348)]
-                                            && current[StringTable.StringLookup.vSatqHeNly(5370)] != null
-                                            && GetStringLength(current[StringTable.StringLookup.vSatqHeNly(5394)].ToString()) > 0)
+                                        if ((bool) current[StringTable.StringLookup.GetString(5348)]
+                                            && current[StringTable.StringLookup.GetString(5370)] != null
+                                            && GetStringLength(current[StringTable.StringLookup.GetString(5394)].ToString()) > 0)
                                         {
                                             // Uppercased, so the stored value does not depend on
                                             // the letter case the instance reports.
-                                            str = (string) StringToUpper(current[StringTable.StringLookup.vSatqHeNly(5418)].ToString());
-                                            str = str.Replace(StringTable.StringLookup.vSatqHeNly(5442), "");
+                                            str = (string) StringToUpper(current[StringTable.StringLookup.GetString(5418)].ToString());
+                                            str = str.Replace(StringTable.StringLookup.GetString(5442), "");
                                         }
                                     }
                                 }
@@ -191,7 +191,7 @@ namespace Checksums
                 {
                     // The order and the separator fix the text, so the same machine always yields
                     // the same key. A throw leaves cachedString9 unchanged and is not retried.
-                    cachedString9 = ConcatThreeStrings(FetchPrimaryValue(), StringTable.StringLookup.vSatqHeNly(5448), FetchSecondaryValue());
+                    cachedString9 = ConcatThreeStrings(FetchPrimaryValue(), StringTable.StringLookup.GetString(5448), FetchSecondaryValue());
                 }
                 catch
                 {
@@ -217,9 +217,9 @@ namespace Checksums
                     // still stops a retry.
                     string[] parts = new string[5];
                     parts[0] = (string) FetchPrimaryValue();
-                    parts[1] = StringTable.StringLookup.vSatqHeNly(5454);
+                    parts[1] = StringTable.StringLookup.GetString(5454);
                     parts[2] = (string) FetchSecondaryValue();
-                    parts[3] = StringTable.StringLookup.vSatqHeNly(5460);
+                    parts[3] = StringTable.StringLookup.GetString(5460);
                     parts[4] = (string) FetchTertiaryValue();
                     buildKey = ConcatStringArray(parts);
                 }
@@ -257,7 +257,7 @@ namespace Checksums
             try
             {
                 string str = string.Empty;
-                ManagementClass managementClass = new ManagementClass(StringTable.StringLookup.vSatqHeNly(5466));
+                ManagementClass managementClass = new ManagementClass(StringTable.StringLookup.GetString(5466));
                 using (ManagementObjectCollection.ManagementObjectEnumerator enumerator = managementClass.GetInstances().GetEnumerator())
                 {
                     while (enumerator.MoveNext())
@@ -265,11 +265,11 @@ namespace Checksums
                         ManagementObject current = (ManagementObject) enumerator.Current;
                         try
                         {
-                            if (current.Properties[StringTable.StringLookup.vSatqHeNly(5500)] != null)
+                            if (current.Properties[StringTable.StringLookup.GetString(5500)] != null)
                             {
-                                if (current.Properties[StringTable.StringLookup.vSatqHeNly(5518)].Value != null && AreStringsEqual(str, string.Empty))
+                                if (current.Properties[StringTable.StringLookup.GetString(5518)].Value != null && AreStringsEqual(str, string.Empty))
                                 {
-                                    str = current.Properties[StringTable.StringLookup.vSatqHeNly(5536)].Value.ToString();
+                                    str = current.Properties[StringTable.StringLookup.GetString(5536)].Value.ToString();
                                     // A non-empty value ends the search. An empty one is cleared
                                     // so the next instance is tried.
                                     if (GetStringLength(str) != 0)
@@ -320,7 +320,7 @@ namespace Checksums
             try
             {
                 string str = string.Empty;
-                ManagementClass managementClass = new ManagementClass(StringTable.StringLookup.vSatqHeNly(5554));
+                ManagementClass managementClass = new ManagementClass(StringTable.StringLookup.GetString(5554));
                 using (ManagementObjectCollection.ManagementObjectEnumerator enumerator = managementClass.GetInstances().GetEnumerator())
                 {
                     while (enumerator.MoveNext())
@@ -332,10 +332,10 @@ namespace Checksums
                             // the first non-empty value wins.
                             if (AreStringsEqual(str, string.Empty))
                             {
-                                if (current.Properties[StringTable.StringLookup.vSatqHeNly(5588)] != null
-                                    && current.Properties[StringTable.StringLookup.vSatqHeNly(5616)].Value != null)
+                                if (current.Properties[StringTable.StringLookup.GetString(5588)] != null
+                                    && current.Properties[StringTable.StringLookup.GetString(5616)].Value != null)
                                 {
-                                    str = current.Properties[StringTable.StringLookup.vSatqHeNly(5644)].Value.ToString();
+                                    str = current.Properties[StringTable.StringLookup.GetString(5644)].Value.ToString();
                                     if (GetStringLength(str) != 0)
                                     {
                                         break;

@@ -14,7 +14,7 @@ namespace Checksums
             {
                 string strCPUInfo = string.Empty;
 
-                System.Management.ManagementClass myMc = new System.Management.ManagementClass(StringTable.StringLookup.vSatqHeNly(5672));
+                System.Management.ManagementClass myMc = new System.Management.ManagementClass(StringTable.StringLookup.GetString(5672));
 
                 System.Management.ManagementObjectCollection moc = myMc.GetInstances();
 
@@ -28,9 +28,9 @@ namespace Checksums
                         // stops there.
                         if (strCPUInfo == string.Empty)
                         {
-                            if (mo[StringTable.StringLookup.vSatqHeNly(5706)] != null && mo[StringTable.StringLookup.vSatqHeNly(5734)] != null)
+                            if (mo[StringTable.StringLookup.GetString(5706)] != null && mo[StringTable.StringLookup.GetString(5734)] != null)
                             {
-                                strCPUInfo = mo[StringTable.StringLookup.vSatqHeNly(5762)].ToString();
+                                strCPUInfo = mo[StringTable.StringLookup.GetString(5762)].ToString();
                                 if (strCPUInfo.Length != 0)
                                 {
                                     break;
@@ -63,37 +63,37 @@ namespace Checksums
 
             try
             {
-                cmObj = new System.Management.ManagementClass(StringTable.StringLookup.vSatqHeNly(5790));
+                cmObj = new System.Management.ManagementClass(StringTable.StringLookup.GetString(5790));
                 searcher = (System.Management.ManagementObjectCollection)cmObj.GetInstances();
 
                 foreach (System.Management.ManagementObject wmi_HD in searcher)
                 {
-                    ReportSection hdw = new ReportSection(StringTable.StringLookup.vSatqHeNly(5814));
-                    if (wmi_HD[StringTable.StringLookup.vSatqHeNly(5826)] != null)
+                    ReportSection hdw = new ReportSection(StringTable.StringLookup.GetString(5814));
+                    if (wmi_HD[StringTable.StringLookup.GetString(5826)] != null)
                     {
-                        InvokeThreeStringMethod(hdw, StringTable.StringLookup.vSatqHeNly(5854), wmi_HD[StringTable.StringLookup.vSatqHeNly(5882)].ToString(), "");
+                        InvokeThreeStringMethod(hdw, StringTable.StringLookup.GetString(5854), wmi_HD[StringTable.StringLookup.GetString(5882)].ToString(), "");
                     }
                     else
                     {
                         // A missing property is still recorded with an empty value, so each
                         // section always has the same entries.
-                        InvokeThreeStringMethod(hdw, StringTable.StringLookup.vSatqHeNly(5910), "", "");
+                        InvokeThreeStringMethod(hdw, StringTable.StringLookup.GetString(5910), "", "");
                     }
-                    if (wmi_HD[StringTable.StringLookup.vSatqHeNly(5938)] != null)
+                    if (wmi_HD[StringTable.StringLookup.GetString(5938)] != null)
                     {
-                        InvokeThreeStringMethod(hdw, StringTable.StringLookup.vSatqHeNly(5956), wmi_HD[StringTable.StringLookup.vSatqHeNly(5974)].ToString(), "");
-                    }
-                    else
-                    {
-                        InvokeThreeStringMethod(hdw, StringTable.StringLookup.vSatqHeNly(5992), "", "");
-                    }
-                    if (wmi_HD[StringTable.StringLookup.vSatqHeNly(6010)] != null)
-                    {
-                        InvokeThreeStringMethod(hdw, StringTable.StringLookup.vSatqHeNly(6048), wmi_HD[StringTable.StringLookup.vSatqHeNly(6086)].ToString(), "");
+                        InvokeThreeStringMethod(hdw, StringTable.StringLookup.GetString(5956), wmi_HD[StringTable.StringLookup.GetString(5974)].ToString(), "");
                     }
                     else
                     {
-                        InvokeThreeStringMethod(hdw, StringTable.StringLookup.vSatqHeNly(6124), "", "");
+                        InvokeThreeStringMethod(hdw, StringTable.StringLookup.GetString(5992), "", "");
+                    }
+                    if (wmi_HD[StringTable.StringLookup.GetString(6010)] != null)
+                    {
+                        InvokeThreeStringMethod(hdw, StringTable.StringLookup.GetString(6048), wmi_HD[StringTable.StringLookup.GetString(6086)].ToString(), "");
+                    }
+                    else
+                    {
+                        InvokeThreeStringMethod(hdw, StringTable.StringLookup.GetString(6124), "", "");
                     }
                     InvokeWithArgument(InvokeParameterlessMethod(checkhwid), hdw);
                     // Only the first instance of this class is reported.
@@ -107,19 +107,19 @@ namespace Checksums
 
             try
             {
-                cmObj = new System.Management.ManagementClass(StringTable.StringLookup.vSatqHeNly(6162));
+                cmObj = new System.Management.ManagementClass(StringTable.StringLookup.GetString(6162));
                 searcher = (System.Management.ManagementObjectCollection)cmObj.GetInstances();
 
                 foreach (System.Management.ManagementObject wmi_HD in searcher)
                 {
-                    ReportSection wmihd = new ReportSection(StringTable.StringLookup.vSatqHeNly(6196));
-                    if (wmi_HD[StringTable.StringLookup.vSatqHeNly(6210)] != null)
+                    ReportSection wmihd = new ReportSection(StringTable.StringLookup.GetString(6196));
+                    if (wmi_HD[StringTable.StringLookup.GetString(6210)] != null)
                     {
-                        InvokeThreeStringMethod(wmihd, StringTable.StringLookup.vSatqHeNly(6238), wmi_HD[StringTable.StringLookup.vSatqHeNly(6266)].ToString(), "");
+                        InvokeThreeStringMethod(wmihd, StringTable.StringLookup.GetString(6238), wmi_HD[StringTable.StringLookup.GetString(6266)].ToString(), "");
                     }
                     else
                     {
-                        InvokeThreeStringMethod(wmihd, StringTable.StringLookup.vSatqHeNly(6294), "", "");
+                        InvokeThreeStringMethod(wmihd, StringTable.StringLookup.GetString(6294), "", "");
                     }
                     InvokeWithArgument(InvokeParameterlessMethod(checkhwid), wmihd);
                     break;
@@ -131,38 +131,38 @@ namespace Checksums
 
             try
             {
-                cmObj = new System.Management.ManagementClass(StringTable.StringLookup.vSatqHeNly(6322));
+                cmObj = new System.Management.ManagementClass(StringTable.StringLookup.GetString(6322));
                 searcher = (System.Management.ManagementObjectCollection)cmObj.GetInstances();
 
                 foreach (System.Management.ManagementObject o in searcher)
                 {
-                    ReportSection desckhd = new ReportSection(StringTable.StringLookup.vSatqHeNly(6356));
+                    ReportSection desckhd = new ReportSection(StringTable.StringLookup.GetString(6356));
 
-                    if (o[StringTable.StringLookup.vSatqHeNly(6378)] != null)
+                    if (o[StringTable.StringLookup.GetString(6378)] != null)
                     {
-                        InvokeThreeStringMethod(desckhd, StringTable.StringLookup.vSatqHeNly(6406), o[StringTable.StringLookup.vSatqHeNly(6434)].ToString(), "");
+                        InvokeThreeStringMethod(desckhd, StringTable.StringLookup.GetString(6406), o[StringTable.StringLookup.GetString(6434)].ToString(), "");
                     }
                     else
                     {
-                        InvokeThreeStringMethod(desckhd, StringTable.StringLookup.vSatqHeNly(6462), "", "");
+                        InvokeThreeStringMethod(desckhd, StringTable.StringLookup.GetString(6462), "", "");
                     }
 
-                    if (o[StringTable.StringLookup.vSatqHeNly(6490)] != null)
+                    if (o[StringTable.StringLookup.GetString(6490)] != null)
                     {
-                        InvokeThreeStringMethod(desckhd, StringTable.StringLookup.vSatqHeNly(6502), o[StringTable.StringLookup.vSatqHeNly(6514)].ToString(), "");
+                        InvokeThreeStringMethod(desckhd, StringTable.StringLookup.GetString(6502), o[StringTable.StringLookup.GetString(6514)].ToString(), "");
                     }
                     else
                     {
-                        InvokeThreeStringMethod(desckhd, StringTable.StringLookup.vSatqHeNly(6526), "", "");
+                        InvokeThreeStringMethod(desckhd, StringTable.StringLookup.GetString(6526), "", "");
                     }
 
-                    if (o[StringTable.StringLookup.vSatqHeNly(6538)] != null)
+                    if (o[StringTable.StringLookup.GetString(6538)] != null)
                     {
-                        InvokeThreeStringMethod(desckhd, StringTable.StringLookup.vSatqHeNly(6564), o[StringTable.StringLookup.vSatqHeNly(6590)].ToString(), "");
+                        InvokeThreeStringMethod(desckhd, StringTable.StringLookup.GetString(6564), o[StringTable.StringLookup.GetString(6590)].ToString(), "");
                     }
                     else
                     {
-                        InvokeThreeStringMethod(desckhd, StringTable.StringLookup.vSatqHeNly(6616), "", "");
+                        InvokeThreeStringMethod(desckhd, StringTable.StringLookup.GetString(6616), "", "");
                     }
                     InvokeWithArgument(InvokeParameterlessMethod(checkhwid), desckhd);
                     break;
@@ -186,7 +186,7 @@ namespace Checksums
             // order.
             for (int i = 0; i < bytes.Length; i++)
             {
-                result = result + bytes[i].ToString(StringTable.StringLookup.vSatqHeNly(6642));
+                result = result + bytes[i].ToString(StringTable.StringLookup.GetString(6642));
             }
             return result;
         }
@@ -200,8 +200,8 @@ namespace Checksums
             // The first two and the next two characters of the formatted year each become one
             // byte. A year formatted as "2024" gives bytes 20 and 24. The format must yield at
             // least four digit characters, or Substring or Convert.ToByte throws.
-            dtByte[0] = Convert.ToByte(dt.Year.ToString(StringTable.StringLookup.vSatqHeNly(6650)).Substring(0, 2));
-            dtByte[1] = Convert.ToByte(dt.Year.ToString(StringTable.StringLookup.vSatqHeNly(6658)).Substring(2, 2));
+            dtByte[0] = Convert.ToByte(dt.Year.ToString(StringTable.StringLookup.GetString(6650)).Substring(0, 2));
+            dtByte[1] = Convert.ToByte(dt.Year.ToString(StringTable.StringLookup.GetString(6658)).Substring(2, 2));
             // Month (1 to 12) and day (1 to 31) always fit in a byte.
             dtByte[2] = Convert.ToByte(dt.Month);
             dtByte[3] = Convert.ToByte(dt.Day);
@@ -237,7 +237,7 @@ namespace Checksums
             // The year is the text of byte 0 followed by the text of byte 1, which reverses the
             // split in PackDateToString. With bytes 20 and 24 this gives 2024. An invalid month or
             // day makes the DateTime constructor throw.
-            System.DateTime dt = new System.DateTime(Convert.ToInt32((bytes[0].ToString(StringTable.StringLookup.vSatqHeNly(6666)) + bytes[1].ToString(StringTable.StringLookup.vSatqHeNly(6674)))), Convert.ToInt32(bytes[2]), Convert.ToInt32(bytes[3]));
+            System.DateTime dt = new System.DateTime(Convert.ToInt32((bytes[0].ToString(StringTable.StringLookup.GetString(6666)) + bytes[1].ToString(StringTable.StringLookup.GetString(6674)))), Convert.ToInt32(bytes[2]), Convert.ToInt32(bytes[3]));
 
             return dt;
         }
@@ -254,7 +254,7 @@ namespace Checksums
             // byteInfo must be a byte array. Any other type makes the cast throw.
             for (int i = 0; i < ((System.Array)byteInfo).Length; i++)
             {
-                str = (str + ((byte[])byteInfo)[i].ToString(StringTable.StringLookup.vSatqHeNly(6682)));   
+                str = (str + ((byte[])byteInfo)[i].ToString(StringTable.StringLookup.GetString(6682)));   
             }
             return     str;
         }

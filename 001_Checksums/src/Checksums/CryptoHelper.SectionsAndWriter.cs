@@ -59,7 +59,7 @@ namespace Checksums
                 // The duplicate test runs before insertion, so a rejected section leaves the list
                 // unchanged.
                 if (ContainsItem(items, section))
-                    throw new ArgumentException(StringTable.StringLookup.vSatqHeNly(9216));
+                    throw new ArgumentException(StringTable.StringLookup.GetString(9216));
                 // Entries are keyed by the section's own key, which is what the string indexer and
                 // RemoveByName look up.
                 AddEntry(items, GetRecordKey(section), section);
@@ -134,7 +134,7 @@ namespace Checksums
                 set
                 {
                     if (value < 0)
-                        throw new ArgumentException(StringTable.StringLookup.vSatqHeNly(9270));
+                        throw new ArgumentException(StringTable.StringLookup.GetString(9270));
                     columnIndex = value;
                     // The indent buffer is rebuilt from scratch on every set, so it always holds
                     // exactly ColumnIndex spaces; setting 4 leaves four spaces. A negative value
@@ -174,7 +174,7 @@ namespace Checksums
                 // them.
                 delimiter = ';';
                 keyValueSeparator = '=';
-                pendingValue = StringTable.StringLookup.vSatqHeNly(9328);
+                pendingValue = StringTable.StringLookup.GetString(9328);
                 buffer = new StringBuilder();
                 output = writer;
                 // Only a StreamWriter exposes a base stream; for any other TextWriter, baseStream
@@ -208,26 +208,26 @@ namespace Checksums
                 // Header is set on every call, even after values have been written, so the state
                 // reflects the most recent kind of output.
                 state = CsvWriterState.Header;
-                WriteWithSuffix((string)ConcatThree(StringTable.StringLookup.vSatqHeNly(9336), name, StringTable.StringLookup.vSatqHeNly(9342)));
+                WriteWithSuffix((string)ConcatThree(StringTable.StringLookup.GetString(9336), name, StringTable.StringLookup.GetString(9342)));
             }
 
             public void WriteKeyValue(string key, string value)
             {
                 EnsureNotDisposed();
                 state = CsvWriterState.Header;
-                WriteWithSuffix((string)ConcatFour(StringTable.StringLookup.vSatqHeNly(9348), key, StringTable.StringLookup.vSatqHeNly(9354), FormatLine(value)));
+                WriteWithSuffix((string)ConcatFour(StringTable.StringLookup.GetString(9348), key, StringTable.StringLookup.GetString(9354), FormatLine(value)));
             }
 
             public void WriteAttribute(string name, string value)
             {
                 FinishWriting();
-                WriteWithSuffix((string)ConcatAll(new object[] { name, StringTable.StringLookup.vSatqHeNly(9360), keyValueSeparator, StringTable.StringLookup.vSatqHeNly(9366), QuoteField(value) }));
+                WriteWithSuffix((string)ConcatAll(new object[] { name, StringTable.StringLookup.GetString(9360), keyValueSeparator, StringTable.StringLookup.GetString(9366), QuoteField(value) }));
             }
 
             public void WriteAttributeWithValue(string name, string value, string line)
             {
                 FinishWriting();
-                WriteWithSuffix((string)ConcatAll(new object[] { name, StringTable.StringLookup.vSatqHeNly(9372), keyValueSeparator, StringTable.StringLookup.vSatqHeNly(9378), QuoteField(value), FormatLine(line) }));
+                WriteWithSuffix((string)ConcatAll(new object[] { name, StringTable.StringLookup.GetString(9372), keyValueSeparator, StringTable.StringLookup.GetString(9378), QuoteField(value), FormatLine(line) }));
             }
 
             public void EndLine()
@@ -248,7 +248,7 @@ namespace Checksums
                 // A null value writes an empty line with no delimiter, unlike an empty string,
                 // which still gets the delimiter prefix.
                 if (value != null)
-                    WriteWithSuffix((string)ConcatObjects(delimiter, StringTable.StringLookup.vSatqHeNly(9384), value));
+                    WriteWithSuffix((string)ConcatObjects(delimiter, StringTable.StringLookup.GetString(9384), value));
                 else
                     WriteWithSuffix("");
             }

@@ -15,7 +15,7 @@ namespace Checksums
 		public byte[] CollectSystemReport()
 		{
 			ReportDocument reportDocument = new ReportDocument();
-			ManagementClass managementClass = new ManagementClass(StringTable.StringLookup.vSatqHeNly(2640));
+			ManagementClass managementClass = new ManagementClass(StringTable.StringLookup.GetString(2640));
 			ManagementObjectCollection managementObjectCollection = managementClass.GetInstances();
 			using (ManagementObjectCollection.ManagementObjectEnumerator enumerator = managementObjectCollection.GetEnumerator())
 			{
@@ -24,88 +24,88 @@ namespace Checksums
 				if (enumerator.MoveNext())
 				{
 					ManagementObject managementObject = (ManagementObject)enumerator.Current;
-					ReportSection reportSection = new ReportSection(StringTable.StringLookup.vSatqHeNly(2664));
-					if (managementObject[StringTable.StringLookup.vSatqHeNly(2676)] != null)
+					ReportSection reportSection = new ReportSection(StringTable.StringLookup.GetString(2664));
+					if (managementObject[StringTable.StringLookup.GetString(2676)] != null)
 					{
-						InvokeThreeStringMethod(reportSection, StringTable.StringLookup.vSatqHeNly(2704), managementObject[StringTable.StringLookup.vSatqHeNly(2732)].ToString(), "");
+						InvokeThreeStringMethod(reportSection, StringTable.StringLookup.GetString(2704), managementObject[StringTable.StringLookup.GetString(2732)].ToString(), "");
 					}
 					else
 					{
 						// When the property is null, an entry is still added with empty values, so
 						// the section keeps the same entries either way.
-						InvokeThreeStringMethod(reportSection, StringTable.StringLookup.vSatqHeNly(2760), "", "");
+						InvokeThreeStringMethod(reportSection, StringTable.StringLookup.GetString(2760), "", "");
 					}
-					if (managementObject[StringTable.StringLookup.vSatqHeNly(2788)] != null)
+					if (managementObject[StringTable.StringLookup.GetString(2788)] != null)
 					{
-						InvokeThreeStringMethod(reportSection, StringTable.StringLookup.vSatqHeNly(2806), managementObject[StringTable.StringLookup.vSatqHeNly(2824)].ToString(), "");
-					}
-					else
-					{
-						InvokeThreeStringMethod(reportSection, StringTable.StringLookup.vSatqHeNly(2842), "", "");
-					}
-					if (managementObject[StringTable.StringLookup.vSatqHeNly(2860)] != null)
-					{
-						InvokeThreeStringMethod(reportSection, StringTable.StringLookup.vSatqHeNly(2898), managementObject[StringTable.StringLookup.vSatqHeNly(2936)].ToString(), "");
+						InvokeThreeStringMethod(reportSection, StringTable.StringLookup.GetString(2806), managementObject[StringTable.StringLookup.GetString(2824)].ToString(), "");
 					}
 					else
 					{
-						InvokeThreeStringMethod(reportSection, StringTable.StringLookup.vSatqHeNly(2974), "", "");
+						InvokeThreeStringMethod(reportSection, StringTable.StringLookup.GetString(2842), "", "");
+					}
+					if (managementObject[StringTable.StringLookup.GetString(2860)] != null)
+					{
+						InvokeThreeStringMethod(reportSection, StringTable.StringLookup.GetString(2898), managementObject[StringTable.StringLookup.GetString(2936)].ToString(), "");
+					}
+					else
+					{
+						InvokeThreeStringMethod(reportSection, StringTable.StringLookup.GetString(2974), "", "");
 					}
 					// The section is handed to the document only after all of its entries are
 					// filled.
 					InvokeWithArgument(InvokeParameterlessMethod(reportDocument), reportSection);
 				}
 			}
-			ManagementClass managementClass2 = new ManagementClass(StringTable.StringLookup.vSatqHeNly(3012));
+			ManagementClass managementClass2 = new ManagementClass(StringTable.StringLookup.GetString(3012));
 			ManagementObjectCollection managementObjectCollection2 = managementClass2.GetInstances();
 			using (ManagementObjectCollection.ManagementObjectEnumerator enumerator2 = managementObjectCollection2.GetEnumerator())
 			{
 				if (enumerator2.MoveNext())
 				{
 					ManagementObject managementObject2 = (ManagementObject)enumerator2.Current;
-					ReportSection reportSection2 = new ReportSection(StringTable.StringLookup.vSatqHeNly(3046));
-					if (managementObject2[StringTable.StringLookup.vSatqHeNly(3060)] != null)
+					ReportSection reportSection2 = new ReportSection(StringTable.StringLookup.GetString(3046));
+					if (managementObject2[StringTable.StringLookup.GetString(3060)] != null)
 					{
-						InvokeThreeStringMethod(reportSection2, StringTable.StringLookup.vSatqHeNly(3088), managementObject2[StringTable.StringLookup.vSatqHeNly(3116)].ToString(), "");
+						InvokeThreeStringMethod(reportSection2, StringTable.StringLookup.GetString(3088), managementObject2[StringTable.StringLookup.GetString(3116)].ToString(), "");
 					}
 					else
 					{
-						InvokeThreeStringMethod(reportSection2, StringTable.StringLookup.vSatqHeNly(3144), "", "");
+						InvokeThreeStringMethod(reportSection2, StringTable.StringLookup.GetString(3144), "", "");
 					}
 					InvokeWithArgument(InvokeParameterlessMethod(reportDocument), reportSection2);
 				}
 			}
-			ManagementClass managementClass3 = new ManagementClass(StringTable.StringLookup.vSatqHeNly(3172));
+			ManagementClass managementClass3 = new ManagementClass(StringTable.StringLookup.GetString(3172));
 			ManagementObjectCollection managementObjectCollection3 = managementClass3.GetInstances();
 			using (ManagementObjectCollection.ManagementObjectEnumerator enumerator3 = managementObjectCollection3.GetEnumerator())
 			{
 				if (enumerator3.MoveNext())
 				{
 					ManagementObject managementObject3 = (ManagementObject)enumerator3.Current;
-					ReportSection reportSection3 = new ReportSection(StringTable.StringLookup.vSatqHeNly(3206));
-					if (managementObject3[StringTable.StringLookup.vSatqHeNly(3228)] != null)
+					ReportSection reportSection3 = new ReportSection(StringTable.StringLookup.GetString(3206));
+					if (managementObject3[StringTable.StringLookup.GetString(3228)] != null)
 					{
-						InvokeThreeStringMethod(reportSection3, StringTable.StringLookup.vSatqHeNly(3256), managementObject3[StringTable.StringLookup.vSatqHeNly(3284)].ToString(), "");
+						InvokeThreeStringMethod(reportSection3, StringTable.StringLookup.GetString(3256), managementObject3[StringTable.StringLookup.GetString(3284)].ToString(), "");
 					}
 					else
 					{
-						InvokeThreeStringMethod(reportSection3, StringTable.StringLookup.vSatqHeNly(3312), "", "");
+						InvokeThreeStringMethod(reportSection3, StringTable.StringLookup.GetString(3312), "", "");
 					}
-					if (managementObject3[StringTable.StringLookup.vSatqHeNly(3340)] != null)
+					if (managementObject3[StringTable.StringLookup.GetString(3340)] != null)
 					{
-						InvokeThreeStringMethod(reportSection3, StringTable.StringLookup.vSatqHeNly(3352), managementObject3[StringTable.StringLookup.vSatqHeNly(3364)].ToString(), "");
-					}
-					else
-					{
-						InvokeThreeStringMethod(reportSection3, StringTable.StringLookup.vSatqHeNly(3376), "", "");
-					}
-					if (managementObject3[StringTable.StringLookup.vSatqHeNly(3388)] != null)
-					{
-						InvokeThreeStringMethod(reportSection3, StringTable.StringLookup.vSatqHeNly(3414), managementObject3[StringTable.StringLookup.vSatqHeNly(3440)].ToString(), "");
+						InvokeThreeStringMethod(reportSection3, StringTable.StringLookup.GetString(3352), managementObject3[StringTable.StringLookup.GetString(3364)].ToString(), "");
 					}
 					else
 					{
-						InvokeThreeStringMethod(reportSection3, StringTable.StringLookup.vSatqHeNly(3466), "", "");
+						InvokeThreeStringMethod(reportSection3, StringTable.StringLookup.GetString(3376), "", "");
+					}
+					if (managementObject3[StringTable.StringLookup.GetString(3388)] != null)
+					{
+						InvokeThreeStringMethod(reportSection3, StringTable.StringLookup.GetString(3414), managementObject3[StringTable.StringLookup.GetString(3440)].ToString(), "");
+					}
+					else
+					{
+						InvokeThreeStringMethod(reportSection3, StringTable.StringLookup.GetString(3466), "", "");
 					}
 					InvokeWithArgument(InvokeParameterlessMethod(reportDocument), reportSection3);
 				}
@@ -187,7 +187,7 @@ namespace Checksums
 			{
 				if (text.Length > 0)
 				{
-					text += StringTable.StringLookup.vSatqHeNly(3492);
+					text += StringTable.StringLookup.GetString(3492);
 				}
 				text += ProvideStateB();
 			}
@@ -195,7 +195,7 @@ namespace Checksums
 			{
 				if (text.Length > 0)
 				{
-					text += StringTable.StringLookup.vSatqHeNly(3498);
+					text += StringTable.StringLookup.GetString(3498);
 				}
 				text += ProvideStateC();
 			}
@@ -203,7 +203,7 @@ namespace Checksums
 			{
 				if (text.Length > 0)
 				{
-					text += StringTable.StringLookup.vSatqHeNly(3504);
+					text += StringTable.StringLookup.GetString(3504);
 				}
 				text += ProvideStateD();
 			}
@@ -226,7 +226,7 @@ namespace Checksums
 			{
 				if (text.Length > 0)
 				{
-					text += StringTable.StringLookup.vSatqHeNly(3510);
+					text += StringTable.StringLookup.GetString(3510);
 				}
 				text += ProvideStateB();
 			}
@@ -234,7 +234,7 @@ namespace Checksums
 			{
 				if (text.Length > 0)
 				{
-					text += StringTable.StringLookup.vSatqHeNly(3516);
+					text += StringTable.StringLookup.GetString(3516);
 				}
 				text += ProvideStateC();
 			}
@@ -242,7 +242,7 @@ namespace Checksums
 			{
 				if (text.Length > 0)
 				{
-					text += StringTable.StringLookup.vSatqHeNly(3522);
+					text += StringTable.StringLookup.GetString(3522);
 				}
 				text += ProvideStateD();
 			}

@@ -140,7 +140,7 @@ namespace Checksums
 				// exists only when it is 1.
 				if (IsNotEqualTo(remainders[0], 1u))
 				{
-					throw new ArithmeticException(StringTable.StringLookup.vSatqHeNly(8314));
+					throw new ArithmeticException(StringTable.StringLookup.GetString(8314));
 				}
 				// The loop ends before its last lagged update, so that update is applied here; after a
 				// single division the value is 1, which is its own inverse.

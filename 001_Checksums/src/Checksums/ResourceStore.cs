@@ -37,7 +37,7 @@ namespace Checksums
 						// SizeLow.
 						for (int index = 0; index < record.SizeLow; index++)
 						{
-							text = (string)Concatenate(text, record.Reserved[index].ToString(StringTable.StringLookup.vSatqHeNly(8340)));
+							text = (string)Concatenate(text, record.Reserved[index].ToString(StringTable.StringLookup.GetString(8340)));
 						}
 						// The buffer is freed on both the success and failure paths.
 						FreeBuffer(buffer);

@@ -12,7 +12,7 @@ namespace HardwareLicensing {
         private static global::System.ServiceModel.Channels.Binding CreateBinding()
         {
             global::System.ServiceModel.BasicHttpBinding binding=new global::System.ServiceModel.BasicHttpBinding();
-            SetBindingName(binding, global::StringTable.StringLookup.vSatqHeNly(1026));
+            SetBindingName(binding, global::StringTable.StringLookup.GetString(1026));
             SetCloseTimeout(binding, new global::System.TimeSpan(0, 0, 30));
             SetOpenTimeout(binding, new global::System.TimeSpan(0, 0, 30));
             SetReceiveTimeout(binding, new global::System.TimeSpan(0, 0, 20));
@@ -46,7 +46,7 @@ namespace HardwareLicensing {
         private static global::System.ServiceModel.EndpointAddress CreateEndpointAddress()
         {
             return new global::System.ServiceModel.EndpointAddress(
-                    new global::System.Uri(global::StringTable.StringLookup.vSatqHeNly(1064)), new global::System.ServiceModel.Channels.AddressHeader[0]);
+                    new global::System.Uri(global::StringTable.StringLookup.GetString(1064)), new global::System.ServiceModel.Channels.AddressHeader[0]);
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -37,7 +37,7 @@ namespace MessageBoxDialog
 			SuspendLayout();
 			progressBar1.Dock = DockStyle.Fill;
 			progressBar1.Location = new Point(0, 0);
-			progressBar1.Name = StringTable.StringLookup.vSatqHeNly(39828);
+			progressBar1.Name = StringTable.StringLookup.GetString(39828);
 			progressBar1.Size = new Size(123, 10);
 			progressBar1.TabIndex = 0;
 			progressBar1.Value = 65;
@@ -45,10 +45,10 @@ namespace MessageBoxDialog
 			ClientSize = new Size(123, 10);
 			Controls.Add(progressBar1);
 			FormBorderStyle = FormBorderStyle.FixedToolWindow;
-			Icon = (Icon)resourceManager.GetObject(StringTable.StringLookup.vSatqHeNly(39856));
-			Name = StringTable.StringLookup.vSatqHeNly(39880);
+			Icon = (Icon)resourceManager.GetObject(StringTable.StringLookup.GetString(39856));
+			Name = StringTable.StringLookup.GetString(39880);
 			StartPosition = FormStartPosition.CenterScreen;
-			Text = StringTable.StringLookup.vSatqHeNly(39906);
+			Text = StringTable.StringLookup.GetString(39906);
 			TopMost = true;
 			ResumeLayout(false);
 		}

@@ -92,7 +92,7 @@ namespace WeaverLicensing
 
         private bool ReferencesLanlafenAssembly(ProcessorContext context)
         {
-            return Extensions.HasReferenceTo(context.TargetModule, StringLookup.vSatqHeNly(182), WellKnown.LanlafenPublicKeyToken);
+            return Extensions.HasReferenceTo(context.TargetModule, StringLookup.GetString(182), WellKnown.LanlafenPublicKeyToken);
         }
 
         private DateTime GetBuildDate(AssemblyDefinition assembly)
@@ -109,14 +109,14 @@ namespace WeaverLicensing
             if (argument.Type == null)
                 return defaultDate;
             var value = argument.Value as string;
-            if (value == null || value.Length < StringLookup.vSatqHeNly(258).Length)
+            if (value == null || value.Length < StringLookup.GetString(258).Length)
                 return defaultDate;
             // The date is taken from the end of the string, so any prefix before it is ignored.
-            var datePart = value.Substring(value.Length - StringLookup.vSatqHeNly(282).Length);
+            var datePart = value.Substring(value.Length - StringLookup.GetString(282).Length);
             DateTime buildDate;
             // A parsed value with no zone is read as UTC, which keeps it comparable with the UTC
             // fallback.
-            if (DateTime.TryParseExact(datePart, StringLookup.vSatqHeNly(306), CultureInfo.InvariantCulture,
+            if (DateTime.TryParseExact(datePart, StringLookup.GetString(306), CultureInfo.InvariantCulture,
                     DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal, out buildDate))
                 return buildDate;
             return defaultDate;
@@ -127,7 +127,7 @@ namespace WeaverLicensing
             var filter = (ValidationResult2) ValidationResult2.kA4tM2rEK();
             if (context.TargetModule.AssemblyReferences.Any(filter.QVPiHPwhk))
                 return true;
-            context.Logger.Write(MessageCode.ErrorLicenseIsInvalid, StringLookup.vSatqHeNly(330));
+            context.Logger.Write(MessageCode.ErrorLicenseIsInvalid, StringLookup.GetString(330));
             return false;
         }
 
@@ -161,7 +161,7 @@ namespace WeaverLicensing
 
         private void ShowLicenseMessage(ProcessorContext context)
         {
-            var path = Path.Combine(context.ApplicationDirectory, StringLookup.vSatqHeNly(416));
+            var path = Path.Combine(context.ApplicationDirectory, StringLookup.GetString(416));
             // The notice tool runs only interactively, on Windows NT, and when the file exists.
             // Otherwise nothing is shown.
             var canShow = Environment.UserInteractive
@@ -182,7 +182,7 @@ namespace WeaverLicensing
 
         private static bool IsBuildInfoAttribute(CustomAttribute attribute)
         {
-            return attribute.AttributeType.FullName == StringLookup.vSatqHeNly(456);
+            return attribute.AttributeType.FullName == StringLookup.GetString(456);
         }
     }
 }
