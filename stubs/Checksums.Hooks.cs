@@ -12,26 +12,5 @@ namespace Checksums
     internal static void InitializeInstance(object instance)
     {
     }
-
-    internal sealed partial class DictionaryStub
-    {
-      internal static void RaiseFault()
-      {
-      }
-    }
-
-    private sealed partial class ModularArithmetic
-    {
-      internal static void XVSdEHvtnOwZ7riRH51(object instance)
-      {
-      }
-    }
-
-    internal partial class ResourceStore
-    {
-      internal static void pasu42vnPxW98HfVvaZ(object instance)
-      {
-      }
-    }
   }
 }

@@ -14,7 +14,7 @@ namespace MessageBoxDialog
 {
   internal partial class ProgressForm
   {
-    internal static void KjLn7N8E5LvXPoeF2I6(object instance)
+    internal static void InitializeInstance(object instance)
     {
     }
   }
@@ -24,7 +24,7 @@ namespace WeaverLicensing
 {
   internal sealed partial class AssemblyValidationStage
   {
-    internal static void mbXK2sxW5U8RLFI64Sw(object instance)
+    internal static void InitializeInstance(object instance)
     {
     }
   }

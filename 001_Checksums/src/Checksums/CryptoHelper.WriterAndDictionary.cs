@@ -323,7 +323,7 @@ namespace Checksums {
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public DictionaryStub() {
-				RaiseFault();
+				RunStartupTask();
 				entries = new ArrayList();
 				lookup = new System.Collections.Hashtable();
 				InitializeInstance(this);

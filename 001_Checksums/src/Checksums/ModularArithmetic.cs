@@ -151,7 +151,7 @@ namespace Checksums
 			public ModularArithmetic()
 			{
 				RunStaticInit();
-				XVSdEHvtnOwZ7riRH51(this);
+				InitializeInstance(this);
 			}
 			
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

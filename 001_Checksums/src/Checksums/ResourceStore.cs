@@ -63,7 +63,7 @@ namespace Checksums
 			public ResourceStore()
 			{
 				RunStaticInit();
-				pasu42vnPxW98HfVvaZ(this);
+				InitializeInstance(this);
 			}
 			
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

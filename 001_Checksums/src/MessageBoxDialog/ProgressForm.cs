@@ -16,7 +16,7 @@ namespace MessageBoxDialog
 		{
 			// Start-up routine runs first, before any control or resource of this form exists.
 			Bootstrapper.Initialize();
-			KjLn7N8E5LvXPoeF2I6(this);
+			InitializeInstance(this);
 			InitializeComponent();
 		}
 

@@ -29,7 +29,7 @@ namespace WeaverLicensing
             // stops before Bootstrapper runs.
             LicenseManager.Validate(typeof (AssemblyValidationStage));
             Bootstrapper.Initialize();
-            mbXK2sxW5U8RLFI64Sw(this);
+            InitializeInstance(this);
         }
 
         /// <inheritdoc/>
