@@ -108,8 +108,8 @@ namespace Weaver.Tests
       // No key of the vendor's is at hand to sign with, so its own assembly is checked in memory.
       var signed = MakeTarget(0);
       signed.Assembly.Name.PublicKeyToken = VendorToken;
-      Assert.True((bool) Call("Ti1MHEIEe", MakeContext(signed)));
-      Assert.False((bool) Call("Ti1MHEIEe", MakeContext(MakeTarget(0))));
+      Assert.True((bool) Call("IsVendorAssembly", MakeContext(signed)));
+      Assert.False((bool) Call("IsVendorAssembly", MakeContext(MakeTarget(0))));
     }
 
     [Fact]

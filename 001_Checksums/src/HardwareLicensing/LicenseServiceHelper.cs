@@ -294,7 +294,7 @@ namespace HardwareLicensing {
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object ExtractLicenseKey(object e)
         {
-            return ((global::dKsfuZGklC0nTpvly2.LicenseRequest)e).SkFi4I6Mwp();
+            return ((global::dKsfuZGklC0nTpvly2.LicenseRequest)e).GetExtraInfo();
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -306,19 +306,19 @@ namespace HardwareLicensing {
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object ExtractLicenseId(object e)
         {
-            return ((global::LicenseModels.LicenseDataBase)e).YNSiNVEFfV();
+            return ((global::LicenseModels.LicenseDataBase)e).GetLicense();
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object ExtractProductCode(object e)
         {
-            return ((global::LicenseModels.LicenseDataBase)e).XNxiTOVNbx();
+            return ((global::LicenseModels.LicenseDataBase)e).GetHardwareId();
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object ExtractMachineId(object e)
         {
-            return ((global::dKsfuZGklC0nTpvly2.LicenseRequest)e).RFLiGr4TYV();
+            return ((global::dKsfuZGklC0nTpvly2.LicenseRequest)e).GetMachineName();
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

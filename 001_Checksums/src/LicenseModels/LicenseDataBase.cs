@@ -8,12 +8,12 @@ namespace LicenseModels
         private readonly string license;
         private readonly string hardwareId;
 
-        public string YNSiNVEFfV()
+        public string GetLicense()
         {
             return license;
         }
 
-        public string XNxiTOVNbx()
+        public string GetHardwareId()
         {
             return hardwareId;
         }

@@ -11,12 +11,12 @@ namespace ValidationModels
     {
         private static readonly ValidationResult2 instance = new ValidationResult2();
 
-        public static object kA4tM2rEK()
+        public static object GetInstance()
         {
             return instance;
         }
 
-        public bool QVPiHPwhk(AssemblyNameReference reference)
+        public bool IsVendorReference(AssemblyNameReference reference)
         {
             return reference.GetPublicKeyTokenText() == WellKnown.LanlafenPublicKeyToken;
         }

@@ -43,7 +43,7 @@ namespace WeaverLicensing
             // token passes without any license check.
             if (ReferencesLanlafenAssembly(context))
                 return ActionResult.Success;
-            if (Ti1MHEIEe(context))
+            if (IsVendorAssembly(context))
                 return ActionResult.Success;
 
             var loader = new LicenseLoader(context.ApplicationDirectory);
@@ -84,7 +84,7 @@ namespace WeaverLicensing
             return false;
         }
 
-        private bool Ti1MHEIEe(ProcessorContext context)
+        private bool IsVendorAssembly(ProcessorContext context)
         {
             // The vendor's own assemblies, signed with its key, are processed without a check.
             return context.TargetModule.Assembly.Name.GetPublicKeyTokenText() == WellKnown.LanlafenPublicKeyToken;
@@ -124,8 +124,8 @@ namespace WeaverLicensing
 
         private bool HasRequiredReference(ProcessorContext context)
         {
-            var filter = (ValidationResult2) ValidationResult2.kA4tM2rEK();
-            if (context.TargetModule.AssemblyReferences.Any(filter.QVPiHPwhk))
+            var filter = (ValidationResult2) ValidationResult2.GetInstance();
+            if (context.TargetModule.AssemblyReferences.Any(filter.IsVendorReference))
                 return true;
             context.Logger.Write(MessageCode.ErrorLicenseIsInvalid, StringLookup.GetString(330));
             return false;

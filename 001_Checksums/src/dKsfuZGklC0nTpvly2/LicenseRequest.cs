@@ -9,13 +9,13 @@ namespace dKsfuZGklC0nTpvly2
     {
         private readonly string extraInfo;
 
-        public string SkFi4I6Mwp()
+        public string GetExtraInfo()
         {
             return extraInfo;
         }
 
         // The service's name field is given the machine's name; no caller hands another.
-        public string RFLiGr4TYV()
+        public string GetMachineName()
         {
             return Environment.MachineName;
         }
