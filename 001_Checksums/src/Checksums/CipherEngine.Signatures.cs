@@ -23,16 +23,16 @@ namespace Checksums
             /// <summary>
             /// Key size in bytes.
             /// </summary>
-            private int B9VeeqD1J3;
+            private int keySizeBytes;
 
-            private BigNumber cachedStateA; // modulus
-            private BigNumber cachedStateB; // public exponent
-            private BigNumber BTbe3CtkeP; // P
-            private BigNumber cachedStateD; // Q
-            private BigNumber cachedStateE; // DP
-            private BigNumber cachedStateF; // DQ
-            private BigNumber cachedStateG; // InverseQ
-            private BigNumber C2Wexfa24t; // D
+            private BigNumber modulus;
+            private BigNumber publicExponent;
+            private BigNumber p;
+            private BigNumber q;
+            private BigNumber dp;
+            private BigNumber dq;
+            private BigNumber inverseQ;
+            private BigNumber privateExponent;
 
             /// <summary>
             /// DigestInfo prefixes as PadSignature uses them: Sha1DigestInfo is the 18-byte MD
@@ -48,7 +48,7 @@ namespace Checksums
             /// </summary>
             public bool VerifyPkcs1Signature(byte[] hash, byte[] signature, CryptoHelper.HashAlgorithmKind kind)
             {
-                if (signature.Length != B9VeeqD1J3)
+                if (signature.Length != keySizeBytes)
                 {
                     return false;
                 }

@@ -11,93 +11,93 @@ namespace Checksums
         {
             [MethodImpl(MethodImplOptions.NoInlining)] public CipherEngine()
             {
-                B9VeeqD1J3 = 128;
+                keySizeBytes = 128;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             public CipherEngine(int keySize)
             {
-                B9VeeqD1J3 = keySize / 8;
+                keySizeBytes = keySize / 8;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             public override void ImportParameters(RSAParameters parameters)
             {
-                cachedStateA = new BigNumber(parameters.Modulus);
-                B9VeeqD1J3 = parameters.Modulus.Length;
-                cachedStateB = new BigNumber(parameters.Exponent);
-                BTbe3CtkeP = parameters.P != null ? new BigNumber(parameters.P) : null;
-                cachedStateD = parameters.Q != null ? new BigNumber(parameters.Q) : null;
-                cachedStateE = parameters.DP != null ? new BigNumber(parameters.DP) : null;
-                cachedStateF = parameters.DQ != null ? new BigNumber(parameters.DQ) : null;
-                cachedStateG = parameters.InverseQ != null ? new BigNumber(parameters.InverseQ) : null;
-                C2Wexfa24t = parameters.D != null ? new BigNumber(parameters.D) : null;
+                modulus = new BigNumber(parameters.Modulus);
+                keySizeBytes = parameters.Modulus.Length;
+                publicExponent = new BigNumber(parameters.Exponent);
+                p = parameters.P != null ? new BigNumber(parameters.P) : null;
+                q = parameters.Q != null ? new BigNumber(parameters.Q) : null;
+                dp = parameters.DP != null ? new BigNumber(parameters.DP) : null;
+                dq = parameters.DQ != null ? new BigNumber(parameters.DQ) : null;
+                inverseQ = parameters.InverseQ != null ? new BigNumber(parameters.InverseQ) : null;
+                privateExponent = parameters.D != null ? new BigNumber(parameters.D) : null;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             public override RSAParameters ExportParameters(bool includePrivateParameters)
             {
                 RSAParameters parameters = new RSAParameters();
-                parameters.Modulus = (byte[])GetBigNumberValue(cachedStateA);
-                parameters.Exponent = (byte[])GetBigNumberValue(cachedStateB);
+                parameters.Modulus = (byte[])GetBigNumberValue(modulus);
+                parameters.Exponent = (byte[])GetBigNumberValue(publicExponent);
                 if (includePrivateParameters)
                 {
-                    parameters.P = (byte[])GetBigNumberValue(BTbe3CtkeP);
-                    parameters.Q = (byte[])GetBigNumberValue(cachedStateD);
-                    parameters.DP = (byte[])GetBigNumberValue(cachedStateE);
-                    parameters.DQ = (byte[])GetBigNumberValue(cachedStateF);
-                    parameters.InverseQ = (byte[])GetBigNumberValue(cachedStateG);
-                    parameters.D = (byte[])GetBigNumberValue(C2Wexfa24t);
+                    parameters.P = (byte[])GetBigNumberValue(p);
+                    parameters.Q = (byte[])GetBigNumberValue(q);
+                    parameters.DP = (byte[])GetBigNumberValue(dp);
+                    parameters.DQ = (byte[])GetBigNumberValue(dq);
+                    parameters.InverseQ = (byte[])GetBigNumberValue(inverseQ);
+                    parameters.D = (byte[])GetBigNumberValue(privateExponent);
                 }
                 return parameters;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             public byte[] EncryptPublic(byte[] data)
             {
-                if (data.Length != B9VeeqD1J3)
+                if (data.Length != keySizeBytes)
                 {
                     throw new ArgumentException(StringTable.StringLookup.GetString(7178));
                 }
-                if (ReferenceEqual(cachedStateA, null))
+                if (ReferenceEqual(modulus, null))
                 {
                     throw new ArgumentException(StringTable.StringLookup.GetString(7250));
                 }
                 BigNumber value = new BigNumber(data);
-                if (IsGreaterOrEqual(value, cachedStateA))
+                if (IsGreaterOrEqual(value, modulus))
                 {
                     throw new ArgumentException(StringTable.StringLookup.GetString(7276));
                 }
-                value = (BigNumber)ModPowValue(value, cachedStateB, cachedStateA);
+                value = (BigNumber)ModPowValue(value, publicExponent, modulus);
                 byte[] result = (byte[])GetBigNumberValue(value);
-                return PadToLength(result, B9VeeqD1J3);
+                return PadToLength(result, keySizeBytes);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             public byte[] DecryptPrivate(byte[] data)
             {
-                if (data.Length != B9VeeqD1J3)
+                if (data.Length != keySizeBytes)
                 {
                     throw new ArgumentException(StringTable.StringLookup.GetString(7322));
                 }
-                if (ReferenceEqual(C2Wexfa24t, null))
+                if (ReferenceEqual(privateExponent, null))
                 {
                     throw new ArgumentException(StringTable.StringLookup.GetString(7394));
                 }
                 BigNumber value = new BigNumber(data);
-                if (IsGreaterOrEqual(value, cachedStateA))
+                if (IsGreaterOrEqual(value, modulus))
                 {
                     throw new ArgumentException(StringTable.StringLookup.GetString(7436));
                 }
-                value = (BigNumber)ModPowValue(value, C2Wexfa24t, cachedStateA);
+                value = (BigNumber)ModPowValue(value, privateExponent, modulus);
                 byte[] result = (byte[])GetBigNumberValue(value);
-                return PadToLength(result, B9VeeqD1J3);
+                return PadToLength(result, keySizeBytes);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             public bool CheckKeyConsistency()
             {
-                BigNumber product = (BigNumber)MultiplyValues(BTbe3CtkeP, cachedStateD);
-                if (NotEqualValues(product, cachedStateA))
+                BigNumber product = (BigNumber)MultiplyValues(p, q);
+                if (NotEqualValues(product, modulus))
                     return false;
-                BigNumber pMinusOne = (BigNumber)SubtractValues(BTbe3CtkeP, FromInt(1));
-                BigNumber qMinusOne = (BigNumber)SubtractValues(cachedStateD, FromInt(1));
+                BigNumber pMinusOne = (BigNumber)SubtractValues(p, FromInt(1));
+                BigNumber qMinusOne = (BigNumber)SubtractValues(q, FromInt(1));
                 BigNumber phi = (BigNumber)MultiplyValues(pMinusOne, qMinusOne);
-                BigNumber remainder = (BigNumber)ModValue(cachedStateB, phi);
+                BigNumber remainder = (BigNumber)ModValue(publicExponent, phi);
                 if (NotEqualsUInt(remainder, 1u))
                 {
                     return false;
@@ -115,13 +115,13 @@ namespace Checksums
                 }
 
                 dataLength = data.Length;
-                paddingLength = B9VeeqD1J3 - 3 - dataLength;
+                paddingLength = keySizeBytes - 3 - dataLength;
                 if (paddingLength < 8)
                 {
                     throw new ArgumentException(StringTable.StringLookup.GetString(7552));
                 }
 
-                block = new byte[B9VeeqD1J3];
+                block = new byte[keySizeBytes];
 
                 block[0] = 0;
                 block[1] = 2;
@@ -222,17 +222,17 @@ namespace Checksums
                         {
                             throw new ArgumentException(StringTable.StringLookup.GetString(7816));
                         }
-                        paddingLength = B9VeeqD1J3 - 3 - 34;
+                        paddingLength = keySizeBytes - 3 - 34;
                         break;
                     case CryptoHelper.HashAlgorithmKind.Sha1:
                         if (hashLength != 20)
                         {
                             throw new ArgumentException(StringTable.StringLookup.GetString(7884));
                         }
-                        paddingLength = B9VeeqD1J3 - 3 - 35;
+                        paddingLength = keySizeBytes - 3 - 35;
                         break;
                     case CryptoHelper.HashAlgorithmKind.None:
-                        paddingLength = B9VeeqD1J3 - 3 - hashLength;
+                        paddingLength = keySizeBytes - 3 - hashLength;
                         break;
                     default:
                         throw new ArgumentException(StringTable.StringLookup.GetString(7954));
@@ -243,7 +243,7 @@ namespace Checksums
                     throw new ArgumentException(StringTable.StringLookup.GetString(7954));
                 }
 
-                block = new byte[B9VeeqD1J3];
+                block = new byte[keySizeBytes];
 
                 block[0] = 0;
                 block[1] = 1;

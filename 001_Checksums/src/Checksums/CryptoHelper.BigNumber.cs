@@ -98,7 +98,7 @@ namespace Checksums
 			/// <summary>
 			/// Wipes the value.
 			/// </summary>
-			internal void G7Fe2Rgjr7()
+			internal void Wipe()
 			{
 				value = BigInteger.Zero;
 			}
@@ -185,7 +185,7 @@ namespace Checksums
 			/// <summary>
 			/// (left - right) mod modulus, never negative.
 			/// </summary>
-			internal BigNumber UEAepcT9WT(BigNumber left, BigNumber right)
+			internal BigNumber Subtract(BigNumber left, BigNumber right)
 			{
 				BigInteger difference = BigInteger.Remainder(left.value - right.value, modulus);
 				return new BigNumber(difference.Sign < 0 ? difference + modulus : difference);
@@ -194,12 +194,12 @@ namespace Checksums
 
 		private sealed partial class ModularArithmetic
 		{
-			internal static BigNumberSeed xIBeSgDQ08(object left, object right)
+			internal static BigNumberSeed CompareNumbers(object left, object right)
 			{
 				return BigNumber.Compare((BigNumber)left, (BigNumber)right);
 			}
 
-			internal static object PpGeH4Kxg7(object left, uint right)
+			internal static object DivideNumber(object left, uint right)
 			{
 				return new BigNumber(((BigNumber)left).value / right);
 			}
@@ -207,7 +207,7 @@ namespace Checksums
 			/// <summary>
 			/// Index 0 is the quotient, index 1 the remainder.
 			/// </summary>
-			internal static object PWGegfKLOx(object left, object right)
+			internal static object DivRemNumbers(object left, object right)
 			{
 				BigInteger remainder;
 				BigInteger quotient = BigInteger.DivRem(((BigNumber)left).value, ((BigNumber)right).value, out remainder);

@@ -66,7 +66,7 @@ namespace Checksums
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static string QuerySecondarySerial()
         {
-            if (!mkBACRUlpe)
+            if (!cachedString7Loaded)
             {
                 try
                 {
@@ -111,7 +111,7 @@ namespace Checksums
                 catch
                 {
                 }
-                mkBACRUlpe = true;
+                cachedString7Loaded = true;
             }
             if (AreStringsEqual(cachedString7, string.Empty))
             {

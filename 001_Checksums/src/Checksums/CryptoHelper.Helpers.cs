@@ -9,14 +9,9 @@ namespace Checksums
 	internal sealed partial class CryptoHelper
 	{
 		/// <summary>
-		/// Set once QuerySecondarySerial has run, so its query is not repeated.
-		/// </summary>
-		private static bool mkBACRUlpe;
-
-		/// <summary>
 		/// The hardware code ToHexString prints: the report CollectSystemReport builds.
 		/// </summary>
-		private byte[] UrCIffyWrK()
+		private byte[] GetHardwareCode()
 		{
 			return CollectSystemReport();
 		}

@@ -180,7 +180,7 @@ namespace Checksums
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string ToHexString()
         {
-            byte[] bytes = UrCIffyWrK();
+            byte[] bytes = GetHardwareCode();
             string result = "";
             // An empty array gives an empty string. Each byte adds its own formatted text in array
             // order.

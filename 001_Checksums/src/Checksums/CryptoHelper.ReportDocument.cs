@@ -112,7 +112,7 @@ namespace Checksums
                 for (int i = 0; i < sections.Count; i++)
                 {
                     ReportSection section = sections[i];
-                    output.WriteName(section.efFxdY210());
+                    output.WriteName(section.GetName());
                     foreach (string key in section.GetKeys())
                     {
                         string comment = section.GetComment(key);
@@ -144,7 +144,7 @@ namespace Checksums
             /// <summary>
             /// The section's name, which CsvRecordList keys it by.
             /// </summary>
-            internal string efFxdY210()
+            internal string GetName()
             {
                 return name;
             }
@@ -292,14 +292,6 @@ namespace Checksums
             internal ExecutionException(ChunkReader reader, string message)
                 : base(string.Format(CultureInfo.InvariantCulture, "{0} ({1}, {2})", message, reader.chunkIndex, reader.chunkLength))
             {
-            }
-        }
-
-        internal partial class BufferedTextWriter
-        {
-            private CsvWriterState NxM340dwot
-            {
-                get { return state; }
             }
         }
 

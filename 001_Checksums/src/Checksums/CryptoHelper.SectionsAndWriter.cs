@@ -100,7 +100,7 @@ namespace Checksums
 
             internal static bool ContainsItem(object map, object item) => ((DictionaryStub)map).Contains(item);
 
-            internal static object GetRecordKey(object section) => ((ReportSection)section).efFxdY210();
+            internal static object GetRecordKey(object section) => ((ReportSection)section).GetName();
 
             internal static void AddEntry(object map, object key, object value) => ((DictionaryStub)map).Add(key, value);
 

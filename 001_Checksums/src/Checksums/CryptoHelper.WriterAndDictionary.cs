@@ -12,7 +12,7 @@ namespace Checksums {
 				// Only the RecordClosed state lets writing finish. The Initial state or an open
 				// record throws.
 				EnsureNotDisposed();
-				switch (NxM340dwot) {
+				switch (State) {
 				case CryptoHelper.CsvWriterState.Initial:
 				case CryptoHelper.CsvWriterState.RecordOpen:
 					throw new InvalidOperationException(StringTable.StringLookup.GetString(9390));
@@ -24,7 +24,7 @@ namespace Checksums {
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			private void EnsureNotDisposed() {
-				if (NxM340dwot == CryptoHelper.CsvWriterState.Disposed)
+				if (State == CryptoHelper.CsvWriterState.Disposed)
 					throw new InvalidOperationException(StringTable.StringLookup.GetString(9496));
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]

@@ -157,7 +157,7 @@ namespace Checksums
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			internal static void InvokeCleanup(object value)
 			{
-				((BigNumber)value).G7Fe2Rgjr7();
+				((BigNumber)value).Wipe();
 			}
 			
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -169,7 +169,7 @@ namespace Checksums
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			internal static BigNumberSeed CreateDivisionResult(object left, object right)
 			{
-				return xIBeSgDQ08(left, right);
+				return CompareNumbers(left, right);
 			}
 			
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -181,7 +181,7 @@ namespace Checksums
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			internal static object CombineWithUInt(object left, uint right)
 			{
-				return PpGeH4Kxg7(left, right);
+				return DivideNumber(left, right);
 			}
 			
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -229,13 +229,13 @@ namespace Checksums
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			internal static object ApplyReduction(object context, object left, object right)
 			{
-				return ((ReductionContext)context).UEAepcT9WT((BigNumber)left, (BigNumber)right);
+				return ((ReductionContext)context).Subtract((BigNumber)left, (BigNumber)right);
 			}
 			
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			internal static object SplitArray(object left, object right)
 			{
-				return PWGegfKLOx(left, right);
+				return DivRemNumbers(left, right);
 			}
 			
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
