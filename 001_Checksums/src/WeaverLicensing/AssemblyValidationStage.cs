@@ -124,7 +124,7 @@ namespace WeaverLicensing
 
         private bool HasRequiredReference(ProcessorContext context)
         {
-            var filter = (ValidationResult2) ValidationResult2.GetInstance();
+            var filter = (VendorReferenceFilter) VendorReferenceFilter.GetInstance();
             if (context.TargetModule.AssemblyReferences.Any(filter.IsVendorReference))
                 return true;
             context.Logger.Write(MessageCode.ErrorLicenseIsInvalid, StringLookup.GetString(330));

@@ -7,9 +7,9 @@ namespace ValidationModels
     /// The filter that the stage runs over the target's references when the license asks for a
     /// required reference: one to an assembly signed with the vendor's key.
     /// </summary>
-    internal sealed class ValidationResult2
+    internal sealed class VendorReferenceFilter
     {
-        private static readonly ValidationResult2 instance = new ValidationResult2();
+        private static readonly VendorReferenceFilter instance = new VendorReferenceFilter();
 
         public static object GetInstance()
         {
