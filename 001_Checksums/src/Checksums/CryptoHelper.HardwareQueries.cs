@@ -11,7 +11,7 @@ namespace Checksums
         {
             // The flag is set even when every lookup fails, so the management query runs at most
             // once per process. An empty result is cached and never retried.
-            if (!cachedString6Loaded)
+            if (!primarySerialLoaded)
             {
                 string str = string.Empty;
                 try
@@ -53,20 +53,20 @@ namespace Checksums
                 catch
                 {
                 }
-                cachedString6 = str;
-                cachedString6Loaded = true;
+                primarySerial = str;
+                primarySerialLoaded = true;
             }
-            if (AreStringsEqual(cachedString6, string.Empty))
+            if (AreStringsEqual(primarySerial, string.Empty))
             {
-                cachedString6 = "";
+                primarySerial = "";
             }
-            return (string) cachedString6;
+            return (string) primarySerial;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static string QuerySecondarySerial()
         {
-            if (!cachedString7Loaded)
+            if (!secondarySerialLoaded)
             {
                 try
                 {
@@ -104,26 +104,26 @@ namespace Checksums
                             }
                         }
                     }
-                    // Reached only if the whole query succeeds. If it throws, cachedString7 keeps
+                    // Reached only if the whole query succeeds. If it throws, secondarySerial keeps
                     // its earlier value, and the flag below still stops any retry.
-                    cachedString7 = str;
+                    secondarySerial = str;
                 }
                 catch
                 {
                 }
-                cachedString7Loaded = true;
+                secondarySerialLoaded = true;
             }
-            if (AreStringsEqual(cachedString7, string.Empty))
+            if (AreStringsEqual(secondarySerial, string.Empty))
             {
-                cachedString7 = "";
+                secondarySerial = "";
             }
-            return (string) cachedString7;
+            return (string) secondarySerial;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static string QueryDriveName()
         {
-            if (!cachedString8Loaded)
+            if (!driveNameLoaded)
             {
                 try
                 {
@@ -166,43 +166,43 @@ namespace Checksums
                             }
                         }
                     }
-                    // If the query throws, cachedString8 keeps its earlier value, and the flag
+                    // If the query throws, driveName keeps its earlier value, and the flag
                     // below still stops any retry.
-                    cachedString8 = str;
+                    driveName = str;
                 }
                 catch
                 {
                 }
-                cachedString8Loaded = true;
+                driveNameLoaded = true;
             }
-            if (AreStringsEqual(cachedString8, string.Empty))
+            if (AreStringsEqual(driveName, string.Empty))
             {
-                cachedString8 = "";
+                driveName = "";
             }
-            return (string) cachedString8;
+            return (string) driveName;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static string ComposeCompositeKey()
         {
-            if (!cachedString9Loaded)
+            if (!compositeKeyLoaded)
             {
                 try
                 {
                     // The order and the separator fix the text, so the same machine always yields
-                    // the same key. A throw leaves cachedString9 unchanged and is not retried.
-                    cachedString9 = ConcatThreeStrings(FetchPrimaryValue(), StringTable.StringLookup.GetString(5448), FetchSecondaryValue());
+                    // the same key. A throw leaves compositeKey unchanged and is not retried.
+                    compositeKey = ConcatThreeStrings(FetchPrimaryValue(), StringTable.StringLookup.GetString(5448), FetchSecondaryValue());
                 }
                 catch
                 {
                 }
-                cachedString9Loaded = true;
+                compositeKeyLoaded = true;
             }
-            if (AreStringsEqual(cachedString9, string.Empty))
+            if (AreStringsEqual(compositeKey, string.Empty))
             {
-                cachedString9 = "";
+                compositeKey = "";
             }
-            return (string) cachedString9;
+            return (string) compositeKey;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -240,12 +240,12 @@ namespace Checksums
         {
             // The flag is set only after the fetch returns. If FetchQuaternaryValue throws, the
             // exception reaches the caller and the next call fetches again.
-            if (!cachedString11Loaded)
+            if (!cachedValueLoaded)
             {
-                cachedString11 = FetchQuaternaryValue();
-                cachedString11Loaded = true;
+                cachedValue = FetchQuaternaryValue();
+                cachedValueLoaded = true;
             }
-            return (string) cachedString11;
+            return (string) cachedValue;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -55,29 +55,29 @@ namespace Checksums
 
 		private static bool boardSerialCacheSet;
 
-		private static object cachedString6;
+		private static object primarySerial;
 
-		private static bool cachedString6Loaded;
+		private static bool primarySerialLoaded;
 
-		private static object cachedString7;
+		private static object secondarySerial;
 
-		private static bool cachedString7Loaded;
+		private static bool secondarySerialLoaded;
 
-		private static object cachedString8;
+		private static object driveName;
 
-		private static bool cachedString8Loaded;
+		private static bool driveNameLoaded;
 
-		private static object cachedString9;
+		private static object compositeKey;
 
-		private static bool cachedString9Loaded;
+		private static bool compositeKeyLoaded;
 
 		private static object buildKey;
 
 		private static bool buildKeyLoaded;
 
-		private static object cachedString11;
+		private static object cachedValue;
 
-		private static bool cachedString11Loaded;
+		private static bool cachedValueLoaded;
 
 		private static object cachedLabel;
 
