@@ -96,7 +96,7 @@ namespace Checksums
                 return SegmentsEqual(block, index, hash, 0, remaining);
             }
 
-            public byte[] BuildDigestBlock(byte[] data, HashAlgorithm hashAlgorithm)
+            public byte[] SignData(byte[] data, HashAlgorithm hashAlgorithm)
             {
                 CryptoHelper.HashAlgorithmKind kind = GetHashKind(hashAlgorithm);
                 return PadSignature(hashAlgorithm.ComputeHash(data), kind);

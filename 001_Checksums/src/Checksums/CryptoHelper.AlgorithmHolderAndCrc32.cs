@@ -35,17 +35,17 @@ internal sealed partial class CryptoHelper
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static byte [] ComputeHashBytes(object engine
+        internal static byte [] SignBytes(object engine
           , object data)
         {
             try  {
                 // Any failure, including an unresolved algorithm name, yields an empty array
                 // rather than an exception.
-                return ((byte[])ComputeHash2(engine, data, CreateHashAlgorithm(StringTable.StringLookup.GetString(8460))));
+                return ((byte[])SignData(engine, data, CreateHashAlgorithm(StringTable.StringLookup.GetString(8460))));
             }
             catch {
                 // A zero-length result means failure; callers should check the length before using
-                // it as a digest.
+                // it as a signature.
                 return new byte[0];
             }
         }
@@ -101,7 +101,7 @@ internal sealed partial class CryptoHelper
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object ReadBytes2(object reader
+        internal static object ReadBytes(object reader
           , int count)
         {
             // Near the end of the stream this returns fewer than count bytes, or none.
@@ -125,7 +125,7 @@ internal sealed partial class CryptoHelper
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object ReadLine2(object reader)
+        internal static object ReadLine(object reader)
         {
             // Returns null at the end of input.
             return ((System.IO.TextReader)reader).ReadLine();
@@ -188,13 +188,13 @@ internal sealed partial class CryptoHelper
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object ToCharArray2(object text)
+        internal static object ToCharArray(object text)
         {
             return ((string)text).ToCharArray();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object Substring2(object text
+        internal static object Substring(object text
           , int start, int length)
         {
             // Throws ArgumentOutOfRangeException when start plus length runs past the end of the
@@ -254,10 +254,10 @@ internal sealed partial class CryptoHelper
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object ComputeHash2(object engine
+        internal static object SignData(object engine
           , object data, object algorithm)
         {
-            return ((CipherEngine)engine).BuildDigestBlock((byte[])data, (System.Security.Cryptography.HashAlgorithm)algorithm);
+            return ((CipherEngine)engine).SignData((byte[])data, (System.Security.Cryptography.HashAlgorithm)algorithm);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -81,7 +81,7 @@ namespace Checksums
                 ((Stream)stream).Position = position;
             }
 
-            internal static int ReadBytes3(object stream, object buffer, int offset, int count)
+            internal static int ReadStream(object stream, object buffer, int offset, int count)
             {
                 return ((Stream)stream).Read((byte[])buffer, offset, count);
             }

@@ -30,7 +30,7 @@ namespace Checksums {
                 FileStream file = new FileStream(path, FileMode.Open, FileAccess.Read);
                 SetStreamPosition(file, 0L);
                 byte[] content = new byte[GetStreamLength(file)];
-                ReadBytes3(file, content, 0, content.Length);
+                ReadStream(file, content, 0, content.Length);
                 CloseStream(file);
                 byte[] data = content;
                 MemoryStream input = new MemoryStream();
@@ -165,7 +165,7 @@ namespace Checksums {
                     FileStream file = new FileStream(path, FileMode.Open, FileAccess.Read);
                     SetStreamPosition(file, 0L);
                     content = new byte[GetStreamLength(file)];
-                    ReadBytes3(file, content, 0, content.Length);
+                    ReadStream(file, content, 0, content.Length);
                     CloseStream(file);
                     ProcessBytes(content, compressed, owner);
                 } catch {
@@ -195,7 +195,7 @@ namespace Checksums {
                 FileStream file = new FileStream(path, FileMode.Open, FileAccess.Read);
                 SetStreamPosition(file, 0L);
                 byte[] content = new byte[GetStreamLength(file)];
-                ReadBytes3(file, content, 0, content.Length);
+                ReadStream(file, content, 0, content.Length);
                 CloseStream(file);
 
                 return CreateReader(content);

@@ -305,7 +305,7 @@ namespace Checksums
 
 		internal static void InvokeWithArgument(object sections, object section)
 		{
-			((CsvRecordList)sections).Add2((ReportSection)section);
+			((CsvRecordList)sections).Add((ReportSection)section);
 		}
 
 		internal static void InvokeThreeStringMethod(object section, object key, object value, object comment)

@@ -96,7 +96,7 @@ namespace Checksums
                         if (section == null)
                         {
                             section = new ReportSection(reader.Name);
-                            sections.Add2(section);
+                            sections.Add(section);
                         }
                     }
                     else if (reader.Kind == CsvFieldSet.Key && section != null)

@@ -54,7 +54,7 @@ namespace Checksums
 
             public bool IsSynchronized => GetIsSynchronized(items);
 
-            public void Add2(ReportSection section)
+            public void Add(ReportSection section)
             {
                 // The duplicate test runs before insertion, so a rejected section leaves the list
                 // unchanged.
@@ -110,7 +110,7 @@ namespace Checksums
 
             internal static void CopyCollection(object collection, object array, int index) => ((ICollection)collection).CopyTo((Array)array, index);
 
-            internal static object GetEntryEnumerator(object map) => ((DictionaryStub)map).GetEnumerator2();
+            internal static object GetEntryEnumerator(object map) => ((DictionaryStub)map).GetEnumerator();
 
             internal static void FlushOutput() => App.Startup.Bootstrapper.Initialize();
         }

@@ -266,11 +266,11 @@ namespace Checksums {
 				CopyLookupTo(lookup, array, index);
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			public void CopyTo2(DictionaryEntry[] array, int index) {
+			public void CopyTo(DictionaryEntry[] array, int index) {
 				CopyLookupTo(lookup, array, index);
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			public void Insert2(int index, object key, object value) {
+			public void Insert(int index, object key, object value) {
 				if (index > Count)
 					throw new ArgumentOutOfRangeException(StringTable.StringLookup.GetString(9572));
 				// index equal to Count appends. The key goes into the hash table before the list
@@ -288,7 +288,7 @@ namespace Checksums {
 					RemoveEntryAt(entries, index);
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			public void RemoveAt2(int index) {
+			public void RemoveAt(int index) {
 				if (index >= Count)
 					throw new ArgumentOutOfRangeException(StringTable.StringLookup.GetString(9586));
 				RemoveLookup(lookup,
@@ -296,7 +296,7 @@ namespace Checksums {
 				RemoveEntryAt(entries, index);
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			public System.Collections.IEnumerator GetEnumerator2() {
+			public System.Collections.IEnumerator GetEnumerator() {
 				// Enumerates the entry list, so items come out in insertion order.
 				return
 					new CryptoHelper.ArrayListDictionaryEnumerator((ArrayList)entries);
