@@ -189,7 +189,7 @@ namespace Checksums
             /// <summary>
             /// The gcd, as part 002's CustomRsa checks the exponent against (P-1)(Q-1).
             /// </summary>
-            internal static object ModValue(object left, object right)
+            internal static object GcdValue(object left, object right)
             {
                 return ((BigNumber)left).Gcd((BigNumber)right);
             }

@@ -97,8 +97,8 @@ namespace Checksums
                 BigNumber pMinusOne = (BigNumber)SubtractValues(p, FromInt(1));
                 BigNumber qMinusOne = (BigNumber)SubtractValues(q, FromInt(1));
                 BigNumber phi = (BigNumber)MultiplyValues(pMinusOne, qMinusOne);
-                BigNumber remainder = (BigNumber)ModValue(publicExponent, phi);
-                if (NotEqualsUInt(remainder, 1u))
+                BigNumber gcd = (BigNumber)GcdValue(publicExponent, phi);
+                if (NotEqualsUInt(gcd, 1u))
                 {
                     return false;
                 }

@@ -122,12 +122,12 @@ namespace Checksums
 					// quotient from two divisions back, which is quotients[0].
 					if (step > 1)
 					{
-						BigNumber next = (BigNumber)ApplyReduction(context, coefficients[0], Multiply(coefficients[1], quotients[0]));
+						BigNumber next = (BigNumber)SubtractModulo(context, coefficients[0], Multiply(coefficients[1], quotients[0]));
 						coefficients[0] = coefficients[1];
 						coefficients[1] = next;
 					}
 					// Index 0 of the result is the quotient and index 1 is the remainder.
-					BigNumber[] division = (BigNumber[])SplitArray(dividend, divisor);
+					BigNumber[] division = (BigNumber[])DivideWithRemainder(dividend, divisor);
 					quotients[0] = quotients[1];
 					quotients[1] = division[0];
 					remainders[0] = remainders[1];
@@ -144,7 +144,7 @@ namespace Checksums
 				}
 				// The loop ends before its last lagged update, so that update is applied here; after a
 				// single division the value is 1, which is its own inverse.
-				return step == 1 ? coefficients[1] : (BigNumber)ApplyReduction(context, coefficients[0], Multiply(coefficients[1], quotients[0]));
+				return step == 1 ? coefficients[1] : (BigNumber)SubtractModulo(context, coefficients[0], Multiply(coefficients[1], quotients[0]));
 			}
 			
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -155,7 +155,7 @@ namespace Checksums
 			}
 			
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			internal static void InvokeCleanup(object value)
+			internal static void WipeValue(object value)
 			{
 				((BigNumber)value).Wipe();
 			}
@@ -167,7 +167,7 @@ namespace Checksums
 			}
 			
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			internal static BigNumberSeed CreateDivisionResult(object left, object right)
+			internal static BigNumberSeed CompareValues(object left, object right)
 			{
 				return CompareNumbers(left, right);
 			}
@@ -179,7 +179,7 @@ namespace Checksums
 			}
 			
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			internal static object CombineWithUInt(object left, uint right)
+			internal static object DivideByUInt(object left, uint right)
 			{
 				return DivideNumber(left, right);
 			}
@@ -227,13 +227,13 @@ namespace Checksums
 			}
 			
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			internal static object ApplyReduction(object context, object left, object right)
+			internal static object SubtractModulo(object context, object left, object right)
 			{
 				return ((ReductionContext)context).Subtract((BigNumber)left, (BigNumber)right);
 			}
 			
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			internal static object SplitArray(object left, object right)
+			internal static object DivideWithRemainder(object left, object right)
 			{
 				return DivRemNumbers(left, right);
 			}
