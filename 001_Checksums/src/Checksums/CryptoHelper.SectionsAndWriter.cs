@@ -84,7 +84,7 @@ namespace Checksums
 
             public CsvRecordList()
             {
-                FlushOutput();
+                RunBootstrapper();
                 items = new DictionaryStub();
             }
 
@@ -112,7 +112,7 @@ namespace Checksums
 
             internal static object GetEntryEnumerator(object map) => ((DictionaryStub)map).GetEnumerator();
 
-            internal static void FlushOutput() => App.Startup.Bootstrapper.Initialize();
+            internal static void RunBootstrapper() => App.Startup.Bootstrapper.Initialize();
         }
 
         internal partial class BufferedTextWriter : IDisposable
@@ -169,7 +169,7 @@ namespace Checksums
 
             public BufferedTextWriter(TextWriter writer)
             {
-                InvokeCleanup();
+                RunBootstrapper();
                 // These defaults apply until the Delimiter and KeyValueSeparator setters replace
                 // them.
                 delimiter = ';';

@@ -81,7 +81,7 @@ namespace Checksums {
 				return false;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			internal static void InvokeCleanup() {
+			internal static void RunBootstrapper() {
 				App.Startup.Bootstrapper.Initialize();
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]

@@ -406,7 +406,7 @@ namespace LicenseModels
         public LicenseRecord(string license, global::System.DateTime latestVersionExpiryDate, string version, string hardwareId) : base(license, hardwareId)
         {
             ValidateLicenseType(GetTypeFromHandle(typeof(LicenseRecord).TypeHandle));
-            InitializeLicensing();
+            RunBootstrapper();
             this.SetExpiryDate(latestVersionExpiryDate);
             this.Version=version;
         }
@@ -452,7 +452,7 @@ namespace LicenseModels
         }
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void InitializeLicensing()
+        internal static void RunBootstrapper()
         {
             global::App.Startup.Bootstrapper.Initialize();
         }

@@ -413,7 +413,7 @@ namespace LicenseGate
                 // LicenseManager.Validate runs the LicenseProvider declared on this class and
                 // throws LicenseException when it refuses, before any other setup.
                 ValidateLicenseType(GetTypeOf(typeof(LicenseLoader).TypeHandle));
-                RunCleanup();
+                RunBootstrapper();
                 InitializeInstance(this);
                 stampFilePath = CombinePaths(GetTempPath(), StringLookup.GetString(2018));
                 Version = GetVersionText();
@@ -698,7 +698,7 @@ namespace LicenseGate
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            internal static void RunCleanup()
+            internal static void RunBootstrapper()
             {
                 Bootstrapper.Initialize();
             }

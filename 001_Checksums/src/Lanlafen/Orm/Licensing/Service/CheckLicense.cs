@@ -19,13 +19,13 @@ namespace Lanlafen.Orm.Licensing.Service {
         
         public CheckLicenseRequest() {
             ValidateRequestLicense(ResolveRequestType(typeof(CheckLicenseRequest).TypeHandle));
-            RunRequestCheck();
+            RunBootstrapper();
             PrepareInstance(this);
         }
         
         public CheckLicenseRequest(CheckLicenseRequestBody Body) {
             ValidateRequestLicense(ResolveRequestType(typeof(CheckLicenseRequest).TypeHandle));
-            RunRequestCheck();
+            RunBootstrapper();
             PrepareInstance(this);
             this.Body = Body;
         }
@@ -38,7 +38,7 @@ namespace Lanlafen.Orm.Licensing.Service {
             LicenseManager.Validate(type);
         }
         
-        internal static void RunRequestCheck() {
+        internal static void RunBootstrapper() {
             global::App.Startup.Bootstrapper.Initialize();
         }
     }
@@ -55,13 +55,13 @@ namespace Lanlafen.Orm.Licensing.Service {
         
         public CheckLicenseResponse() {
             ValidateResponseLicense(ResolveResponseType(typeof(CheckLicenseResponse).TypeHandle));
-            RunResponseCheck();
+            RunBootstrapper();
             PrepareInstance(this);
         }
         
         public CheckLicenseResponse(CheckLicenseResponseBody Body) {
             ValidateResponseLicense(ResolveResponseType(typeof(CheckLicenseResponse).TypeHandle));
-            RunResponseCheck();
+            RunBootstrapper();
             PrepareInstance(this);
             this.Body = Body;
         }
@@ -74,7 +74,7 @@ namespace Lanlafen.Orm.Licensing.Service {
             LicenseManager.Validate(type);
         }
         
-        internal static void RunResponseCheck() {
+        internal static void RunBootstrapper() {
             global::App.Startup.Bootstrapper.Initialize();
         }
     }
@@ -100,13 +100,13 @@ namespace Lanlafen.Orm.Licensing.Service {
         
         public CheckLicenseRequestBody() {
             ValidateBodyLicense(ResolveBodyType(typeof(CheckLicenseRequestBody).TypeHandle));
-            RunBodyCheck();
+            RunBootstrapper();
             PrepareInstance(this);
         }
         
         public CheckLicenseRequestBody(string license, System.DateTime licenseExpiryDate, string version, string hardwareId) {
             ValidateBodyLicense(ResolveBodyType(typeof(CheckLicenseRequestBody).TypeHandle));
-            RunBodyCheck();
+            RunBootstrapper();
             PrepareInstance(this);
             this.license = license;
             this.licenseExpiryDate = licenseExpiryDate;
@@ -122,7 +122,7 @@ namespace Lanlafen.Orm.Licensing.Service {
             LicenseManager.Validate(type);
         }
         
-        internal static void RunBodyCheck() {
+        internal static void RunBootstrapper() {
             global::App.Startup.Bootstrapper.Initialize();
         }
     }
@@ -139,13 +139,13 @@ namespace Lanlafen.Orm.Licensing.Service {
         
         public CheckLicenseResponseBody() {
             ValidateResponseBodyLicense(ResolveResponseBodyType(typeof(CheckLicenseResponseBody).TypeHandle));
-            RunResponseBodyCheck();
+            RunBootstrapper();
             PrepareInstance(this);
         }
         
         public CheckLicenseResponseBody(ValidationResult CheckLicenseResult) {
             ValidateResponseBodyLicense(ResolveResponseBodyType(typeof(CheckLicenseResponseBody).TypeHandle));
-            RunResponseBodyCheck();
+            RunBootstrapper();
             PrepareInstance(this);
             this.CheckLicenseResult = CheckLicenseResult;
         }
@@ -158,7 +158,7 @@ namespace Lanlafen.Orm.Licensing.Service {
             LicenseManager.Validate(type);
         }
         
-        internal static void RunResponseBodyCheck() {
+        internal static void RunBootstrapper() {
             global::App.Startup.Bootstrapper.Initialize();
         }
     }

@@ -17,13 +17,13 @@ namespace Lanlafen.Orm.Licensing.Service {
         
         public GetHardwareLicenseExtendedResponseBody() {
             ValidateLicenseType(ResolveTypeHandle(typeof(GetHardwareLicenseExtendedResponseBody).TypeHandle));
-            RunHiddenCheck();
+            RunBootstrapper();
             PrepareInstance(this);
         }
         
         public GetHardwareLicenseExtendedResponseBody(HardwareLicenseInfo GetHardwareLicenseExtendedResult) {
             ValidateLicenseType(ResolveTypeHandle(typeof(GetHardwareLicenseExtendedResponseBody).TypeHandle));
-            RunHiddenCheck();
+            RunBootstrapper();
             PrepareInstance(this);
             this.GetHardwareLicenseExtendedResult = GetHardwareLicenseExtendedResult;
         }
@@ -36,7 +36,7 @@ namespace Lanlafen.Orm.Licensing.Service {
             LicenseManager.Validate(type);
         }
         
-        internal static void RunHiddenCheck() {
+        internal static void RunBootstrapper() {
             global::App.Startup.Bootstrapper.Initialize();
         }
     }
