@@ -127,9 +127,9 @@ namespace Checksums
             {
                 try
                 {
-                    // A non-empty value from ReadResourceText takes precedence and is stored as
+                    // A non-empty value from ReadAdapterAddress takes precedence and is stored as
                     // is, without uppercasing. The management query runs only when it is empty.
-                    string str = (string) ReadResourceText();
+                    string str = (string) ReadAdapterAddress();
                     if (GetStringLength(str) == 0)
                     {
                         str = string.Empty;

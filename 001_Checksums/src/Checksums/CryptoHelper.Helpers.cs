@@ -104,7 +104,7 @@ namespace Checksums
 			return GetFirstWmiValue();
 		}
 
-		internal static object ReadResourceText()
+		internal static object ReadAdapterAddress()
 		{
 			return ResourceStore.GetAdapterAddress();
 		}
@@ -265,20 +265,20 @@ namespace Checksums
 		/// </summary>
 		internal static object ConvertBytesToText(object bytes)
 		{
-			return CompressAndEncode(bytes);
+			return EncryptToText(bytes);
 		}
 
-		internal static object ResolveObject(object bytes)
+		internal static object BytesToText(object bytes)
 		{
 			return BytesToString(bytes);
 		}
 
-		internal static object ProcessMemoryStream(object helper, object stream, bool useSecondaryKey)
+		internal static object DecryptMemoryStream(object helper, object stream, bool useSecondaryKey)
 		{
 			return ((CryptoHelper)helper).CipherStreamToBytes((MemoryStream)stream, useSecondaryKey);
 		}
 
-		internal static object ReverseMemoryStream(object helper, object stream, bool useSecondaryKey)
+		internal static object EncryptMemoryStream(object helper, object stream, bool useSecondaryKey)
 		{
 			return ((CryptoHelper)helper).EncryptStream((MemoryStream)stream, useSecondaryKey);
 		}
@@ -286,34 +286,34 @@ namespace Checksums
 		/// <summary>
 		/// The hardware inventory SaveReportToFile writes.
 		/// </summary>
-		internal static object GetSharedInstance()
+		internal static object GetInventoryReport()
 		{
 			return BuildInventoryReport();
 		}
 
-		internal static object ResolveAlias(object document)
+		internal static object SaveToBytes(object document)
 		{
 			MemoryStream stream = new MemoryStream();
-			InvokeWithWriter(document, new StreamWriter(stream));
+			SaveDocument(document, new StreamWriter(stream));
 			return stream.ToArray();
 		}
 
-		internal static object InvokeParameterlessMethod(object document)
+		internal static object GetSections(object document)
 		{
 			return ((ReportDocument)document).Sections;
 		}
 
-		internal static void InvokeWithArgument(object sections, object section)
+		internal static void AddSection(object sections, object section)
 		{
 			((CsvRecordList)sections).Add((ReportSection)section);
 		}
 
-		internal static void InvokeThreeStringMethod(object section, object key, object value, object comment)
+		internal static void SetSectionValue(object section, object key, object value, object comment)
 		{
 			((ReportSection)section).SetValue((string)key, (string)value, (string)comment);
 		}
 
-		internal static void InvokeWithWriter(object document, object writer)
+		internal static void SaveDocument(object document, object writer)
 		{
 			((ReportDocument)document).Save((TextWriter)writer);
 		}

@@ -71,31 +71,31 @@ namespace Checksums
                     ReportSection hdw = new ReportSection(StringTable.StringLookup.GetString(5814));
                     if (wmi_HD[StringTable.StringLookup.GetString(5826)] != null)
                     {
-                        InvokeThreeStringMethod(hdw, StringTable.StringLookup.GetString(5854), wmi_HD[StringTable.StringLookup.GetString(5882)].ToString(), "");
+                        SetSectionValue(hdw, StringTable.StringLookup.GetString(5854), wmi_HD[StringTable.StringLookup.GetString(5882)].ToString(), "");
                     }
                     else
                     {
                         // A missing property is still recorded with an empty value, so each
                         // section always has the same entries.
-                        InvokeThreeStringMethod(hdw, StringTable.StringLookup.GetString(5910), "", "");
+                        SetSectionValue(hdw, StringTable.StringLookup.GetString(5910), "", "");
                     }
                     if (wmi_HD[StringTable.StringLookup.GetString(5938)] != null)
                     {
-                        InvokeThreeStringMethod(hdw, StringTable.StringLookup.GetString(5956), wmi_HD[StringTable.StringLookup.GetString(5974)].ToString(), "");
+                        SetSectionValue(hdw, StringTable.StringLookup.GetString(5956), wmi_HD[StringTable.StringLookup.GetString(5974)].ToString(), "");
                     }
                     else
                     {
-                        InvokeThreeStringMethod(hdw, StringTable.StringLookup.GetString(5992), "", "");
+                        SetSectionValue(hdw, StringTable.StringLookup.GetString(5992), "", "");
                     }
                     if (wmi_HD[StringTable.StringLookup.GetString(6010)] != null)
                     {
-                        InvokeThreeStringMethod(hdw, StringTable.StringLookup.GetString(6048), wmi_HD[StringTable.StringLookup.GetString(6086)].ToString(), "");
+                        SetSectionValue(hdw, StringTable.StringLookup.GetString(6048), wmi_HD[StringTable.StringLookup.GetString(6086)].ToString(), "");
                     }
                     else
                     {
-                        InvokeThreeStringMethod(hdw, StringTable.StringLookup.GetString(6124), "", "");
+                        SetSectionValue(hdw, StringTable.StringLookup.GetString(6124), "", "");
                     }
-                    InvokeWithArgument(InvokeParameterlessMethod(checkhwid), hdw);
+                    AddSection(GetSections(checkhwid), hdw);
                     // Only the first instance of this class is reported.
                     break;
                 }
@@ -115,13 +115,13 @@ namespace Checksums
                     ReportSection wmihd = new ReportSection(StringTable.StringLookup.GetString(6196));
                     if (wmi_HD[StringTable.StringLookup.GetString(6210)] != null)
                     {
-                        InvokeThreeStringMethod(wmihd, StringTable.StringLookup.GetString(6238), wmi_HD[StringTable.StringLookup.GetString(6266)].ToString(), "");
+                        SetSectionValue(wmihd, StringTable.StringLookup.GetString(6238), wmi_HD[StringTable.StringLookup.GetString(6266)].ToString(), "");
                     }
                     else
                     {
-                        InvokeThreeStringMethod(wmihd, StringTable.StringLookup.GetString(6294), "", "");
+                        SetSectionValue(wmihd, StringTable.StringLookup.GetString(6294), "", "");
                     }
-                    InvokeWithArgument(InvokeParameterlessMethod(checkhwid), wmihd);
+                    AddSection(GetSections(checkhwid), wmihd);
                     break;
                 }
             }
@@ -140,31 +140,31 @@ namespace Checksums
 
                     if (o[StringTable.StringLookup.GetString(6378)] != null)
                     {
-                        InvokeThreeStringMethod(desckhd, StringTable.StringLookup.GetString(6406), o[StringTable.StringLookup.GetString(6434)].ToString(), "");
+                        SetSectionValue(desckhd, StringTable.StringLookup.GetString(6406), o[StringTable.StringLookup.GetString(6434)].ToString(), "");
                     }
                     else
                     {
-                        InvokeThreeStringMethod(desckhd, StringTable.StringLookup.GetString(6462), "", "");
+                        SetSectionValue(desckhd, StringTable.StringLookup.GetString(6462), "", "");
                     }
 
                     if (o[StringTable.StringLookup.GetString(6490)] != null)
                     {
-                        InvokeThreeStringMethod(desckhd, StringTable.StringLookup.GetString(6502), o[StringTable.StringLookup.GetString(6514)].ToString(), "");
+                        SetSectionValue(desckhd, StringTable.StringLookup.GetString(6502), o[StringTable.StringLookup.GetString(6514)].ToString(), "");
                     }
                     else
                     {
-                        InvokeThreeStringMethod(desckhd, StringTable.StringLookup.GetString(6526), "", "");
+                        SetSectionValue(desckhd, StringTable.StringLookup.GetString(6526), "", "");
                     }
 
                     if (o[StringTable.StringLookup.GetString(6538)] != null)
                     {
-                        InvokeThreeStringMethod(desckhd, StringTable.StringLookup.GetString(6564), o[StringTable.StringLookup.GetString(6590)].ToString(), "");
+                        SetSectionValue(desckhd, StringTable.StringLookup.GetString(6564), o[StringTable.StringLookup.GetString(6590)].ToString(), "");
                     }
                     else
                     {
-                        InvokeThreeStringMethod(desckhd, StringTable.StringLookup.GetString(6616), "", "");
+                        SetSectionValue(desckhd, StringTable.StringLookup.GetString(6616), "", "");
                     }
-                    InvokeWithArgument(InvokeParameterlessMethod(checkhwid), desckhd);
+                    AddSection(GetSections(checkhwid), desckhd);
                     break;
                 }
                 
@@ -232,7 +232,7 @@ namespace Checksums
 
             // The result must hold at least four bytes, because the date fields are read from
             // indices 0 to 3.
-            bytes = (byte[])ProcessMemoryStream(myAes, ms, true);
+            bytes = (byte[])DecryptMemoryStream(myAes, ms, true);
 
             // The year is the text of byte 0 followed by the text of byte 1, which reverses the
             // split in PackDateToString. With bytes 20 and 24 this gives 2024. An invalid month or
@@ -260,7 +260,7 @@ namespace Checksums
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static string CompressAndEncode(object strInfo)
+        public static string EncryptToText(object strInfo)
         {
             System.IO.MemoryStream ms = new System.IO.MemoryStream();
             // strInfo must be a byte array. All of it is written before the stream is rewound for
@@ -270,7 +270,7 @@ namespace Checksums
 
             CryptoHelper myAes = new CryptoHelper();
             
-            return     (string)ResolveObject(ReverseMemoryStream(myAes, ms, true));
+            return     (string)BytesToText(EncryptMemoryStream(myAes, ms, true));
         }
         #endregion
     }

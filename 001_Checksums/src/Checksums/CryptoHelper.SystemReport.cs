@@ -27,33 +27,33 @@ namespace Checksums
 					ReportSection reportSection = new ReportSection(StringTable.StringLookup.GetString(2664));
 					if (managementObject[StringTable.StringLookup.GetString(2676)] != null)
 					{
-						InvokeThreeStringMethod(reportSection, StringTable.StringLookup.GetString(2704), managementObject[StringTable.StringLookup.GetString(2732)].ToString(), "");
+						SetSectionValue(reportSection, StringTable.StringLookup.GetString(2704), managementObject[StringTable.StringLookup.GetString(2732)].ToString(), "");
 					}
 					else
 					{
 						// When the property is null, an entry is still added with empty values, so
 						// the section keeps the same entries either way.
-						InvokeThreeStringMethod(reportSection, StringTable.StringLookup.GetString(2760), "", "");
+						SetSectionValue(reportSection, StringTable.StringLookup.GetString(2760), "", "");
 					}
 					if (managementObject[StringTable.StringLookup.GetString(2788)] != null)
 					{
-						InvokeThreeStringMethod(reportSection, StringTable.StringLookup.GetString(2806), managementObject[StringTable.StringLookup.GetString(2824)].ToString(), "");
+						SetSectionValue(reportSection, StringTable.StringLookup.GetString(2806), managementObject[StringTable.StringLookup.GetString(2824)].ToString(), "");
 					}
 					else
 					{
-						InvokeThreeStringMethod(reportSection, StringTable.StringLookup.GetString(2842), "", "");
+						SetSectionValue(reportSection, StringTable.StringLookup.GetString(2842), "", "");
 					}
 					if (managementObject[StringTable.StringLookup.GetString(2860)] != null)
 					{
-						InvokeThreeStringMethod(reportSection, StringTable.StringLookup.GetString(2898), managementObject[StringTable.StringLookup.GetString(2936)].ToString(), "");
+						SetSectionValue(reportSection, StringTable.StringLookup.GetString(2898), managementObject[StringTable.StringLookup.GetString(2936)].ToString(), "");
 					}
 					else
 					{
-						InvokeThreeStringMethod(reportSection, StringTable.StringLookup.GetString(2974), "", "");
+						SetSectionValue(reportSection, StringTable.StringLookup.GetString(2974), "", "");
 					}
 					// The section is handed to the document only after all of its entries are
 					// filled.
-					InvokeWithArgument(InvokeParameterlessMethod(reportDocument), reportSection);
+					AddSection(GetSections(reportDocument), reportSection);
 				}
 			}
 			ManagementClass managementClass2 = new ManagementClass(StringTable.StringLookup.GetString(3012));
@@ -66,13 +66,13 @@ namespace Checksums
 					ReportSection reportSection2 = new ReportSection(StringTable.StringLookup.GetString(3046));
 					if (managementObject2[StringTable.StringLookup.GetString(3060)] != null)
 					{
-						InvokeThreeStringMethod(reportSection2, StringTable.StringLookup.GetString(3088), managementObject2[StringTable.StringLookup.GetString(3116)].ToString(), "");
+						SetSectionValue(reportSection2, StringTable.StringLookup.GetString(3088), managementObject2[StringTable.StringLookup.GetString(3116)].ToString(), "");
 					}
 					else
 					{
-						InvokeThreeStringMethod(reportSection2, StringTable.StringLookup.GetString(3144), "", "");
+						SetSectionValue(reportSection2, StringTable.StringLookup.GetString(3144), "", "");
 					}
-					InvokeWithArgument(InvokeParameterlessMethod(reportDocument), reportSection2);
+					AddSection(GetSections(reportDocument), reportSection2);
 				}
 			}
 			ManagementClass managementClass3 = new ManagementClass(StringTable.StringLookup.GetString(3172));
@@ -85,34 +85,34 @@ namespace Checksums
 					ReportSection reportSection3 = new ReportSection(StringTable.StringLookup.GetString(3206));
 					if (managementObject3[StringTable.StringLookup.GetString(3228)] != null)
 					{
-						InvokeThreeStringMethod(reportSection3, StringTable.StringLookup.GetString(3256), managementObject3[StringTable.StringLookup.GetString(3284)].ToString(), "");
+						SetSectionValue(reportSection3, StringTable.StringLookup.GetString(3256), managementObject3[StringTable.StringLookup.GetString(3284)].ToString(), "");
 					}
 					else
 					{
-						InvokeThreeStringMethod(reportSection3, StringTable.StringLookup.GetString(3312), "", "");
+						SetSectionValue(reportSection3, StringTable.StringLookup.GetString(3312), "", "");
 					}
 					if (managementObject3[StringTable.StringLookup.GetString(3340)] != null)
 					{
-						InvokeThreeStringMethod(reportSection3, StringTable.StringLookup.GetString(3352), managementObject3[StringTable.StringLookup.GetString(3364)].ToString(), "");
+						SetSectionValue(reportSection3, StringTable.StringLookup.GetString(3352), managementObject3[StringTable.StringLookup.GetString(3364)].ToString(), "");
 					}
 					else
 					{
-						InvokeThreeStringMethod(reportSection3, StringTable.StringLookup.GetString(3376), "", "");
+						SetSectionValue(reportSection3, StringTable.StringLookup.GetString(3376), "", "");
 					}
 					if (managementObject3[StringTable.StringLookup.GetString(3388)] != null)
 					{
-						InvokeThreeStringMethod(reportSection3, StringTable.StringLookup.GetString(3414), managementObject3[StringTable.StringLookup.GetString(3440)].ToString(), "");
+						SetSectionValue(reportSection3, StringTable.StringLookup.GetString(3414), managementObject3[StringTable.StringLookup.GetString(3440)].ToString(), "");
 					}
 					else
 					{
-						InvokeThreeStringMethod(reportSection3, StringTable.StringLookup.GetString(3466), "", "");
+						SetSectionValue(reportSection3, StringTable.StringLookup.GetString(3466), "", "");
 					}
-					InvokeWithArgument(InvokeParameterlessMethod(reportDocument), reportSection3);
+					AddSection(GetSections(reportDocument), reportSection3);
 				}
 			}
 			MemoryStream memoryStream = new MemoryStream();
 			StreamWriter streamWriter = new StreamWriter(memoryStream);
-			InvokeWithWriter(reportDocument, streamWriter);
+			SaveDocument(reportDocument, streamWriter);
 			return memoryStream.ToArray();
 		}
 
@@ -160,10 +160,10 @@ namespace Checksums
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void SaveReportToFile(object e)
 		{
-			ReportDocument reportDocument = (ReportDocument)GetSharedInstance();
-			byte[] array = (byte[])ResolveAlias(reportDocument);
-			// FileMode.Create replaces any existing file. The report bytes come from the shared
-			// instance and are not built here.
+			ReportDocument reportDocument = (ReportDocument)GetInventoryReport();
+			byte[] array = (byte[])SaveToBytes(reportDocument);
+			// FileMode.Create replaces any existing file. The report bytes come from
+			// GetInventoryReport and are not built here.
 			using (FileStream fileStream = new FileStream((string)e, FileMode.Create, FileAccess.ReadWrite))
 			{
 				fileStream.Write(array, 0, array.Length);
