@@ -114,7 +114,7 @@ namespace Checksums.Tests
     public void StreamEncryptionGivesAReadableStreamThatDecrypts()
     {
       var helper = new CryptoHelper();
-      foreach (var field in new[] { "primaryKey", "keyText" })
+      foreach (var field in new[] { "primaryKey", "primaryIv" })
         typeof(CryptoHelper).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(helper, "0123456789abcdef");
       var plain = new byte[] { 1, 2, 3 };
       var encrypted = helper.EncryptToStream(new MemoryStream(plain), false);

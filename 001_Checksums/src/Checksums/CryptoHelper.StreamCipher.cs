@@ -17,11 +17,11 @@ namespace Checksums
             try
             {
                 keyString = (string)this.primaryKey;
-                ivString = (string)this.keyText;
+                ivString = (string)this.primaryIv;
                 if (useSecondaryKey)
                 {
                     keyString = (string)this.secondaryKey;
-                    ivString = (string)this.ivText;
+                    ivString = (string)this.secondaryIv;
                 }
 
                 keyBytes = new byte[keyString.Length];
@@ -68,15 +68,15 @@ namespace Checksums
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public byte[] DecryptStreamWithIvBytes(System.IO.MemoryStream input, byte[] keyBytes, bool useIvText)
+        public byte[] DecryptStreamWithIvBytes(System.IO.MemoryStream input, byte[] keyBytes, bool useSecondaryIv)
         {
             try
             {
                 string ivString;
-                ivString = (string)this.keyText;
-                if (useIvText)
+                ivString = (string)this.primaryIv;
+                if (useSecondaryIv)
                 {
-                    ivString = (string)this.ivText;
+                    ivString = (string)this.secondaryIv;
                 }
 
                 var key = keyBytes;
@@ -122,7 +122,7 @@ namespace Checksums
         {
             try
             {
-                var ivString = (string)this.keyText;
+                var ivString = (string)this.primaryIv;
                 var ivBytes = new byte[ivString.Length];
                 int index;
                 index = 0;
@@ -163,7 +163,7 @@ namespace Checksums
         {
             try
             {
-                var ivString = (string)this.keyText;
+                var ivString = (string)this.primaryIv;
                 var ivBytes = new byte[ivString.Length];
                 int index;
                 index = 0;
@@ -212,11 +212,11 @@ namespace Checksums
             try
             {
                 keyString = (string)this.primaryKey;
-                ivString = (string)this.keyText;
+                ivString = (string)this.primaryIv;
                 if (useSecondaryKey)
                 {
                     keyString = (string)this.secondaryKey;
-                    ivString = (string)this.ivText;
+                    ivString = (string)this.secondaryIv;
                 }
 
                 keyBytes = new byte[keyString.Length];

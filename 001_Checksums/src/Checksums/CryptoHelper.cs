@@ -21,18 +21,18 @@ namespace Checksums
 
 		private object secondaryKey;
 
-		private object keyText;
+		private object primaryIv;
 
-		private object ivText;
+		private object secondaryIv;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public CryptoHelper()
 		{
 			RunStartupTask();
 			primaryKey = StringTable.StringLookup.GetString(2256);
-			keyText = StringTable.StringLookup.GetString(2324);
+			primaryIv = StringTable.StringLookup.GetString(2324);
 			secondaryKey = StringTable.StringLookup.GetString(2360);
-			ivText = StringTable.StringLookup.GetString(2428);
+			secondaryIv = StringTable.StringLookup.GetString(2428);
 		}
 
 		private static object cachedString1;
@@ -88,7 +88,7 @@ namespace Checksums
 		private static bool cachedHashLoaded;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public byte[] ReadFileBytes(string path, bool useSecondaryKey)
+		public byte[] EncryptFile(string path, bool useSecondaryKey)
 		{
 			FileStream file = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read);
 			byte[] buffer = new byte[GetStreamLength(file)];
@@ -126,7 +126,7 @@ namespace Checksums
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public byte[] DecryptFile(string path, byte[] key)
+		public byte[] EncryptFileWithKey(string path, byte[] key)
 		{
 			FileStream file = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read);
 			byte[] buffer = new byte[GetStreamLength(file)];
@@ -142,11 +142,11 @@ namespace Checksums
 			try
 			{
 				string key = (string)primaryKey;
-				string iv = (string)keyText;
+				string iv = (string)primaryIv;
 				if (useSecondaryKey)
 				{
 					key = (string)secondaryKey;
-					iv = (string)ivText;
+					iv = (string)secondaryIv;
 				}
 				byte[] keyBytes = new byte[GetStringLength(key)];
 				for (int i = 0; i < GetStringLength(key); i++)
@@ -222,11 +222,11 @@ namespace Checksums
 			try
 			{
 				string key = (string)primaryKey;
-				string iv = (string)keyText;
+				string iv = (string)primaryIv;
 				if (useSecondaryKey)
 				{
 					key = (string)secondaryKey;
-					iv = (string)ivText;
+					iv = (string)secondaryIv;
 				}
 				byte[] keyBytes = new byte[GetStringLength(key)];
 				for (int i = 0; i < GetStringLength(key); i++)
@@ -269,10 +269,10 @@ namespace Checksums
 			int stage = 0;
 			try
 			{
-				string iv = (string)keyText;
+				string iv = (string)primaryIv;
 				if (useSecondaryKey)
 				{
-					iv = (string)ivText;
+					iv = (string)secondaryIv;
 				}
 				byte[] ivBytes = new byte[GetStringLength(iv)];
 				for (int i = 0; i < GetStringLength(iv); i++)
