@@ -11,114 +11,114 @@ namespace Checksums
         {
             /// <summary>
             /// When true, a backslash inside a value starts a line continuation (see
-            /// ReadQuotedText); otherwise it is kept as an ordinary character.
+            /// ReadValueText); otherwise it is kept as an ordinary character.
             /// </summary>
-            public bool InQuotes
+            public bool AllowContinuation
             {
                 [MethodImpl(MethodImplOptions.NoInlining)]
-                get { return this.inQuotes; }
+                get { return this.allowContinuation; }
                 [MethodImpl(MethodImplOptions.NoInlining)]
-                set { this.inQuotes = value; }
+                set { this.allowContinuation = value; }
             }
 
             /// <summary>
             /// Defaults to true. While set, a comment marker ends an unquoted value, so text after it
             /// on the line is not part of the value.
             /// </summary>
-            public bool Terminated
+            public bool CommentEndsValue
             {
                 [MethodImpl(MethodImplOptions.NoInlining)]
-                get { return this.isPending; }
+                get { return this.commentEndsValue; }
                 [MethodImpl(MethodImplOptions.NoInlining)]
-                set { this.isPending = value; }
+                set { this.commentEndsValue = value; }
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            public ChunkReader(string e)
+            public ChunkReader(string path)
             {
-                this.chunkIndex = 1;
-                this.chunkLength = 1;
-                this.chunkKind = CsvFieldSet.Empty;
-                this.chunkLabel = new StringBuilder();
-                this.chunkAlias = new StringBuilder();
-                this.chunkText = new StringBuilder();
-                this.chunkSegment = ChunkSegment.Initial;
-                this.isPending = true;
-                this.chunkData = new char[] { ';' };
-                this.chunkBuffer = new char[] { '=' };
+                this.line = 1;
+                this.column = 1;
+                this.kind = CsvFieldSet.Empty;
+                this.nameBuffer = new StringBuilder();
+                this.valueBuffer = new StringBuilder();
+                this.commentBuffer = new StringBuilder();
+                this.state = ChunkSegment.Initial;
+                this.commentEndsValue = true;
+                this.commentMarkers = new char[] { ';' };
+                this.separators = new char[] { '=' };
                 // The reader opened here belongs to this instance and is closed by CloseReader or
                 // Dispose.
-                this.chunkTarget = new StreamReader(e);
+                this.input = new StreamReader(path);
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            public ChunkReader(TextReader e)
+            public ChunkReader(TextReader reader)
             {
-                this.chunkIndex = 1;
-                this.chunkLength = 1;
-                this.chunkKind = CsvFieldSet.Empty;
-                this.chunkLabel = new StringBuilder();
-                this.chunkAlias = new StringBuilder();
-                this.chunkText = new StringBuilder();
-                this.chunkSegment = ChunkSegment.Initial;
-                this.isPending = true;
-                this.chunkData = new char[] { ';' };
-                this.chunkBuffer = new char[] { '=' };
-                this.chunkTarget = e;
+                this.line = 1;
+                this.column = 1;
+                this.kind = CsvFieldSet.Empty;
+                this.nameBuffer = new StringBuilder();
+                this.valueBuffer = new StringBuilder();
+                this.commentBuffer = new StringBuilder();
+                this.state = ChunkSegment.Initial;
+                this.commentEndsValue = true;
+                this.commentMarkers = new char[] { ';' };
+                this.separators = new char[] { '=' };
+                this.input = reader;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             public bool ReadField()
             {
-                bool e = false;
+                bool result = false;
                 // Once the end of input is reached or the reader is closed, every later call
                 // returns false without reading.
-                if (this.chunkSegment == ChunkSegment.EndOfFile || this.chunkSegment == ChunkSegment.Closed)
+                if (this.state == ChunkSegment.EndOfFile || this.state == ChunkSegment.Closed)
                 {
-                    return e;
+                    return result;
                 }
 
-                this.chunkSegment = ChunkSegment.Reading;
-                e = ReadValue();
-                return e;
+                this.state = ChunkSegment.Reading;
+                result = ReadLine();
+                return result;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             public bool ReadRow()
             {
-                bool e = false;
+                bool result = false;
                 while (true)
                 {
-                    e = ReadField();
-                    if (this.chunkKind == CsvFieldSet.Section || !e)
+                    result = ReadField();
+                    if (this.kind == CsvFieldSet.Section || !result)
                     {
                         break;
                     }
                 }
 
-                return e;
+                return result;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             public bool ReadEntry()
             {
-                bool e = false;
+                bool result = false;
                 while (true)
                 {
-                    e = ReadField();
-                    if (this.chunkKind == CsvFieldSet.Section)
+                    result = ReadField();
+                    if (this.kind == CsvFieldSet.Section)
                     {
-                        e = false;
+                        result = false;
                         break;
                     }
 
-                    if (this.chunkKind == CsvFieldSet.Key || !e)
+                    if (this.kind == CsvFieldSet.Key || !result)
                     {
                         break;
                     }
                 }
 
-                return e;
+                return result;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -126,11 +126,11 @@ namespace Checksums
             {
                 // Buffers are cleared first so no stale section, key or value is visible after
                 // closing.
-                FlushBuffers();
-                this.chunkSegment = ChunkSegment.Closed;
-                if (this.chunkTarget != null)
+                ClearBuffers();
+                this.state = ChunkSegment.Closed;
+                if (this.input != null)
                 {
-                    ((TextReader)this.chunkTarget).Close();
+                    ((TextReader)this.input).Close();
                 }
             }
 
@@ -147,7 +147,7 @@ namespace Checksums
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            public void SetEmptyChars(char[] e)
+            public void SetEmptyChars(char[] chars)
             {
             }
 
@@ -156,25 +156,25 @@ namespace Checksums
             {
                 // A copy is returned, so changes to it do not alter the separators this reader
                 // uses.
-                char[] array = new char[((Array)this.chunkBuffer).Length];
-                Array.Copy((Array)this.chunkBuffer, 0, array, 0, ((Array)this.chunkBuffer).Length);
+                char[] array = new char[((Array)this.separators).Length];
+                Array.Copy((Array)this.separators, 0, array, 0, ((Array)this.separators).Length);
                 return array;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            public void SetFieldSeparators(char[] e)
+            public void SetFieldSeparators(char[] separators)
             {
                 // At least one separator is needed, because the missing-separator error message
                 // shows the first one. The caller's array is kept as is, not copied.
-                if (e.Length < 1)
+                if (separators.Length < 1)
                 {
                     throw new ArgumentException(StringTable.StringLookup.GetString(8944));
                 }
-                this.chunkBuffer = e;
+                this.separators = separators;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            protected virtual void Dispose(bool e)
+            protected virtual void Dispose(bool disposing)
             {
                 // Repeated calls do nothing once the reader has been closed here.
                 if (this.isClosed)
@@ -182,50 +182,50 @@ namespace Checksums
                     return;
                 }
 
-                ((TextReader)this.chunkTarget).Close();
+                ((TextReader)this.input).Close();
                 this.isClosed = true;
-                if (e)
+                if (disposing)
                 {
                     GC.SuppressFinalize(this);
                 }
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            private void FlushBuffers()
+            private void ClearBuffers()
             {
-                StringBuilder label = (StringBuilder)this.chunkLabel;
-                label.Remove(0, label.Length);
-                StringBuilder alias = (StringBuilder)this.chunkAlias;
-                alias.Remove(0, alias.Length);
-                StringBuilder text = (StringBuilder)this.chunkText;
-                text.Remove(0, text.Length);
-                this.chunkKind = CsvFieldSet.Empty;
-                this.hasText = false;
+                StringBuilder name = (StringBuilder)this.nameBuffer;
+                name.Remove(0, name.Length);
+                StringBuilder value = (StringBuilder)this.valueBuffer;
+                value.Remove(0, value.Length);
+                StringBuilder comment = (StringBuilder)this.commentBuffer;
+                comment.Remove(0, comment.Length);
+                this.kind = CsvFieldSet.Empty;
+                this.hasComment = false;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            private bool ReadValue()
+            private bool ReadLine()
             {
-                bool e = true;
+                bool result = true;
                 // The next character is only peeked, so the branch that handles it decides whether
                 // to consume it.
-                int m = PeekChar();
-                FlushBuffers();
-                if (IsCommentChar(m))
+                int c = PeekChar();
+                ClearBuffers();
+                if (IsCommentChar(c))
                 {
                     // A comment line leaves the kind Empty. Its text, without the marker, goes
-                    // into the value buffer with hasText set.
-                    this.chunkKind = CsvFieldSet.Empty;
+                    // into the comment buffer with hasComment set.
+                    this.kind = CsvFieldSet.Empty;
                     ReadChar();
-                    ReadQuotedValue();
-                    return e;
+                    ReadComment();
+                    return result;
                 }
 
-                switch (m)
+                switch (c)
                 {
                     case -1:
-                        this.chunkSegment = ChunkSegment.EndOfFile;
-                        e = false;
+                        this.state = ChunkSegment.EndOfFile;
+                        result = false;
                         break;
                     case '\t':
                     case '\r':
@@ -233,7 +233,7 @@ namespace Checksums
                         // Leading blanks are skipped and the line is then dispatched again on its
                         // first visible character.
                         SkipWhitespace();
-                        e = ReadValue();
+                        result = ReadLine();
                         break;
                     case '\n':
                         // An empty line consumes its newline and yields an Empty field while
@@ -244,95 +244,95 @@ namespace Checksums
                         ReadSection();
                         break;
                     default:
-                        ParseValue();
+                        ReadKeyValue();
                         break;
                 }
 
-                return e;
+                return result;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            private void ReadQuotedValue()
+            private void ReadComment()
             {
-                int e = -1;
+                int c = -1;
                 SkipWhitespace();
-                this.hasText = true;
+                this.hasComment = true;
                 do
                 {
-                    e = ReadChar();
-                    if (e != -1)
+                    c = ReadChar();
+                    if (c != -1)
                     {
-                        ((StringBuilder)this.chunkText).Append((char)e);
+                        ((StringBuilder)this.commentBuffer).Append((char)c);
                     }
                 }
-                while (!IsLineEnd(e));
+                while (!IsLineEnd(c));
 
-                StoreField((StringBuilder)this.chunkText);
+                TrimBuffer((StringBuilder)this.commentBuffer);
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            private void StoreField(StringBuilder e)
+            private void TrimBuffer(StringBuilder buffer)
             {
-                string m = e.ToString();
-                e.Remove(0, e.Length);
+                string text = buffer.ToString();
+                buffer.Remove(0, buffer.Length);
                 // The buffer is trimmed in place, e.g. "  key  " becomes "key".
-                e.Append(m.Trim());
+                buffer.Append(text.Trim());
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            private void ParseValue()
+            private void ReadKeyValue()
             {
-                int e = -1;
-                this.chunkKind = CsvFieldSet.Key;
+                int c = -1;
+                this.kind = CsvFieldSet.Key;
                 while (true)
                 {
-                    e = PeekChar();
-                    if (IsSeparatorChar(e))
+                    c = PeekChar();
+                    if (IsSeparatorChar(c))
                     {
                         break;
                     }
 
                     // A line that ends before any separator is malformed.
-                    if (IsLineEnd(e))
+                    if (IsLineEnd(c))
                     {
-                        throw new ExecutionException(this, string.Format(StringTable.StringLookup.GetString(9016), ((char[])this.chunkBuffer)[0]));
+                        throw new ExecutionException(this, string.Format(StringTable.StringLookup.GetString(9016), ((char[])this.separators)[0]));
                     }
 
-                    ((StringBuilder)this.chunkLabel).Append((char)ReadChar());
+                    ((StringBuilder)this.nameBuffer).Append((char)ReadChar());
                 }
 
                 // This consumes the separator. The value and any trailing comment follow, and only
                 // then is the key trimmed.
                 ReadChar();
-                ReadQuotedText();
+                ReadValueText();
                 ReadTrailingComment();
-                StoreField((StringBuilder)this.chunkLabel);
+                TrimBuffer((StringBuilder)this.nameBuffer);
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            private void ReadQuotedText()
+            private void ReadValueText()
             {
-                int e = -1;
-                bool m = false;
-                int o = 0;
-                StringBuilder alias = (StringBuilder)this.chunkAlias;
+                int c = -1;
+                bool quoted = false;
+                int visibleCount = 0;
+                StringBuilder value = (StringBuilder)this.valueBuffer;
                 SkipWhitespace();
                 while (true)
                 {
-                    e = PeekChar();
+                    c = PeekChar();
                     // This counts the visible characters seen, so a quote opens a quoted value
                     // only when it is the first one.
-                    if (!IsWhitespace(e))
+                    if (!IsWhitespace(c))
                     {
-                        o++;
+                        visibleCount++;
                     }
 
-                    if (e == '"')
+                    if (c == '"')
                     {
                         ReadChar();
-                        if (!m && o == 1)
+                        if (!quoted && visibleCount == 1)
                         {
-                            m = true;
+                            quoted = true;
                             continue;
                         }
 
@@ -342,15 +342,15 @@ namespace Checksums
                     }
 
                     // A quoted value must close on the same line.
-                    if (m && IsLineEnd(e))
+                    if (quoted && IsLineEnd(c))
                     {
                         throw new ExecutionException(this, StringTable.StringLookup.GetString(9088));
                     }
 
-                    if (this.inQuotes && e == '\\')
+                    if (this.allowContinuation && c == '\\')
                     {
-                        StringBuilder p = new StringBuilder();
-                        p.Append((char)ReadChar());
+                        StringBuilder pending = new StringBuilder();
+                        pending.Append((char)ReadChar());
                         bool continued = false;
                         while (true)
                         {
@@ -375,7 +375,7 @@ namespace Checksums
                             }
                             else
                             {
-                                p.Append((char)ReadChar());
+                                pending.Append((char)ReadChar());
                             }
                         }
 
@@ -386,27 +386,27 @@ namespace Checksums
 
                         // This is not a continuation, so the backslash and the blanks after it are
                         // kept literally.
-                        alias.Append(p.ToString());
+                        value.Append(pending.ToString());
                         continue;
                     }
 
-                    if (this.isPending && !m && IsCommentChar(e))
+                    if (this.commentEndsValue && !quoted && IsCommentChar(c))
                     {
                         break;
                     }
 
-                    if (IsLineEnd(e))
+                    if (IsLineEnd(c))
                     {
                         break;
                     }
 
-                    alias.Append((char)ReadChar());
+                    value.Append((char)ReadChar());
                 }
 
                 // Only unquoted values are trimmed, so `" a "` keeps its inner spaces.
-                if (!m)
+                if (!quoted)
                 {
-                    StoreField(alias);
+                    TrimBuffer(value);
                 }
             }
         }

@@ -160,8 +160,8 @@ namespace Checksums
                     MapAdd(cells, key, new CsvCell(value, CsvFieldSet.Key, comment));
                     return;
                 }
-                AppendCell(cell, value);
-                SetCell(cell, comment);
+                SetCellText(cell, value);
+                SetCellTag(cell, comment);
             }
 
             /// <summary>
@@ -191,8 +191,8 @@ namespace Checksums
         }
 
         /// <summary>
-        /// One entry of a section. SetName and SetTag replace its value and comment (ReportSection's
-        /// AppendCell and SetCell), GetPath reads its value.
+        /// One entry of a section. SetText and SetTag replace its value and comment (ReportSection's
+        /// SetCellText and SetCellTag), GetText reads its value.
         /// </summary>
         internal sealed class CsvCell
         {
@@ -214,12 +214,12 @@ namespace Checksums
                 return kind;
             }
 
-            internal string GetPath()
+            internal string GetText()
             {
                 return text;
             }
 
-            internal void SetName(string value)
+            internal void SetText(string value)
             {
                 text = value;
             }
@@ -290,7 +290,7 @@ namespace Checksums
         internal sealed class ExecutionException : Exception
         {
             internal ExecutionException(ChunkReader reader, string message)
-                : base(string.Format(CultureInfo.InvariantCulture, "{0} ({1}, {2})", message, reader.chunkIndex, reader.chunkLength))
+                : base(string.Format(CultureInfo.InvariantCulture, "{0} ({1}, {2})", message, reader.line, reader.column))
             {
             }
         }
@@ -300,91 +300,91 @@ namespace Checksums
             /// <summary>
             /// Line number and position in the line of the next character, both from 1.
             /// </summary>
-            internal int chunkIndex;
+            internal int line;
 
-            internal int chunkLength;
+            internal int column;
 
-            private CsvFieldSet chunkKind;
+            private CsvFieldSet kind;
 
             /// <summary>
             /// Name (section or key), value and comment of the line just read.
             /// </summary>
-            private object chunkLabel;
+            private object nameBuffer;
 
-            private object chunkAlias;
+            private object valueBuffer;
 
-            private object chunkText;
+            private object commentBuffer;
 
-            private ChunkSegment chunkSegment;
+            private ChunkSegment state;
 
-            private bool isPending;
+            private bool commentEndsValue;
 
-            private bool inQuotes;
+            private bool allowContinuation;
 
             private bool isClosed;
 
             /// <summary>
             /// Set when the line just read carried a comment.
             /// </summary>
-            private bool hasText;
+            private bool hasComment;
 
             /// <summary>
             /// Comment markers and key/value separators.
             /// </summary>
-            private object chunkData;
+            private object commentMarkers;
 
-            private object chunkBuffer;
+            private object separators;
 
-            private object chunkTarget;
+            private object input;
 
             internal CsvFieldSet Kind
             {
-                get { return chunkKind; }
+                get { return kind; }
             }
 
             internal string Name
             {
-                get { return chunkLabel.ToString(); }
+                get { return nameBuffer.ToString(); }
             }
 
             internal string Value
             {
-                get { return chunkAlias.ToString(); }
+                get { return valueBuffer.ToString(); }
             }
 
             internal string Comment
             {
-                get { return hasText ? chunkText.ToString() : null; }
+                get { return hasComment ? commentBuffer.ToString() : null; }
             }
 
             private int PeekChar()
             {
-                return ((TextReader)chunkTarget).Peek();
+                return ((TextReader)input).Peek();
             }
 
             private int ReadChar()
             {
-                int c = ((TextReader)chunkTarget).Read();
+                int c = ((TextReader)input).Read();
                 if (c == '\n')
                 {
-                    chunkIndex++;
-                    chunkLength = 1;
+                    line++;
+                    column = 1;
                 }
                 else
                 {
-                    chunkLength++;
+                    column++;
                 }
                 return c;
             }
 
             private bool IsCommentChar(int c)
             {
-                return c >= 0 && Array.IndexOf((char[])chunkData, (char)c) >= 0;
+                return c >= 0 && Array.IndexOf((char[])commentMarkers, (char)c) >= 0;
             }
 
             private bool IsSeparatorChar(int c)
             {
-                return c >= 0 && Array.IndexOf((char[])chunkBuffer, (char)c) >= 0;
+                return c >= 0 && Array.IndexOf((char[])separators, (char)c) >= 0;
             }
 
             /// <summary>
@@ -411,7 +411,7 @@ namespace Checksums
             private void ReadSection()
             {
                 ReadChar();
-                chunkKind = CsvFieldSet.Section;
+                kind = CsvFieldSet.Section;
                 while (true)
                 {
                     int c = ReadChar();
@@ -423,9 +423,9 @@ namespace Checksums
                     {
                         throw new ExecutionException(this, "Section header not closed");
                     }
-                    ((StringBuilder)chunkLabel).Append((char)c);
+                    ((StringBuilder)nameBuffer).Append((char)c);
                 }
-                StoreField((StringBuilder)chunkLabel);
+                TrimBuffer((StringBuilder)nameBuffer);
                 ReadTrailingComment();
             }
 
@@ -439,7 +439,7 @@ namespace Checksums
                 if (IsCommentChar(PeekChar()))
                 {
                     ReadChar();
-                    ReadQuotedValue();
+                    ReadComment();
                     return;
                 }
                 while (!IsLineEnd(ReadChar()))

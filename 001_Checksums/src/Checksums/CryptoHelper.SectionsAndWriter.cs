@@ -13,9 +13,9 @@ namespace Checksums
             /// Each helper casts its object arguments to the concrete type, so an argument of the
             /// wrong type throws InvalidCastException.
             /// </summary>
-            internal static CsvFieldSet GetFields(object cell) => ((CsvCell)cell).GetKind();
+            internal static CsvFieldSet GetCellKind(object cell) => ((CsvCell)cell).GetKind();
 
-            internal static object GetValue(object cell) => ((CsvCell)cell).GetPath();
+            internal static object GetValue(object cell) => ((CsvCell)cell).GetText();
 
             /// <summary>
             /// Returns the index at which the item was stored.
@@ -26,9 +26,9 @@ namespace Checksums
 
             internal static void ListCopyTo(object list, object array, int index) => ((ArrayList)list).CopyTo((Array)array, index);
 
-            internal static void AppendCell(object cell, object name) => ((CsvCell)cell).SetName((string)name);
+            internal static void SetCellText(object cell, object text) => ((CsvCell)cell).SetText((string)text);
 
-            internal static void SetCell(object cell, object tag) => ((CsvCell)cell).SetTag((string)tag);
+            internal static void SetCellTag(object cell, object tag) => ((CsvCell)cell).SetTag((string)tag);
 
             internal static void MapAdd(object map, object key, object value) => ((DictionaryStub)map).Add(key, value);
 
