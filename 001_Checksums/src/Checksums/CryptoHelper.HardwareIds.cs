@@ -8,24 +8,24 @@ namespace Checksums
     {
         #region Methods
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static string BuildDigestTextA(bool e, bool m, bool o, bool p)
+        internal static string BuildDigestTextA(bool first, bool second, bool third, bool fourth)
         {
             string text = "";
-            if (e)
+            if (first)
             {
                 text = (string)ProvideStateA();
             }
-            if (m)
+            if (second)
             {
                 // A separator goes in only once text is non-empty, so the first selected
-                // identifier has no separator before it, even when e is false.
+                // identifier has no separator before it, even when first is false.
                 if (GetStringLength(text) > 0)
                 {
                     text = (string)ConcatTwoStrings(text, StringTable.StringLookup.GetString(3528));
                 }
                 text = (string)ConcatTwoStrings(text, ProvideStateF());
             }
-            if (o)
+            if (third)
             {
                 if (GetStringLength(text) > 0)
                 {
@@ -33,7 +33,7 @@ namespace Checksums
                 }
                 text = (string)ConcatTwoStrings(text, ProvideStateG());
             }
-            if (p)
+            if (fourth)
             {
                 if (GetStringLength(text) > 0)
                 {
@@ -45,14 +45,14 @@ namespace Checksums
         }
         
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static string BuildDigestTextB(bool e, bool m, bool o, bool p)
+        internal static string BuildDigestTextB(bool first, bool second, bool third, bool fourth)
         {
             string text = "";
-            if (e)
+            if (first)
             {
                 text = (string)ProvideStateA();
             }
-            if (m)
+            if (second)
             {
                 if (GetStringLength(text) > 0)
                 {
@@ -60,7 +60,7 @@ namespace Checksums
                 }
                 text = (string)ConcatTwoStrings(text, ProvideStateF());
             }
-            if (o)
+            if (third)
             {
                 if (GetStringLength(text) > 0)
                 {
@@ -68,7 +68,7 @@ namespace Checksums
                 }
                 text = (string)ConcatTwoStrings(text, ProvideStateG());
             }
-            if (p)
+            if (fourth)
             {
                 if (GetStringLength(text) > 0)
                 {
@@ -80,7 +80,7 @@ namespace Checksums
         }
         
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static string BuildMd5HexDigest(bool e, bool m, bool o, bool p)
+        internal static string BuildMd5HexDigest(bool first, bool second, bool third, bool fourth)
         {
             string text = "";
             // This is called before the provider is constructed.
@@ -89,7 +89,7 @@ namespace Checksums
             // input, so earlier calls do not carry over.
             global::System.Security.Cryptography.MD5 md5 = new global::System.Security.Cryptography.MD5CryptoServiceProvider();
             
-            if (e)
+            if (first)
             {
                 byte[] firstHash = (byte[])ComputeHashBytes(md5, GetEncodingBytes(GetUnicodeEncoding(), ProvideStateA()));
                 text = (string)ConcatTwoStrings(text, firstHash[3].ToString(StringTable.StringLookup.GetString(3564)));
@@ -97,12 +97,12 @@ namespace Checksums
             }
             else
             {
-                // A disabled e slot starts from a fixed table value instead of hash bytes. This
+                // A disabled first slot starts from a fixed table value instead of hash bytes. This
                 // gives the later chained hashes a known starting text.
                 text = StringTable.StringLookup.GetString(3586);
             }
             
-            if (m)
+            if (second)
             {
                 byte[] secondHash = (byte[])ComputeHashBytes(md5, GetEncodingBytes(GetUnicodeEncoding(), ProvideStateF()));
                 text = (string)ConcatTwoStrings(text, secondHash[3].ToString(StringTable.StringLookup.GetString(3600)));
@@ -112,14 +112,14 @@ namespace Checksums
             {
                 // A disabled slot still adds a chunk. Its bytes come from hashing the text built
                 // so far, at other indexes (15 and 7 here). So the chunk depends on every earlier
-                // slot. For example, with m false, a change in the e identifier changes this chunk
-                // as well.
+                // slot. For example, with second false, a change in the first identifier changes
+                // this chunk as well.
                 byte[] secondHash = (byte[])ComputeHashBytes(md5, GetEncodingBytes(GetUnicodeEncoding(), text));
                 text = (string)ConcatTwoStrings(text, secondHash[15].ToString(StringTable.StringLookup.GetString(3622)));
                 text = (string)ConcatThreeStrings(text, secondHash[7].ToString(StringTable.StringLookup.GetString(3630)), StringTable.StringLookup.GetString(3638));
             }
             
-            if (o)
+            if (third)
             {
                 byte[] thirdHash = (byte[])ComputeHashBytes(md5, GetEncodingBytes(GetUnicodeEncoding(), ProvideStateG()));
                 text = (string)ConcatTwoStrings(text, thirdHash[3].ToString(StringTable.StringLookup.GetString(3644)));
@@ -132,9 +132,9 @@ namespace Checksums
                 text = (string)ConcatThreeStrings(text, thirdHash[14].ToString(StringTable.StringLookup.GetString(3674)), StringTable.StringLookup.GetString(3682));
             }
             
-            if (p)
+            if (fourth)
             {
-                // The p slot hashes GetSecondaryValue, not the ProvideStateE value used by the
+                // The fourth slot hashes GetSecondaryValue, not the ProvideStateE value used by the
                 // text builders.
                 byte[] fourthHash = (byte[])ComputeHashBytes(md5, GetEncodingBytes(GetUnicodeEncoding(), GetSecondaryValue()));
                 text = (string)ConcatTwoStrings(text, fourthHash[3].ToString(StringTable.StringLookup.GetString(3688)));
@@ -156,13 +156,13 @@ namespace Checksums
         }
         
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static string BuildMd5HexDigestAlternate(bool e, bool m, bool o, bool p)
+        internal static string BuildMd5HexDigestAlternate(bool first, bool second, bool third, bool fourth)
         {
             string text = "";
             SetMachineKeyStore(true);
             global::System.Security.Cryptography.MD5 md5 = new global::System.Security.Cryptography.MD5CryptoServiceProvider();
             
-            if (e)
+            if (first)
             {
                 byte[] firstHash = (byte[])ComputeHashBytes(md5, GetEncodingBytes(GetUnicodeEncoding(), ProvideStateA()));
                 text = (string)ConcatTwoStrings(text, firstHash[3].ToString(StringTable.StringLookup.GetString(3748)));
@@ -173,7 +173,7 @@ namespace Checksums
                 text = StringTable.StringLookup.GetString(3770);
             }
             
-            if (m)
+            if (second)
             {
                 byte[] secondHash = (byte[])ComputeHashBytes(md5, GetEncodingBytes(GetUnicodeEncoding(), ProvideStateF()));
                 text = (string)ConcatTwoStrings(text, secondHash[3].ToString(StringTable.StringLookup.GetString(3784)));
@@ -186,7 +186,7 @@ namespace Checksums
                 text = (string)ConcatThreeStrings(text, secondHash[7].ToString(StringTable.StringLookup.GetString(3814)), StringTable.StringLookup.GetString(3822));
             }
             
-            if (o)
+            if (third)
             {
                 byte[] thirdHash = (byte[])ComputeHashBytes(md5, GetEncodingBytes(GetUnicodeEncoding(), ProvideStateG()));
                 text = (string)ConcatTwoStrings(text, thirdHash[3].ToString(StringTable.StringLookup.GetString(3828)));
@@ -199,10 +199,10 @@ namespace Checksums
                 text = (string)ConcatThreeStrings(text, thirdHash[14].ToString(StringTable.StringLookup.GetString(3858)), StringTable.StringLookup.GetString(3866));
             }
             
-            if (p)
+            if (fourth)
             {
-                // This is the only input that differs from BuildMd5HexDigest. With p false, both
-                // methods hash the same inputs.
+                // This is the only input that differs from BuildMd5HexDigest. With fourth false,
+                // both methods hash the same inputs.
                 byte[] fourthHash = (byte[])ComputeHashBytes(md5, GetEncodingBytes(GetUnicodeEncoding(), GetTertiaryValue()));
                 text = (string)ConcatTwoStrings(text, fourthHash[3].ToString(StringTable.StringLookup.GetString(3872)));
                 text = (string)ConcatThreeStrings(text, fourthHash[11].ToString(StringTable.StringLookup.GetString(3880)), StringTable.StringLookup.GetString(3888));

@@ -117,54 +117,54 @@ namespace Checksums
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static string ComputeObjectHashText(object e)
+		public static string ComputeObjectHashText(object text)
 		{
 			// The input is Unicode-encoded before hashing, so the SHA-256 result depends on that
 			// encoding and not only on the text.
-			byte[] m = (byte[])GetEncodingBytes(GetUnicodeEncoding(), e);
-			HashAlgorithm o = (HashAlgorithm)CreateSha256();
-			byte[] p = o.ComputeHash(m);
-			return (string)ConvertBytesToText(p);
+			byte[] bytes = (byte[])GetEncodingBytes(GetUnicodeEncoding(), text);
+			HashAlgorithm sha256 = (HashAlgorithm)CreateSha256();
+			byte[] hash = sha256.ComputeHash(bytes);
+			return (string)ConvertBytesToText(hash);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static byte[] ComputeObjectHash(object e)
+		public static byte[] ComputeObjectHash(object text)
 		{
-			byte[] m = (byte[])GetEncodingBytes(GetUnicodeEncoding(), e);
-			HashAlgorithm o = (HashAlgorithm)CreateSha256();
-			return o.ComputeHash(m);
+			byte[] bytes = (byte[])GetEncodingBytes(GetUnicodeEncoding(), text);
+			HashAlgorithm sha256 = (HashAlgorithm)CreateSha256();
+			return sha256.ComputeHash(bytes);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static byte[] ComputeObjectDigest(object e)
+		public static byte[] ComputeObjectDigest(object text)
 		{
-			byte[] m = (byte[])GetEncodingBytes(GetUnicodeEncoding(), e);
+			byte[] bytes = (byte[])GetEncodingBytes(GetUnicodeEncoding(), text);
 			// Reversing the encoded bytes makes this digest differ from ComputeObjectHash for the
 			// same input. A value built here only matches one built the same way.
-			ReverseArray(m);
-			HashAlgorithm o = (HashAlgorithm)CreateSha256();
-			return o.ComputeHash(m);
+			ReverseArray(bytes);
+			HashAlgorithm sha256 = (HashAlgorithm)CreateSha256();
+			return sha256.ComputeHash(bytes);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static string ComputeObjectHashHex(object e)
+		public static string ComputeObjectHashHex(object text)
 		{
-			byte[] m = (byte[])GetEncodingBytes(GetUnicodeEncoding(), e);
-			HashAlgorithm o = (HashAlgorithm)CreateSha256();
-			byte[] p = o.ComputeHash(m);
+			byte[] bytes = (byte[])GetEncodingBytes(GetUnicodeEncoding(), text);
+			HashAlgorithm sha256 = (HashAlgorithm)CreateSha256();
+			byte[] hash = sha256.ComputeHash(bytes);
 			// The 32-byte hash is converted with ToBase64Text rather than ConvertBytesToText, so
 			// this returns different text than ComputeObjectHashText for the same input.
-			return (string)ToBase64Text(p);
+			return (string)ToBase64Text(hash);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static void SaveReportToFile(object e)
+		public static void SaveReportToFile(object path)
 		{
 			ReportDocument reportDocument = (ReportDocument)GetInventoryReport();
 			byte[] array = (byte[])SaveToBytes(reportDocument);
 			// FileMode.Create replaces any existing file. The report bytes come from
 			// GetInventoryReport and are not built here.
-			using (FileStream fileStream = new FileStream((string)e, FileMode.Create, FileAccess.ReadWrite))
+			using (FileStream fileStream = new FileStream((string)path, FileMode.Create, FileAccess.ReadWrite))
 			{
 				fileStream.Write(array, 0, array.Length);
 			}
@@ -172,18 +172,18 @@ namespace Checksums
 
 		/// <summary>
 		/// A separator is added only when text is already non-empty, so the result never starts
-		/// with one. With all flags false it returns an empty string. With only m and p set it
-		/// returns B, a separator, then D.
+		/// with one. With all flags false it returns an empty string. With only second and fourth
+		/// set it returns B, a separator, then D.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static string BuildOptionsString(bool e, bool m, bool o, bool p)
+		internal static string BuildOptionsString(bool first, bool second, bool third, bool fourth)
 		{
 			string text = "";
-			if (e)
+			if (first)
 			{
 				text = (string)ProvideStateA();
 			}
-			if (m)
+			if (second)
 			{
 				if (text.Length > 0)
 				{
@@ -191,7 +191,7 @@ namespace Checksums
 				}
 				text += ProvideStateB();
 			}
-			if (o)
+			if (third)
 			{
 				if (text.Length > 0)
 				{
@@ -199,7 +199,7 @@ namespace Checksums
 				}
 				text += ProvideStateC();
 			}
-			if (p)
+			if (fourth)
 			{
 				if (text.Length > 0)
 				{
@@ -215,14 +215,14 @@ namespace Checksums
 		/// instead of ProvideStateA.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static string BuildExtendedOptionsString(bool e, bool m, bool o, bool p)
+		internal static string BuildExtendedOptionsString(bool first, bool second, bool third, bool fourth)
 		{
 			string text = "";
-			if (e)
+			if (first)
 			{
 				text = (string)ProvideStateE();
 			}
-			if (m)
+			if (second)
 			{
 				if (text.Length > 0)
 				{
@@ -230,7 +230,7 @@ namespace Checksums
 				}
 				text += ProvideStateB();
 			}
-			if (o)
+			if (third)
 			{
 				if (text.Length > 0)
 				{
@@ -238,7 +238,7 @@ namespace Checksums
 				}
 				text += ProvideStateC();
 			}
-			if (p)
+			if (fourth)
 			{
 				if (text.Length > 0)
 				{
