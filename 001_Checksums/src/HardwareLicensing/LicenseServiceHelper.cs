@@ -50,17 +50,17 @@ namespace HardwareLicensing {
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static global::YF0bLFlggJekFKXxx1.LicenseResult FetchHardwareLicense(object e)
+        public static global::YF0bLFlggJekFKXxx1.LicenseResult FetchHardwareLicense(object request)
         {
             global::YF0bLFlggJekFKXxx1.LicenseResult result=null;
             try {
                 global::Lanlafen.Orm.Licensing.Service.ServiceSoapClient client=new global::Lanlafen.Orm.Licensing.Service.ServiceSoapClient((global::System.ServiceModel.Channels.Binding)GetBinding(), (global::System.ServiceModel.EndpointAddress)GetEndpointAddress());
                 try {
                     object response;
-                    if (IsEmptyString(ExtractLicenseKey(e))) {
-                        response=InvokeGetHardwareLicense(client, ExtractLicenseId(e), ExtractProductCode(e), ExtractMachineId(e));
+                    if (IsEmptyString(ExtractExtraInfo(request))) {
+                        response=InvokeGetHardwareLicense(client, ExtractLicense(request), ExtractHardwareId(request), ExtractMachineName(request));
                     } else {
-                        response=InvokeGetHardwareLicenseExtended(client, ExtractLicenseId(e), ExtractProductCode(e), ExtractMachineId(e), ExtractLicenseKey(e));
+                        response=InvokeGetHardwareLicenseExtended(client, ExtractLicense(request), ExtractHardwareId(request), ExtractMachineName(request), ExtractExtraInfo(request));
                     }
                     global::Lanlafen.Orm.Licensing.Service.HardwareLicenseInfo info=(global::Lanlafen.Orm.Licensing.Service.HardwareLicenseInfo)response;
                     result=new global::YF0bLFlggJekFKXxx1.LicenseResult((string)GetHardwareLicenseText(info), (string)GetHardwareErrorText(info));
@@ -78,13 +78,13 @@ namespace HardwareLicensing {
         }
         
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static global::LicenseStatusModels.LicenseStatus ValidateLicense(object e)
+        public static global::LicenseStatusModels.LicenseStatus ValidateLicense(object record)
         {
             global::LicenseStatusModels.LicenseStatus status=null;
             try {
                 global::Lanlafen.Orm.Licensing.Service.ServiceSoapClient client=new global::Lanlafen.Orm.Licensing.Service.ServiceSoapClient((global::System.ServiceModel.Channels.Binding)GetBinding(), (global::System.ServiceModel.EndpointAddress)GetEndpointAddress());
                 try {
-                    global::Lanlafen.Orm.Licensing.Service.ValidationResult validationResult=(global::Lanlafen.Orm.Licensing.Service.ValidationResult)InvokeCheckLicense(client, ExtractLicenseId(e), GetLicenseExpiry(e), GetLicenseVersion(e), ExtractProductCode(e));
+                    global::Lanlafen.Orm.Licensing.Service.ValidationResult validationResult=(global::Lanlafen.Orm.Licensing.Service.ValidationResult)InvokeCheckLicense(client, ExtractLicense(record), GetLicenseExpiry(record), GetLicenseVersion(record), ExtractHardwareId(record));
                     status=new global::LicenseStatusModels.LicenseStatus(new bool?(GetIsValid(validationResult)), (string)GetLatestVersion(validationResult), (string)GetValidationErrorText(validationResult));
                 }
                 finally {
@@ -100,63 +100,63 @@ namespace HardwareLicensing {
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetBindingName(object e, object m)
+        internal static void SetBindingName(object binding, object value)
         {
-            ((global::System.ServiceModel.Channels.Binding)e).Name=(string)m;
+            ((global::System.ServiceModel.Channels.Binding)binding).Name=(string)value;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetCloseTimeout(object e, global::System.TimeSpan m)
+        internal static void SetCloseTimeout(object binding, global::System.TimeSpan value)
         {
-            ((global::System.ServiceModel.Channels.Binding)e).CloseTimeout=m;
+            ((global::System.ServiceModel.Channels.Binding)binding).CloseTimeout=value;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetOpenTimeout(object e, global::System.TimeSpan m)
+        internal static void SetOpenTimeout(object binding, global::System.TimeSpan value)
         {
-            ((global::System.ServiceModel.Channels.Binding)e).OpenTimeout=m;
+            ((global::System.ServiceModel.Channels.Binding)binding).OpenTimeout=value;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetReceiveTimeout(object e, global::System.TimeSpan m)
+        internal static void SetReceiveTimeout(object binding, global::System.TimeSpan value)
         {
-            ((global::System.ServiceModel.Channels.Binding)e).ReceiveTimeout=m;
+            ((global::System.ServiceModel.Channels.Binding)binding).ReceiveTimeout=value;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetAllowCookies(object e, bool m)
+        internal static void SetAllowCookies(object binding, bool value)
         {
-            ((global::System.ServiceModel.BasicHttpBinding)e).AllowCookies=m;
+            ((global::System.ServiceModel.BasicHttpBinding)binding).AllowCookies=value;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetBypassProxyOnLocal(object e, bool m)
+        internal static void SetBypassProxyOnLocal(object binding, bool value)
         {
-            ((global::System.ServiceModel.BasicHttpBinding)e).BypassProxyOnLocal=m;
+            ((global::System.ServiceModel.BasicHttpBinding)binding).BypassProxyOnLocal=value;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetHostNameComparisonMode(object e, global::System.ServiceModel.HostNameComparisonMode m)
+        internal static void SetHostNameComparisonMode(object binding, global::System.ServiceModel.HostNameComparisonMode value)
         {
-            ((global::System.ServiceModel.BasicHttpBinding)e).HostNameComparisonMode=m;
+            ((global::System.ServiceModel.BasicHttpBinding)binding).HostNameComparisonMode=value;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetMaxBufferPoolSize(object e, long m)
+        internal static void SetMaxBufferPoolSize(object binding, long value)
         {
-            ((global::System.ServiceModel.BasicHttpBinding)e).MaxBufferPoolSize=m;
+            ((global::System.ServiceModel.BasicHttpBinding)binding).MaxBufferPoolSize=value;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetMaxReceivedMessageSize(object e, long m)
+        internal static void SetMaxReceivedMessageSize(object binding, long value)
         {
-            ((global::System.ServiceModel.BasicHttpBinding)e).MaxReceivedMessageSize=m;
+            ((global::System.ServiceModel.BasicHttpBinding)binding).MaxReceivedMessageSize=value;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetMessageEncoding(object e, global::System.ServiceModel.WSMessageEncoding m)
+        internal static void SetMessageEncoding(object binding, global::System.ServiceModel.WSMessageEncoding value)
         {
-            ((global::System.ServiceModel.BasicHttpBinding)e).MessageEncoding=m;
+            ((global::System.ServiceModel.BasicHttpBinding)binding).MessageEncoding=value;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -166,81 +166,81 @@ namespace HardwareLicensing {
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetTextEncoding(object e, object m)
+        internal static void SetTextEncoding(object binding, object value)
         {
-            ((global::System.ServiceModel.BasicHttpBinding)e).TextEncoding=(global::System.Text.Encoding)m;
+            ((global::System.ServiceModel.BasicHttpBinding)binding).TextEncoding=(global::System.Text.Encoding)value;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetTransferMode(object e, global::System.ServiceModel.TransferMode m)
+        internal static void SetTransferMode(object binding, global::System.ServiceModel.TransferMode value)
         {
-            ((global::System.ServiceModel.BasicHttpBinding)e).TransferMode=m;
+            ((global::System.ServiceModel.BasicHttpBinding)binding).TransferMode=value;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetUseDefaultWebProxy(object e, bool m)
+        internal static void SetUseDefaultWebProxy(object binding, bool value)
         {
-            ((global::System.ServiceModel.BasicHttpBinding)e).UseDefaultWebProxy=m;
+            ((global::System.ServiceModel.BasicHttpBinding)binding).UseDefaultWebProxy=value;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetMaxDepth(object e, int m)
+        internal static void SetMaxDepth(object quotas, int value)
         {
-            ((global::System.Xml.XmlDictionaryReaderQuotas)e).MaxDepth=m;
+            ((global::System.Xml.XmlDictionaryReaderQuotas)quotas).MaxDepth=value;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetMaxStringContentLength(object e, int m)
+        internal static void SetMaxStringContentLength(object quotas, int value)
         {
-            ((global::System.Xml.XmlDictionaryReaderQuotas)e).MaxStringContentLength=m;
+            ((global::System.Xml.XmlDictionaryReaderQuotas)quotas).MaxStringContentLength=value;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetMaxArrayLength(object e, int m)
+        internal static void SetMaxArrayLength(object quotas, int value)
         {
-            ((global::System.Xml.XmlDictionaryReaderQuotas)e).MaxArrayLength=m;
+            ((global::System.Xml.XmlDictionaryReaderQuotas)quotas).MaxArrayLength=value;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetMaxBytesPerRead(object e, int m)
+        internal static void SetMaxBytesPerRead(object quotas, int value)
         {
-            ((global::System.Xml.XmlDictionaryReaderQuotas)e).MaxBytesPerRead=m;
+            ((global::System.Xml.XmlDictionaryReaderQuotas)quotas).MaxBytesPerRead=value;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetMaxNameTableCharCount(object e, int m)
+        internal static void SetMaxNameTableCharCount(object quotas, int value)
         {
-            ((global::System.Xml.XmlDictionaryReaderQuotas)e).MaxNameTableCharCount=m;
+            ((global::System.Xml.XmlDictionaryReaderQuotas)quotas).MaxNameTableCharCount=value;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetReaderQuotas(object e, object m)
+        internal static void SetReaderQuotas(object binding, object value)
         {
-            ((global::System.ServiceModel.BasicHttpBinding)e).ReaderQuotas=(global::System.Xml.XmlDictionaryReaderQuotas)m;
+            ((global::System.ServiceModel.BasicHttpBinding)binding).ReaderQuotas=(global::System.Xml.XmlDictionaryReaderQuotas)value;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object GetBasicHttpSecurity(object e)
+        internal static object GetBasicHttpSecurity(object binding)
         {
-            return ((global::System.ServiceModel.BasicHttpBinding)e).Security;
+            return ((global::System.ServiceModel.BasicHttpBinding)binding).Security;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetSecurityMode(object e, global::System.ServiceModel.BasicHttpSecurityMode m)
+        internal static void SetSecurityMode(object security, global::System.ServiceModel.BasicHttpSecurityMode value)
         {
-            ((global::System.ServiceModel.BasicHttpSecurity)e).Mode=m;
+            ((global::System.ServiceModel.BasicHttpSecurity)security).Mode=value;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object GetMessageSecurity(object e)
+        internal static object GetMessageSecurity(object security)
         {
-            return ((global::System.ServiceModel.BasicHttpSecurity)e).Message;
+            return ((global::System.ServiceModel.BasicHttpSecurity)security).Message;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetMessageClientCredentialType(object e, global::System.ServiceModel.BasicHttpMessageCredentialType m)
+        internal static void SetMessageClientCredentialType(object messageSecurity, global::System.ServiceModel.BasicHttpMessageCredentialType value)
         {
-            ((global::System.ServiceModel.BasicHttpMessageSecurity)e).ClientCredentialType=m;
+            ((global::System.ServiceModel.BasicHttpMessageSecurity)messageSecurity).ClientCredentialType=value;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -250,33 +250,33 @@ namespace HardwareLicensing {
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetAlgorithmSuite(object e, object m)
+        internal static void SetAlgorithmSuite(object messageSecurity, object value)
         {
-            ((global::System.ServiceModel.BasicHttpMessageSecurity)e).AlgorithmSuite=(global::System.ServiceModel.Security.SecurityAlgorithmSuite)m;
+            ((global::System.ServiceModel.BasicHttpMessageSecurity)messageSecurity).AlgorithmSuite=(global::System.ServiceModel.Security.SecurityAlgorithmSuite)value;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object GetTransportSecurity(object e)
+        internal static object GetTransportSecurity(object security)
         {
-            return ((global::System.ServiceModel.BasicHttpSecurity)e).Transport;
+            return ((global::System.ServiceModel.BasicHttpSecurity)security).Transport;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetTransportClientCredentialType(object e, global::System.ServiceModel.HttpClientCredentialType m)
+        internal static void SetTransportClientCredentialType(object transportSecurity, global::System.ServiceModel.HttpClientCredentialType value)
         {
-            ((global::System.ServiceModel.HttpTransportSecurity)e).ClientCredentialType=m;
+            ((global::System.ServiceModel.HttpTransportSecurity)transportSecurity).ClientCredentialType=value;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetProxyCredentialType(object e, global::System.ServiceModel.HttpProxyCredentialType m)
+        internal static void SetProxyCredentialType(object transportSecurity, global::System.ServiceModel.HttpProxyCredentialType value)
         {
-            ((global::System.ServiceModel.HttpTransportSecurity)e).ProxyCredentialType=m;
+            ((global::System.ServiceModel.HttpTransportSecurity)transportSecurity).ProxyCredentialType=value;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void SetRealm(object e, object m)
+        internal static void SetRealm(object transportSecurity, object value)
         {
-            ((global::System.ServiceModel.HttpTransportSecurity)e).Realm=(string)m;
+            ((global::System.ServiceModel.HttpTransportSecurity)transportSecurity).Realm=(string)value;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -292,105 +292,105 @@ namespace HardwareLicensing {
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object ExtractLicenseKey(object e)
+        internal static object ExtractExtraInfo(object request)
         {
-            return ((global::dKsfuZGklC0nTpvly2.LicenseRequest)e).GetExtraInfo();
+            return ((global::dKsfuZGklC0nTpvly2.LicenseRequest)request).GetExtraInfo();
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static bool IsEmptyString(object e)
+        internal static bool IsEmptyString(object text)
         {
-            return string.IsNullOrEmpty((string)e);
+            return string.IsNullOrEmpty((string)text);
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object ExtractLicenseId(object e)
+        internal static object ExtractLicense(object request)
         {
-            return ((global::LicenseModels.LicenseDataBase)e).GetLicense();
+            return ((global::LicenseModels.LicenseDataBase)request).GetLicense();
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object ExtractProductCode(object e)
+        internal static object ExtractHardwareId(object request)
         {
-            return ((global::LicenseModels.LicenseDataBase)e).GetHardwareId();
+            return ((global::LicenseModels.LicenseDataBase)request).GetHardwareId();
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object ExtractMachineId(object e)
+        internal static object ExtractMachineName(object request)
         {
-            return ((global::dKsfuZGklC0nTpvly2.LicenseRequest)e).GetMachineName();
+            return ((global::dKsfuZGklC0nTpvly2.LicenseRequest)request).GetMachineName();
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object InvokeGetHardwareLicenseExtended(object e, object m, object o, object p, object q)
+        internal static object InvokeGetHardwareLicenseExtended(object client, object license, object hardwareId, object name, object extraInfo)
         {
-            return ((global::Lanlafen.Orm.Licensing.Service.ServiceSoapClient)e).GetHardwareLicenseExtended((string)m, (string)o, (string)p, (string)q);
+            return ((global::Lanlafen.Orm.Licensing.Service.ServiceSoapClient)client).GetHardwareLicenseExtended((string)license, (string)hardwareId, (string)name, (string)extraInfo);
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object InvokeGetHardwareLicense(object e, object m, object o, object p)
+        internal static object InvokeGetHardwareLicense(object client, object license, object hardwareId, object name)
         {
-            return ((global::Lanlafen.Orm.Licensing.Service.ServiceSoapClient)e).GetHardwareLicense((string)m, (string)o, (string)p);
+            return ((global::Lanlafen.Orm.Licensing.Service.ServiceSoapClient)client).GetHardwareLicense((string)license, (string)hardwareId, (string)name);
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object GetHardwareLicenseText(object e)
+        internal static object GetHardwareLicenseText(object info)
         {
-            return ((global::Lanlafen.Orm.Licensing.Service.HardwareLicenseInfo)e).HardwareLicense;
+            return ((global::Lanlafen.Orm.Licensing.Service.HardwareLicenseInfo)info).HardwareLicense;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object GetHardwareErrorText(object e)
+        internal static object GetHardwareErrorText(object info)
         {
-            return ((global::Lanlafen.Orm.Licensing.Service.HardwareLicenseInfo)e).ErrorText;
+            return ((global::Lanlafen.Orm.Licensing.Service.HardwareLicenseInfo)info).ErrorText;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void DisposeClient(object e)
+        internal static void DisposeClient(object client)
         {
-            ((global::System.IDisposable)e).Dispose();
+            ((global::System.IDisposable)client).Dispose();
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object GetExceptionMessage(object e)
+        internal static object GetExceptionMessage(object exception)
         {
-            return ((global::System.Exception)e).Message;
+            return ((global::System.Exception)exception).Message;
         }
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static global::System.DateTime GetLicenseExpiry(object e)
+        internal static global::System.DateTime GetLicenseExpiry(object record)
         {
-            return ((global::LicenseModels.LicenseRecord)e).GetExpiryDate();
+            return ((global::LicenseModels.LicenseRecord)record).GetExpiryDate();
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object GetLicenseVersion(object e)
+        internal static object GetLicenseVersion(object record)
         {
-            return ((global::LicenseModels.LicenseRecord)e).Version;
+            return ((global::LicenseModels.LicenseRecord)record).Version;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object InvokeCheckLicense(object e, object m, global::System.DateTime licenseExpiryDate, object o, object p)
+        internal static object InvokeCheckLicense(object client, object license, global::System.DateTime licenseExpiryDate, object version, object hardwareId)
         {
-            return ((global::Lanlafen.Orm.Licensing.Service.ServiceSoapClient)e).CheckLicense((string)m, licenseExpiryDate, (string)o, (string)p);
+            return ((global::Lanlafen.Orm.Licensing.Service.ServiceSoapClient)client).CheckLicense((string)license, licenseExpiryDate, (string)version, (string)hardwareId);
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static bool GetIsValid(object e)
+        internal static bool GetIsValid(object result)
         {
-            return ((global::Lanlafen.Orm.Licensing.Service.ValidationResult)e).IsValid;
+            return ((global::Lanlafen.Orm.Licensing.Service.ValidationResult)result).IsValid;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object GetLatestVersion(object e)
+        internal static object GetLatestVersion(object result)
         {
-            return ((global::Lanlafen.Orm.Licensing.Service.ValidationResult)e).LatestVersion;
+            return ((global::Lanlafen.Orm.Licensing.Service.ValidationResult)result).LatestVersion;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object GetValidationErrorText(object e)
+        internal static object GetValidationErrorText(object result)
         {
-            return ((global::Lanlafen.Orm.Licensing.Service.ValidationResult)e).ErrorText;
+            return ((global::Lanlafen.Orm.Licensing.Service.ValidationResult)result).ErrorText;
         }
     }
 }
