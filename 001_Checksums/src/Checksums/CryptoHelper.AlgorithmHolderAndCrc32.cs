@@ -285,10 +285,10 @@ internal sealed partial class CryptoHelper
         /// <summary>
         /// Holds the polynomial used to build the table, not a running checksum.
         /// </summary>
-        private static uint crcRegister;
+        private static uint tablePolynomial;
         /// <summary>
         /// Stays false until BuildCrcTable runs, so the table starts all zeros even though
-        /// crcRegister already holds the default.
+        /// tablePolynomial already holds the default.
         /// </summary>
         private static bool tableReady;
 
@@ -305,7 +305,7 @@ internal sealed partial class CryptoHelper
             // Runs before the table is allocated, so anything it starts cannot see crcTable yet.
             TriggerInit();
             crcTable = new uint[TableSize];
-            crcRegister = Polynomial;
+            tablePolynomial = Polynomial;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -315,12 +315,12 @@ internal sealed partial class CryptoHelper
             return tableReady;
         }
         [CLSCompliant(false)]
-        public static uint CurrentCrc
+        public static uint TablePolynomial
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return crcRegister;
+                return tablePolynomial;
             }
         }
 
@@ -333,10 +333,10 @@ internal sealed partial class CryptoHelper
             uint bit;
             uint value;
             // The table is built only once. A later call with a different polynomial is ignored
-            // and leaves both the table and crcRegister unchanged.
+            // and leaves both the table and tablePolynomial unchanged.
             if (tableReady)
                 return;
-            crcRegister = polynomial;
+            tablePolynomial = polynomial;
             for (index = 0u; index < 256u; index++)
             {
                 value = index;
@@ -347,7 +347,7 @@ internal sealed partial class CryptoHelper
                     if ((value & 1u) == 0u)
                         value >>= 1;
                     else
-                        value = (value >> 1) ^ crcRegister;
+                        value = (value >> 1) ^ tablePolynomial;
                 }
                 ((uint[])crcTable)[index] = value;
             }
@@ -357,26 +357,26 @@ internal sealed partial class CryptoHelper
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static void UpdateWithInt(int value)
+        public static void UseIntPolynomial(int value)
         {
             // Converting to bytes and back reinterprets the same bits, so -1 becomes 0xFFFFFFFF.
             byte[] bytes = (byte[])GetIntBytes(value);
-            uint state = ReadUInt32(bytes, 0);
-            SetCrcState(state);
+            uint polynomial = ReadUInt32(bytes, 0);
+            UsePolynomial(polynomial);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static void UpdateWithLong(long value)
+        public static void UseLongPolynomial(long value)
         {
             // Only the low 32 bits are kept; 0x1EDB88320 becomes 0xEDB88320.
-            uint state = (uint)(value & 0xFFFFFFFF);
-            SetCrcState(state);
+            uint polynomial = (uint)(value & 0xFFFFFFFF);
+            UsePolynomial(polynomial);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void UseDefaultPolynomial()
         {
-            SetCrcState(Polynomial);
+            UsePolynomial(Polynomial);
         }
 
         /// Returns the CRC-32 of the data as four bytes.
@@ -386,7 +386,7 @@ internal sealed partial class CryptoHelper
             uint length;
             uint index;
             uint crc;
-            // Call UseDefaultPolynomial, UpdateWithInt or UpdateWithLong first, or every call
+            // Call UseDefaultPolynomial, UseIntPolynomial or UseLongPolynomial first, or every call
             // throws.
             if (!tableReady)
                 throw new System.InvalidOperationException(StringTable.StringLookup.GetString(8480));
@@ -468,7 +468,7 @@ internal sealed partial class CryptoHelper
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void SetCrcState(uint polynomial)
+        internal static void UsePolynomial(uint polynomial)
         {
             BuildCrcTable(polynomial);
         }

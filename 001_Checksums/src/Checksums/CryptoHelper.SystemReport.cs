@@ -147,7 +147,7 @@ namespace Checksums
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static string ComputeObjectHashHex(object text)
+		public static string ComputeObjectHashBase64(object text)
 		{
 			byte[] bytes = (byte[])GetEncodingBytes(GetUnicodeEncoding(), text);
 			HashAlgorithm sha256 = (HashAlgorithm)CreateSha256();

@@ -69,7 +69,6 @@ namespace Checksums
 
         /// <summary>
         /// The native adapter record GetAdaptersInfo fills; field order is the native layout.
-        /// SizeLow is the address length and Reserved the address bytes.
         /// </summary>
         internal struct AdapterInfoRecord
         {
@@ -79,9 +78,9 @@ namespace Checksums
             public string AdapterName;
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 132)]
             public string Description;
-            public uint SizeLow;
+            public uint AddressLength;
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]
-            public byte[] Reserved;
+            public byte[] Address;
             public int Index;
             public uint Type;
             public uint DhcpEnabled;

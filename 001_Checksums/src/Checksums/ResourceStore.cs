@@ -34,10 +34,10 @@ namespace Checksums
 						// adapter contributes to the text.
 						AdapterInfoRecord record = (AdapterInfoRecord)ReadStructure(buffer, GetTypeFromHandle(typeof(AdapterInfoRecord).TypeHandle));
 						// Each byte is formatted and appended in order, up to the count held in
-						// SizeLow.
-						for (int index = 0; index < record.SizeLow; index++)
+						// AddressLength.
+						for (int index = 0; index < record.AddressLength; index++)
 						{
-							text = (string)Concatenate(text, record.Reserved[index].ToString(StringTable.StringLookup.GetString(8340)));
+							text = (string)Concatenate(text, record.Address[index].ToString(StringTable.StringLookup.GetString(8340)));
 						}
 						// The buffer is freed on both the success and failure paths.
 						FreeBuffer(buffer);
