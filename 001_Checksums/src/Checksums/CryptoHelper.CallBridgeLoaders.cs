@@ -32,9 +32,8 @@ namespace Checksums {
                 byte[] content = new byte[GetStreamLength(file)];
                 ReadStream(file, content, 0, content.Length);
                 CloseStream(file);
-                byte[] data = content;
                 MemoryStream input = new MemoryStream();
-                WriteBytes(input, data, 0, data.Length);
+                WriteBytes(input, content, 0, content.Length);
                 CryptoHelper helper = new CryptoHelper();
                 byte[] result = (byte[])Decompress(helper, input, true);
                 MemoryStream output = new MemoryStream(result.Length);
@@ -75,9 +74,8 @@ namespace Checksums {
 
             [MethodImpl( MethodImplOptions.NoInlining )]
             public void Decompress(byte[] data) {
-                byte[] buffer = data;
                 MemoryStream input = new MemoryStream();
-                WriteBytes(input, buffer, 0, buffer.Length);
+                WriteBytes(input, data, 0, data.Length);
                 CryptoHelper helper = new CryptoHelper();
                 byte[] result = (byte[])Decompress(helper, input, true);
                 MemoryStream output = new MemoryStream(result.Length);

@@ -31,8 +31,7 @@ namespace Checksums
                                     // lookup.
                                     try
                                     {
-                                        string text2 = current.Properties[StringTable.StringLookup.GetString(5060)].Value.ToString();
-                                        str = text2;
+                                        str = current.Properties[StringTable.StringLookup.GetString(5060)].Value.ToString();
                                         // The first instance with a non-empty value wins. An empty
                                         // value is cleared so the loop moves on to the next
                                         // instance.

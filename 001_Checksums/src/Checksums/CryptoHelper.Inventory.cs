@@ -64,7 +64,7 @@ namespace Checksums
             try
             {
                 cmObj = new System.Management.ManagementClass(StringTable.StringLookup.GetString(5790));
-                searcher = (System.Management.ManagementObjectCollection)cmObj.GetInstances();
+                searcher = cmObj.GetInstances();
 
                 foreach (System.Management.ManagementObject wmi_HD in searcher)
                 {
@@ -108,7 +108,7 @@ namespace Checksums
             try
             {
                 cmObj = new System.Management.ManagementClass(StringTable.StringLookup.GetString(6162));
-                searcher = (System.Management.ManagementObjectCollection)cmObj.GetInstances();
+                searcher = cmObj.GetInstances();
 
                 foreach (System.Management.ManagementObject wmi_HD in searcher)
                 {
@@ -132,7 +132,7 @@ namespace Checksums
             try
             {
                 cmObj = new System.Management.ManagementClass(StringTable.StringLookup.GetString(6322));
-                searcher = (System.Management.ManagementObjectCollection)cmObj.GetInstances();
+                searcher = cmObj.GetInstances();
 
                 foreach (System.Management.ManagementObject o in searcher)
                 {

@@ -50,20 +50,18 @@ namespace Checksums
                 CryptoStream cryptoStream;
                 cryptoStream = new CryptoStream(output, transform, CryptoStreamMode.Write);
                 byte[] data;
-                data = (byte[])input.ToArray();
+                data = input.ToArray();
                 cryptoStream.Write(data, 0, data.Length);
                 cryptoStream.FlushFinalBlock();
                 byte[] result;
-                result = (byte[])output.ToArray();
+                result = output.ToArray();
                 output.Close();
                 cryptoStream.Close();
                 return result;
             }
             catch
             {
-                byte[] failure;
-                failure = new byte[1];
-                return failure;
+                return new byte[1];
             }
         }
 
@@ -79,7 +77,6 @@ namespace Checksums
                     ivString = (string)this.secondaryIv;
                 }
 
-                var key = keyBytes;
                 byte[] ivBytes;
                 ivBytes = new byte[ivString.Length];
                 int index;
@@ -94,26 +91,24 @@ namespace Checksums
                 rijndael = new RijndaelManaged();
                 rijndael.Mode = CipherMode.CBC;
                 ICryptoTransform transform;
-                transform = (ICryptoTransform)CreateDecryptorTransform(rijndael, key, ivBytes);
+                transform = (ICryptoTransform)CreateDecryptorTransform(rijndael, keyBytes, ivBytes);
                 System.IO.MemoryStream output;
                 output = new System.IO.MemoryStream();
                 CryptoStream cryptoStream;
                 cryptoStream = new CryptoStream(output, transform, CryptoStreamMode.Write);
                 byte[] data;
-                data = (byte[])input.ToArray();
+                data = input.ToArray();
                 cryptoStream.Write(data, 0, data.Length);
                 cryptoStream.FlushFinalBlock();
                 byte[] result;
-                result = (byte[])output.ToArray();
+                result = output.ToArray();
                 output.Close();
                 cryptoStream.Close();
                 return result;
             }
             catch
             {
-                byte[] failure;
-                failure = new byte[1];
-                return failure;
+                return new byte[1];
             }
         }
 
@@ -144,7 +139,7 @@ namespace Checksums
                 cryptoStream.Write(data, 0, data.Length);
                 cryptoStream.FlushFinalBlock();
                 byte[] result;
-                result = (byte[])output.ToArray();
+                result = output.ToArray();
                 output.Close();
                 cryptoStream.Close();
                 return result;
@@ -153,9 +148,7 @@ namespace Checksums
             {
             }
 
-            byte[] failure;
-            failure = new byte[1];
-            return failure;
+            return new byte[1];
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -183,20 +176,18 @@ namespace Checksums
                 CryptoStream cryptoStream;
                 cryptoStream = new CryptoStream(output, transform, CryptoStreamMode.Write);
                 byte[] data;
-                data = (byte[])input.ToArray();
+                data = input.ToArray();
                 cryptoStream.Write(data, 0, data.Length);
                 cryptoStream.FlushFinalBlock();
                 byte[] result;
-                result = (byte[])output.ToArray();
+                result = output.ToArray();
                 output.Close();
                 cryptoStream.Close();
                 return result;
             }
             catch
             {
-                byte[] failure;
-                failure = new byte[1];
-                return failure;
+                return new byte[1];
             }
         }
 
@@ -245,7 +236,7 @@ namespace Checksums
                 CryptoStream cryptoStream;
                 cryptoStream = new CryptoStream(output, transform, CryptoStreamMode.Write);
                 byte[] data;
-                data = (byte[])input.ToArray();
+                data = input.ToArray();
                 cryptoStream.Write(data, 0, data.Length);
                 cryptoStream.FlushFinalBlock();
                 output.Close();

@@ -26,7 +26,7 @@ namespace Checksums
 				{
 					return previous;
 				}
-				uint first = ((uint[])divisor.Digits)[0];
+				uint first = divisor.Digits[0];
 				// Reducing dividend modulo the one-digit divisor makes both operands fit in a uint
 				// without changing the gcd.
 				uint second = RemainderUInt(dividend, first);
@@ -103,7 +103,7 @@ namespace Checksums
 				// A one-digit modulus takes the cheaper uint path.
 				if (modulusNumber.Length == 1u)
 				{
-					return (BigNumber)ToLargeIntegerObject(ModularInverseOf(value, ((uint[])modulusNumber.Digits)[0]));
+					return (BigNumber)ToLargeIntegerObject(ModularInverseOf(value, modulusNumber.Digits[0]));
 				}
 				BigNumber[] coefficients = new BigNumber[2];
 				coefficients[0] = (BigNumber)IntToLargeInteger(0);

@@ -8,7 +8,6 @@ using App.Startup;
 using HardwareLicensing;
 using LicenseGate;
 using LicenseModels;
-using LicenseStatusModels;
 using LicensingModels;
 using Mono.Cecil;
 using StringTable;
@@ -47,7 +46,7 @@ namespace WeaverLicensing
                 return ActionResult.Success;
 
             var loader = new LicenseLoader(context.ApplicationDirectory);
-            var license = (LicenseInfo) loader.FindLicense();
+            var license = loader.FindLicense();
             if (license.Kind == LicenseKind.LicenseKeyAndEulaAvailable && !HasRequiredReference(context))
                 return ActionResult.Failure;
             if (!CheckLicense(context, loader, license))
@@ -147,9 +146,9 @@ namespace WeaverLicensing
         private void RefreshLicense(LicenseLoader loader, LicenseInfo license)
         {
             // The default kind sends no license text.
-            var licenseText = license.Kind == default(LicenseKind) ? null : (string) loader.ReadLicenseText();
+            var licenseText = license.Kind == default(LicenseKind) ? null : loader.ReadLicenseText();
             var record = new LicenseRecord(licenseText, license.ExpirationDate, (string) loader.Version, (string) loader.ProductId);
-            var status = (LicenseStatus) LicenseServiceHelper.ValidateLicense(record);
+            var status = LicenseServiceHelper.ValidateLicense(record);
             // A rejected license has its files deleted, and an accepted one gets a new file.
             if (status.IsValid == false) {
                 loader.DeleteLicenseFiles();
