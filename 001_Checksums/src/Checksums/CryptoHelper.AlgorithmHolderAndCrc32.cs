@@ -337,7 +337,7 @@ internal sealed partial class CryptoHelper
             if (tableReady)
                 return;
             tablePolynomial = polynomial;
-            for (index = 0u; index < 256u; index++)
+            for (index = 0u; index < TableSize; index++)
             {
                 value = index;
                 for (bit = 8u; bit > 0u; bit--)
