@@ -187,7 +187,7 @@ namespace Checksums
             }
 
             /// <summary>
-            /// The gcd, as part 002's CustomRsa checks the exponent against (P-1)(Q-1).
+            /// The gcd; CheckKeyConsistency checks the exponent against (P-1)(Q-1) with it.
             /// </summary>
             internal static object GcdValue(object left, object right)
             {

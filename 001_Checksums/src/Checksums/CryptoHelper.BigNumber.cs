@@ -6,7 +6,7 @@ namespace Checksums
 	internal sealed partial class CryptoHelper
 	{
 		/// <summary>
-		/// Sign of a comparison of two big numbers (part 002's BigNumber takes it as "sign").
+		/// Sign of a comparison of two big numbers.
 		/// </summary>
 		internal enum BigNumberSeed
 		{

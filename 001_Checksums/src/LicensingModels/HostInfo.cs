@@ -7,9 +7,8 @@ using Checksums;
 namespace LicensingModels
 {
     /// <summary>
-    /// The protection runtime as LicenseGate.LicenseLoader asks it (part 002's twin is
-    /// LicensingRuntime.LicenseRuntime): the hardware id, license bytes and their signature check,
-    /// the license's key/value table and the evaluation values.
+    /// The protection runtime as LicenseGate.LicenseLoader asks it: the hardware id, license bytes
+    /// and their signature check, the license's key/value table and the evaluation values.
     /// </summary>
     internal static class HostInfo
     {
