@@ -21,7 +21,7 @@ namespace Checksums
 
             internal object SecondarySegment = string.Empty;
 
-            internal object aKBlky6p3a = string.Empty;
+            internal object TertiarySegment = string.Empty;
 
             internal object BackupPath = string.Empty;
 

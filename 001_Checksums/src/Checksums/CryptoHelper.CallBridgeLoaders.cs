@@ -55,8 +55,8 @@ namespace Checksums {
                     SecondarySegment = ResolvePath(path, (string)SecondarySegment);
                 }
 
-                if (GetTextLength(aKBlky6p3a) > 0) {
-                    aKBlky6p3a = ResolvePath(path, (string)aKBlky6p3a);
+                if (GetTextLength(TertiarySegment) > 0) {
+                    TertiarySegment = ResolvePath(path, (string)TertiarySegment);
                 }
 
                 if (GetTextLength(BackupPath) > 0) {
@@ -215,8 +215,8 @@ namespace Checksums {
                     SecondarySegment = ResolvePath(path, (string)SecondarySegment);
                 }
 
-                if (GetTextLength(aKBlky6p3a) > 0) {
-                    aKBlky6p3a = ResolvePath(path, (string)aKBlky6p3a);
+                if (GetTextLength(TertiarySegment) > 0) {
+                    TertiarySegment = ResolvePath(path, (string)TertiarySegment);
                 }
 
                 if (GetTextLength(BackupPath) > 0) {
