@@ -5,6 +5,6 @@ namespace Abstractions
 		/// <summary>
 		/// Implementations check a license using the given request handler callback.
 		/// </summary>
-		RMAN5KkV9LSQfJccA6.OperationResult Verify(Execution.LicenseRequestHandler callback);
+		Results.OperationResult Verify(Execution.LicenseRequestHandler callback);
 	}
 }

@@ -1,4 +1,4 @@
-using RMAN5KkV9LSQfJccA6;
+using Results;
 using Abstractions;
 using Execution;
 using Licensing;

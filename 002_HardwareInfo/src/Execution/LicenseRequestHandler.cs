@@ -1,5 +1,5 @@
 using System;
-using RMAN5KkV9LSQfJccA6;
+using Results;
 using Sessions;
 using Abstractions;
 using PipeClients;

@@ -5,15 +5,10 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
-using Activation2;
+using ActivationService;
 using App.InputDialogs;
-using EHL6APRwHBE4334fWm0;
 using Editions;
 using Licensing;
-using Licensing2;
-using Q63bH5RyuAVVjI850o2;
-using Qvcaw4RbXvR9ZC1Txnq;
-using rBbDBoRoixQPnRy8a6f;
 using Lanlafen.Orm.LicenseManager.Properties;
 using Strings = StringTable.StringTable;
 

@@ -4,10 +4,10 @@ using AssemblyResources;
 using Bindings;
 using Execution;
 using GetPartnerLicense;
-using Licensing2;
-using RMAN5KkV9LSQfJccA6;
+using Licensing;
+using Results;
 using Sessions;
-using zooo2WCI0OrCT2mUqd;
+using PartnerLicensing;
 
 namespace LicenseClient
 {

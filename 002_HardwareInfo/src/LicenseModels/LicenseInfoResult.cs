@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using Licensing2;
-using RMAN5KkV9LSQfJccA6;
+using Licensing;
+using Results;
 
 namespace LicenseModels
 {

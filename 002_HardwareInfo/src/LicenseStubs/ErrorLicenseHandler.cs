@@ -1,6 +1,6 @@
 using Abstractions;
 using Execution;
-using RMAN5KkV9LSQfJccA6;
+using Results;
 using Sessions;
 
 namespace LicenseStubs

@@ -8,7 +8,6 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using DictionaryExtensions;
 using Editions;
-using Licensing2;
 
 namespace Licensing
 {

@@ -1,7 +1,7 @@
 using System.IO.Pipes;
 using BinarySerialization;
 using LicenseConfiguration;
-using RMAN5KkV9LSQfJccA6;
+using Results;
 
 namespace PipeClients
 {

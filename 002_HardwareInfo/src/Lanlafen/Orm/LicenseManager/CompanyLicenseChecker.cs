@@ -3,8 +3,7 @@ using System.IO;
 using AssemblyResources;
 using Execution;
 using Licensing;
-using Licensing2;
-using RMAN5KkV9LSQfJccA6;
+using Results;
 using Sessions;
 using Lanlafen.Orm.LicenseManager.Properties;
 

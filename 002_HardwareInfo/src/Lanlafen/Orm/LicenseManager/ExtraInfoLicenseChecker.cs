@@ -1,11 +1,8 @@
 using AssemblyResources;
-using EHL6APRwHBE4334fWm0;
+using ActivationService;
 using Execution;
 using Licensing;
-using Licensing2;
-using Q63bH5RyuAVVjI850o2;
-using Qvcaw4RbXvR9ZC1Txnq;
-using RMAN5KkV9LSQfJccA6;
+using Results;
 using Sessions;
 using Utilities;
 using Lanlafen.Orm.LicenseManager.Properties;

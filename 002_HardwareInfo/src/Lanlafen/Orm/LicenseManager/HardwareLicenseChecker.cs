@@ -2,8 +2,7 @@ using AssemblyResources;
 using Execution;
 using LicenseModels;
 using Licensing;
-using Licensing2;
-using RMAN5KkV9LSQfJccA6;
+using Results;
 
 namespace Lanlafen.Orm.LicenseManager
 {

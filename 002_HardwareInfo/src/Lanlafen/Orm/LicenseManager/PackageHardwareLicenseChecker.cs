@@ -1,7 +1,7 @@
 using System.IO;
 using Execution;
 using Licensing;
-using RMAN5KkV9LSQfJccA6;
+using Results;
 using Sessions;
 using Lanlafen.Orm.LicenseManager.Properties;
 

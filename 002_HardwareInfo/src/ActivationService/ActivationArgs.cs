@@ -1,6 +1,6 @@
 using dKsfuZGklC0nTpvly2;
 
-namespace EHL6APRwHBE4334fWm0
+namespace ActivationService
 {
     internal class ActivationArgs : LicenseRequest
     {

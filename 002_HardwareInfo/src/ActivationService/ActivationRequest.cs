@@ -1,7 +1,7 @@
 using System;
 using LicenseModels;
 
-namespace rBbDBoRoixQPnRy8a6f
+namespace ActivationService
 {
     internal class ActivationRequest : LicenseRecord
     {

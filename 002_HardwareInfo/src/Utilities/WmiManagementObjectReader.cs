@@ -1,6 +1,6 @@
 using System.Management;
 
-namespace yHBjUsIiULlPjx7juP
+namespace Utilities
 {
     internal static class WmiManagementObjectReader
     {

@@ -1,4 +1,4 @@
-namespace Activation2
+namespace ActivationService
 {
   public sealed class ActivationResult :
     ActivationResponseBase

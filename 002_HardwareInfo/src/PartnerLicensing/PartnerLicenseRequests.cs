@@ -115,7 +115,7 @@ namespace GetPartnerLicense
     }
 }
 
-namespace zooo2WCI0OrCT2mUqd
+namespace PartnerLicensing
 {
     public partial class ProductLicenseRequest : PartnerLicensing.LicenseRequestBase
     {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Sessions;
 
-namespace RMAN5KkV9LSQfJccA6
+namespace Results
 {
     internal abstract class OperationResult
     {

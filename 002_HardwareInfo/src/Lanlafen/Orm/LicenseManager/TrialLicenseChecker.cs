@@ -1,12 +1,9 @@
-using EHL6APRwHBE4334fWm0;
+using ActivationService;
 using Execution;
-using Lanlafen.Orm.LicenseManager;
-using Q63bH5RyuAVVjI850o2;
-using Qvcaw4RbXvR9ZC1Txnq;
-using RMAN5KkV9LSQfJccA6;
+using Results;
 using Sessions;
 
-namespace nISmkemyT5a93Fmq39
+namespace Lanlafen.Orm.LicenseManager
 {
   /// <summary>
   /// Asks the service for this machine's hardware license on behalf of a company, with no licence

@@ -1,7 +1,7 @@
 using System;
 using Editions;
 
-namespace Licensing2
+namespace Licensing
 {
   public sealed partial class LicenseInfo {
     public const string CompanyNameKey = "Company Name";

@@ -1,6 +1,6 @@
 using YF0bLFlggJekFKXxx1;
 
-namespace Q63bH5RyuAVVjI850o2
+namespace ActivationService
 {
     internal class ActivationOutcome : LicenseResult
     {

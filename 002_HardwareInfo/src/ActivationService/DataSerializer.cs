@@ -1,10 +1,8 @@
-using Activation2;
 using HardwareLicensing;
 using LicenseStatusModels;
-using Q63bH5RyuAVVjI850o2;
 using YF0bLFlggJekFKXxx1;
 
-namespace Qvcaw4RbXvR9ZC1Txnq
+namespace ActivationService
 {
     /// <summary>
     /// Calls the licensing service through part 001's client and hands its answers back as this
