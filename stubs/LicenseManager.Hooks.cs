@@ -14,7 +14,7 @@ namespace PartnerLicensing
 {
   public abstract partial class LicenseRequestBase
   {
-    internal static void WFp9816F4coLckanOQR(object instance)
+    internal static void RegisterInstance(object instance)
     {
     }
   }
@@ -26,7 +26,7 @@ namespace LicenseConfiguration
   {
     internal partial class PipeConfiguration
     {
-      internal static void qsEBHO6NZF4foqhfmmm(object instance)
+      internal static void RegisterInstance(object instance)
       {
       }
     }

@@ -15,11 +15,6 @@ namespace StringTable
     {
       return Get(id);
     }
-
-    internal static string zruZWkbSuP(int id)
-    {
-      return Get(id);
-    }
   }
 }
 

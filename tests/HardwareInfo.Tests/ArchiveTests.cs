@@ -32,7 +32,7 @@ namespace HardwareInfo.Tests
     public void DecryptToStreamGivesAReadableStream()
     {
       var archive = new Archive();
-      foreach (var field in new[] { "SMUse536Mt", "initVector" })
+      foreach (var field in new[] { "primaryKey", "initVector" })
         typeof(Archive).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(archive, "0123456789abcdef");
       var plain = new byte[] { 1, 2, 3 };
       var decrypted = archive.DecryptToStream(new MemoryStream(archive.EncryptBytes(plain, System.Text.Encoding.ASCII.GetBytes("0123456789abcdef"))), false);

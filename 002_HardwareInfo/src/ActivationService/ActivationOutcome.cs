@@ -4,11 +4,6 @@ namespace ActivationService
 {
     internal class ActivationOutcome : LicenseResult
     {
-        public string XYqa18tQyU()
-        {
-            return GetKey();
-        }
-
         public ActivationOutcome(string hardwareLicense, string errorText)
             : base(hardwareLicense, errorText)
         {

@@ -16,11 +16,6 @@ namespace ActivationService
             return new ActivationOutcome(result.GetKey(), result.ErrorText);
         }
 
-        public static ActivationOutcome phQa4XhxR7(object args)
-        {
-            return Activate(args);
-        }
-
         public static ActivationResult CheckActivation(object request)
         {
             LicenseStatus status = LicenseServiceHelper.ValidateLicense(request);

@@ -35,7 +35,7 @@ namespace HardwareInfo
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal static void ClearAlgorithm(object algorithm) { ((AsymmetricAlgorithm)algorithm).Clear(); }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            internal static void ApplyConfig(object record, object first, object second, object third) { ((LicenseRecord)record).PJHy6YFc6Y((string)first, (string)second, (string)third); }
+            internal static void ApplyConfig(object record, object first, object second, object third) { ((LicenseRecord)record).SetValue((string)first, (string)second, (string)third); }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal static object ReadEntryName(object builder) { return ((ActivationBuilder)builder).GetKeyBytes(); }
             /// <summary>
@@ -66,13 +66,13 @@ namespace HardwareInfo
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal static bool MoveNextEnumerator(object enumerator) { return ((IEnumerator)enumerator).MoveNext(); }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            internal static object GetStateValue(object bridge) { return ((CallBridge)bridge).ebkgDZaNn(); }
+            internal static object GetStateValue(object bridge) { return ((CallBridge)bridge).GetSections(); }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal static void AttachConfigSource(object host, object record) { ((ChannelHost)host).Add2((LicenseRecord)record); }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal static object ConcatThreeStrings(object first, object second, object third) { return (string)first + (string)second + (string)third; }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            internal static object ConvertColorToText(Color color) { return ColorConverter.QHhTpHgkoX(color); }
+            internal static object ConvertColorToText(Color color) { return ColorConverter.ToHtml(color); }
             /// <summary>
             /// Base64 turns every 3 bytes into 4 characters and pads the last group with '='. For
             /// example, 5 bytes give 8 characters ending in one '='.
@@ -80,7 +80,7 @@ namespace HardwareInfo
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal static object ToBase64Text(object bytes) { return Convert.ToBase64String((byte[])bytes); }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            internal static void WriteStateTo(object bridge, object writer) { ((CallBridge)bridge).zKqQMh9Nmq((TextWriter)writer); }
+            internal static void WriteStateTo(object bridge, object writer) { ((CallBridge)bridge).WriteTo((TextWriter)writer); }
             /// <summary>
             /// This copies the whole contents regardless of the current position, and it still
             /// works after the stream is closed.
@@ -142,11 +142,11 @@ namespace HardwareInfo
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal static object TrimText(object text) { return ((string)text).Trim(); }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            internal static void ApplyStateText(object bridge, object text) { ((CallBridge)bridge).VDYQAIKpLZ((string)text); }
+            internal static void ApplyStateText(object bridge, object text) { ((CallBridge)bridge).Save((string)text); }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            internal static object ReadChannelValue(object host, object key) { return ((ChannelHost)host).eRZt8HVSI((string)key); }
+            internal static object ReadChannelValue(object host, object key) { return ((ChannelHost)host).GetItem((string)key); }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            internal static object ReadConfigValue(object record, object key) { return ((LicenseRecord)record).crRyiO06oD((string)key); }
+            internal static object ReadConfigValue(object record, object key) { return ((LicenseRecord)record).GetValue((string)key); }
             /// <summary>
             /// This accepts "True" or "False" in any case, with surrounding white space. Null
             /// throws ArgumentNullException, and other text throws FormatException.
@@ -189,7 +189,7 @@ namespace HardwareInfo
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal static object SubstringRange(object text, int startIndex, int length) { return ((string)text).Substring(startIndex, length); }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            internal static Color ColorFromObject(object value) { return ColorConverter.ONaT2lQ7DW(value); }
+            internal static Color ColorFromObject(object value) { return ColorConverter.FromHtml(value); }
             /// <summary>
             /// This throws FormatException when the length, ignoring white space, is not a multiple
             /// of 4, or when a character is outside the Base64 alphabet.

@@ -138,12 +138,12 @@ namespace HardwareInfo
 				return string.Concat((string[])parts);
 			}
 
-			internal static object QHhTpHgkoX(Color color)
+			internal static object ToHtml(Color color)
 			{
 				return ColorTranslator.ToHtml(color);
 			}
 
-			internal static Color ONaT2lQ7DW(object text)
+			internal static Color FromHtml(object text)
 			{
 				return ColorTranslator.FromHtml((string)text);
 			}

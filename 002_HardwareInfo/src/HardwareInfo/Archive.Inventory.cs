@@ -190,7 +190,7 @@ namespace HardwareInfo
         {
             byte[] abyte = null;
             string Id = "";
-            abyte = cuus3c1xor();
+            abyte = GetInventoryBytes();
             for (int i = 0; i < abyte.Length; i++)
             {
                 // Each byte becomes two uppercase hex digits, so {0x0A, 0xFF} gives "0AFF". An

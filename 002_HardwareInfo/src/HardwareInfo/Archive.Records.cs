@@ -73,7 +73,7 @@ namespace HardwareInfo {
             /// <summary>
             /// Sets the text and the comment of a value entry, adding the entry when the name is new.
             /// </summary>
-            public void PJHy6YFc6Y(string e, string o, string p) {
+            public void SetValue(string e, string o, string p) {
                 if (!ContainsKey(e)) {
                     AddEntry(store, e, new ReportEntry(e, o, NodeKind.Value, p));
                     return;
@@ -86,7 +86,7 @@ namespace HardwareInfo {
             /// <summary>
             /// The text of the named entry, or null when the record has no such entry.
             /// </summary>
-            public string crRyiO06oD(string e) {
+            public string GetValue(string e) {
                 if (!ContainsKey(e)) {
                     return null;
                 }
@@ -104,10 +104,6 @@ namespace HardwareInfo {
                     }
                 }
             }
-        }
-
-        internal partial class ChannelHost {
-            public LicenseRecord eRZt8HVSI(string e) { return GetItem(e); }
         }
 
         /// <summary>
@@ -150,9 +146,9 @@ namespace HardwareInfo {
                 }
             }
 
-            public ChannelHost ebkgDZaNn() { return sections; }
+            public ChannelHost GetSections() { return sections; }
 
-            public void zKqQMh9Nmq(TextWriter e) {
+            public void WriteTo(TextWriter e) {
                 AttributeWriter writer = new AttributeWriter(e);
                 for (int o = 0; o < sections.Count; o++) {
                     LicenseRecord record = sections.GetItem(o);
@@ -165,10 +161,10 @@ namespace HardwareInfo {
             /// <summary>
             /// Saves the document to the file at path e.
             /// </summary>
-            public void VDYQAIKpLZ(string e) {
+            public void Save(string e) {
                 StreamWriter writer = new StreamWriter(e);
                 try {
-                    zKqQMh9Nmq(writer);
+                    WriteTo(writer);
                 } finally {
                     writer.Close();
                 }

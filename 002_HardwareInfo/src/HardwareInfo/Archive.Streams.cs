@@ -8,7 +8,7 @@ namespace HardwareInfo
 {
     internal sealed partial class Archive
     {
-        private object SMUse536Mt;
+        private object primaryKey;
 
         private object initVector;
 
@@ -24,7 +24,7 @@ namespace HardwareInfo
         /// </summary>
         public Archive()
         {
-            SMUse536Mt = Strings.Lookup.Get(7042);
+            primaryKey = Strings.Lookup.Get(7042);
             initVector = Strings.Lookup.Get(7110);
             alternateKey = Strings.Lookup.Get(7146);
             alternateInitVector = Strings.Lookup.Get(7214);
@@ -34,7 +34,7 @@ namespace HardwareInfo
         {
             try
             {
-                return ProcessStreamWithKey(input, ToKeyBytes((string)(useAlternateKey ? alternateKey : SMUse536Mt)), useAlternateKey);
+                return ProcessStreamWithKey(input, ToKeyBytes((string)(useAlternateKey ? alternateKey : primaryKey)), useAlternateKey);
             }
             catch
             {
@@ -85,19 +85,19 @@ namespace HardwareInfo
         /// <summary>
         /// The machine's hardware inventory, written out as a document.
         /// </summary>
-        private byte[] cuus3c1xor()
+        private byte[] GetInventoryBytes()
         {
             MemoryStream stream = new MemoryStream();
             StreamWriter writer = new StreamWriter(stream);
-            CollectInventory().zKqQMh9Nmq(writer);
+            CollectInventory().WriteTo(writer);
             return stream.ToArray();
         }
 
-        internal static object GetRecord(object bridge) { return ((CallBridge)bridge).ebkgDZaNn(); }
+        internal static object GetRecord(object bridge) { return ((CallBridge)bridge).GetSections(); }
 
         internal static void AddRecord(object host, object record) { ((ChannelHost)host).Add2((LicenseRecord)record); }
 
-        internal static void WriteRecord(object record, object name, object value, object comment) { ((LicenseRecord)record).PJHy6YFc6Y((string)name, (string)value, (string)comment); }
+        internal static void WriteRecord(object record, object name, object value, object comment) { ((LicenseRecord)record).SetValue((string)name, (string)value, (string)comment); }
 
         /// <summary>
         /// Each byte as three decimal digits, so {20, 255} gives "020255": the form that

@@ -13,7 +13,7 @@ namespace HardwareInfo
         {
             try
             {
-                string key = (string)SMUse536Mt;
+                string key = (string)primaryKey;
                 string iv = (string)initVector;
                 if (useAlternateKey)
                 {
@@ -171,7 +171,7 @@ namespace HardwareInfo
         {
             try
             {
-                string key = (string)SMUse536Mt;
+                string key = (string)primaryKey;
                 string iv = (string)initVector;
                 if (useAlternateKey)
                 {

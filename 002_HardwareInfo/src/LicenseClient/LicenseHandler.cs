@@ -76,7 +76,7 @@ namespace LicenseClient
                     return new SettingsBinding(null, Lanlafen.Orm.LicenseManager.Properties.Resources.ErrUnableToGetLicenseAtTheMomentTryToRepeatRequestLater);
             }
 
-            return new SettingsBinding(null, string.Format(StringTable.StringTable.zruZWkbSuP(446), response.StatusCode));
+            return new SettingsBinding(null, string.Format(StringTable.StringTable.Get(446), response.StatusCode));
         }
 
         private SettingsBinding GetLicense()
@@ -100,7 +100,7 @@ namespace LicenseClient
                     return new SettingsBinding(null, Lanlafen.Orm.LicenseManager.Properties.Resources.ErrUnableToGetLicenseAtTheMomentTryToRepeatRequestLater);
             }
 
-            return new SettingsBinding(null, string.Format(StringTable.StringTable.zruZWkbSuP(490), response.StatusCode));
+            return new SettingsBinding(null, string.Format(StringTable.StringTable.Get(490), response.StatusCode));
         }
 
         /// <summary>

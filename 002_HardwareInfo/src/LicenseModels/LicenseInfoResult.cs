@@ -27,18 +27,18 @@ namespace LicenseModels
         public override Dictionary<string, object> ToDictionary()
         {
             Dictionary<string, object> values = base.ToDictionary();
-            values.Add(StringTable.StringTable.zruZWkbSuP(568), HardwareId);
+            values.Add(StringTable.StringTable.Get(568), HardwareId);
             if (GetLicenseData() != null)
             {
-                values.Add(StringTable.StringTable.zruZWkbSuP(592), GetLicenseData().Payload);
-                values.Add(StringTable.StringTable.zruZWkbSuP(612), GetLicenseData().Edition.ToString());
+                values.Add(StringTable.StringTable.Get(592), GetLicenseData().Payload);
+                values.Add(StringTable.StringTable.Get(612), GetLicenseData().Edition.ToString());
                 // Edition appears twice: once as its name and once as its numeric value.
-                values.Add(StringTable.StringTable.zruZWkbSuP(638), (int)GetLicenseData().Edition);
-                values.Add(StringTable.StringTable.zruZWkbSuP(672), GetLicenseData().ExpiresOn);
-                values.Add(StringTable.StringTable.zruZWkbSuP(692), GetLicenseData().IsHardwareBound);
-                values.Add(StringTable.StringTable.zruZWkbSuP(732), GetLicenseData().NotExpired);
-                values.Add(StringTable.StringTable.zruZWkbSuP(772), GetLicenseData().IsValid);
-                values.Add(StringTable.StringTable.zruZWkbSuP(804), GetLicenseData().RequiresHardwareLicense);
+                values.Add(StringTable.StringTable.Get(638), (int)GetLicenseData().Edition);
+                values.Add(StringTable.StringTable.Get(672), GetLicenseData().ExpiresOn);
+                values.Add(StringTable.StringTable.Get(692), GetLicenseData().IsHardwareBound);
+                values.Add(StringTable.StringTable.Get(732), GetLicenseData().NotExpired);
+                values.Add(StringTable.StringTable.Get(772), GetLicenseData().IsValid);
+                values.Add(StringTable.StringTable.Get(804), GetLicenseData().RequiresHardwareLicense);
             }
             return values;
         }

@@ -41,7 +41,7 @@ namespace PartnerLicensing
                 byte[] hash = md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(value + key));
                 System.Text.StringBuilder result = new System.Text.StringBuilder();
                 for (int i = 0; i < hash.Length; i++) {
-                    result.Append(hash[i].ToString(StringTable.StringTable.zruZWkbSuP(922)).ToLower());
+                    result.Append(hash[i].ToString(StringTable.StringTable.Get(922)).ToLower());
                 }
                 return result.ToString();
             }
@@ -54,7 +54,7 @@ namespace PartnerLicensing
             }
             System.Text.StringBuilder builder = new System.Text.StringBuilder();
             foreach (System.Collections.Generic.KeyValuePair<string, string> parameter in parameters) {
-                builder.Append(builder.Length == 0 ? string.Format(StringTable.StringTable.zruZWkbSuP(950), (object) parameter.Key, (object) parameter.Value) : string.Format(StringTable.StringTable.zruZWkbSuP(930), (object) parameter.Key, (object) parameter.Value));
+                builder.Append(builder.Length == 0 ? string.Format(StringTable.StringTable.Get(950), (object) parameter.Key, (object) parameter.Value) : string.Format(StringTable.StringTable.Get(930), (object) parameter.Key, (object) parameter.Value));
             }
             return System.Text.Encoding.UTF8.GetBytes(builder.ToString());
         }
@@ -69,14 +69,14 @@ namespace PartnerLicensing
                 response = (System.Net.HttpWebResponse) exception.Response;
             }
             if (response == null) {
-                throw new System.Exception(StringTable.StringTable.zruZWkbSuP(968));
+                throw new System.Exception(StringTable.StringTable.Get(968));
             }
             return response;
         }
 
         internal LicenseRequestBase(System.Guid partnerIdentifier)
         {
-            WFp9816F4coLckanOQR(this);
+            RegisterInstance(this);
             PartnerIdentifier = partnerIdentifier;
         }
     }
@@ -90,9 +90,9 @@ namespace GetPartnerLicense
 
         protected override System.Net.HttpWebRequest CreateRequest()
         {
-            System.Net.HttpWebRequest request = (System.Net.HttpWebRequest) System.Net.WebRequest.Create(new System.Uri(StringTable.StringTable.zruZWkbSuP(1082)));
-            request.Method = StringTable.StringTable.zruZWkbSuP(1192);
-            request.ContentType = StringTable.StringTable.zruZWkbSuP(1204);
+            System.Net.HttpWebRequest request = (System.Net.HttpWebRequest) System.Net.WebRequest.Create(new System.Uri(StringTable.StringTable.Get(1082)));
+            request.Method = StringTable.StringTable.Get(1192);
+            request.ContentType = StringTable.StringTable.Get(1204);
             return request;
         }
 
@@ -101,9 +101,9 @@ namespace GetPartnerLicense
             System.Collections.Generic.Dictionary<string, string> parameters = new System.Collections.Generic.Dictionary<string, string>();
             string securityHash = GenerateSecurityHash();
             string signature = ComputeSignature(securityHash, (string) licenseKey);
-            parameters.Add(StringTable.StringTable.zruZWkbSuP(1274), securityHash);
-            parameters.Add(StringTable.StringTable.zruZWkbSuP(1304), signature);
-            parameters.Add(StringTable.StringTable.zruZWkbSuP(1334), PartnerIdentifier.ToString());
+            parameters.Add(StringTable.StringTable.Get(1274), securityHash);
+            parameters.Add(StringTable.StringTable.Get(1304), signature);
+            parameters.Add(StringTable.StringTable.Get(1334), PartnerIdentifier.ToString());
             return parameters;
         }
 
@@ -123,9 +123,9 @@ namespace PartnerLicensing
 
         protected override System.Net.HttpWebRequest CreateRequest()
         {
-            System.Net.HttpWebRequest request = (System.Net.HttpWebRequest) System.Net.WebRequest.Create(new System.Uri(StringTable.StringTable.zruZWkbSuP(1372)));
-            request.Method = StringTable.StringTable.zruZWkbSuP(1482);
-            request.ContentType = StringTable.StringTable.zruZWkbSuP(1494);
+            System.Net.HttpWebRequest request = (System.Net.HttpWebRequest) System.Net.WebRequest.Create(new System.Uri(StringTable.StringTable.Get(1372)));
+            request.Method = StringTable.StringTable.Get(1482);
+            request.ContentType = StringTable.StringTable.Get(1494);
             return request;
         }
 
@@ -133,10 +133,10 @@ namespace PartnerLicensing
         {
             System.Collections.Generic.Dictionary<string, string> parameters = new System.Collections.Generic.Dictionary<string, string>();
             string securityHash = GenerateSecurityHash();
-            parameters.Add(StringTable.StringTable.zruZWkbSuP(1564), securityHash);
-            parameters.Add(StringTable.StringTable.zruZWkbSuP(1594), ComputeSignature(securityHash, (string) licenseKey));
-            parameters.Add(StringTable.StringTable.zruZWkbSuP(1624), PartnerIdentifier.ToString());
-            parameters.Add(StringTable.StringTable.zruZWkbSuP(1662), StringTable.StringTable.zruZWkbSuP(1680));
+            parameters.Add(StringTable.StringTable.Get(1564), securityHash);
+            parameters.Add(StringTable.StringTable.Get(1594), ComputeSignature(securityHash, (string) licenseKey));
+            parameters.Add(StringTable.StringTable.Get(1624), PartnerIdentifier.ToString());
+            parameters.Add(StringTable.StringTable.Get(1662), StringTable.StringTable.Get(1680));
             return parameters;
         }
 
@@ -170,7 +170,7 @@ namespace LicenseConfiguration
 
             public PipeConfiguration()
             {
-                qsEBHO6NZF4foqhfmmm(this);
+                RegisterInstance(this);
             }
 
             internal static class PathSeparators

@@ -20,10 +20,10 @@ namespace Results
         public virtual Dictionary<string, object> ToDictionary()
         {
             Dictionary<string, object> values = new Dictionary<string, object>();
-            values.Add(StringTable.StringTable.zruZWkbSuP(534), HasError);
+            values.Add(StringTable.StringTable.Get(534), HasError);
             if (HasError)
             {
-                values.Add(StringTable.StringTable.zruZWkbSuP(554), Error);
+                values.Add(StringTable.StringTable.Get(554), Error);
             }
             return values;
         }

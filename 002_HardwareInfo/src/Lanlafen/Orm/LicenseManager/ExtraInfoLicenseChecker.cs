@@ -38,12 +38,12 @@ namespace Lanlafen.Orm.LicenseManager
         ? new ActivationArgs(licenseText, hardwareId)
         : new ActivationArgs(licenseText, hardwareId, extraInfo);
 
-      var outcome = (ActivationOutcome) DataSerializer.phQa4XhxR7(args);
+      var outcome = (ActivationOutcome) DataSerializer.Activate(args);
 
       if (outcome.HasError)
         return new SessionState(outcome.ErrorText);
 
-      return ValidateContent((string) outcome.XYqa18tQyU());
+      return ValidateContent((string) outcome.GetKey());
     }
 
     /// <summary>
