@@ -2,7 +2,7 @@
 // over once it is built. Nothing here needs the instance, so the hooks do nothing.
 namespace Licensing
 {
-  public sealed partial class LicenseManager2
+  public sealed partial class LicenseLoader
   {
     internal static void RegisterInstance(object instance)
     {

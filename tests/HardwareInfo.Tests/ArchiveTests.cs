@@ -23,8 +23,8 @@ namespace HardwareInfo.Tests
     public void SectionsRefuseASecondRecordOfTheSameName()
     {
       var sections = new Archive.ChannelHost();
-      sections.Add2(new Archive.LicenseRecord("BIOS"));
-      Assert.Equal("14002", Assert.Throws<ArgumentException>(() => sections.Add2(new Archive.LicenseRecord("BIOS"))).Message);
+      sections.Add(new Archive.LicenseRecord("BIOS"));
+      Assert.Equal("14002", Assert.Throws<ArgumentException>(() => sections.Add(new Archive.LicenseRecord("BIOS"))).Message);
       Assert.Equal(1, sections.Count);
     }
 

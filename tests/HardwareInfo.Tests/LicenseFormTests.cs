@@ -15,7 +15,7 @@ using Xunit;
 
 namespace HardwareInfo.Tests
 {
-  // The window opened as Main opens it, behind the license gate, on a LicenseManager2 made on a
+  // The window opened as Main opens it, behind the license gate, on a LicenseLoader made on a
   // directory of the test's (whose license directory must exist, or the manager takes the common
   // application data folder). One UI thread per test; a timer answers the modal dialogs.
   public class LicenseFormTests : IDisposable
@@ -24,7 +24,7 @@ namespace HardwareInfo.Tests
     readonly string dir = Path.Combine(Path.GetTempPath(), "licform-" + Guid.NewGuid().ToString("N"));
     readonly string licenseDir;
     readonly List<string> dialogs = new List<string>();
-    LicenseManager2 manager;
+    LicenseLoader manager;
     LicenseForm form;
     Calls calls;
 
@@ -193,8 +193,8 @@ namespace HardwareInfo.Tests
       Exception error = null;
       var thread = new Thread(() => {
         try {
-          manager = new LicenseManager2(dir);
-          Assert.Equal(licenseDir, typeof(LicenseManager2).GetField("licenseDirectory", Any).GetValue(manager));
+          manager = new LicenseLoader(dir);
+          Assert.Equal(licenseDir, typeof(LicenseLoader).GetField("licenseDirectory", Any).GetValue(manager));
           form = new LicenseForm(manager);
           SynchronizationContext.SetSynchronizationContext(calls = new Calls(form));
           form.Show();

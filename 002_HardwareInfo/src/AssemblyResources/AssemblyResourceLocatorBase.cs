@@ -7,14 +7,14 @@ namespace AssemblyResources
 {
     abstract class AssemblyResourceLocatorBase : ILicenseVerifier
     {
-        protected LicenseManager2 resourceLocator;
+        protected LicenseLoader resourceLocator;
         public abstract OperationResult Verify(LicenseRequestHandler handler);
 
         protected AssemblyResourceLocatorBase()
         {
-            // Every derived verifier gets a LicenseManager2 bound to the path of the assembly
+            // Every derived verifier gets a LicenseLoader bound to the path of the assembly
             // containing Program.
-            resourceLocator = new LicenseManager2(typeof(Program).Assembly.Location);
+            resourceLocator = new LicenseLoader(typeof(Program).Assembly.Location);
         }
     }
 }

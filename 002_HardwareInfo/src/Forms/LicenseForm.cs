@@ -21,7 +21,7 @@ namespace Forms
   {
     public const int ActivationMessageId = 1031;
 
-    private readonly LicenseManager2 licenseProvider;
+    private readonly LicenseLoader licenseProvider;
 
     private DateTime loadTime;
 
@@ -53,7 +53,7 @@ namespace Forms
     private ProgressBar progressBar;
     private GroupBox groupBoxDetails;
 
-    public LicenseForm(LicenseManager2 licenseManager)
+    public LicenseForm(LicenseLoader licenseManager)
     {
       licenseProvider = licenseManager;
       InitializeComponent();

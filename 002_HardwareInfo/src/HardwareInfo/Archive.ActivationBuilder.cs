@@ -30,7 +30,7 @@ namespace HardwareInfo
 			/// <summary>
 			/// Signs the data with the verifier's private key; any failure gives an empty array.
 			/// </summary>
-			internal static object ComputeHash4(object verifier, object data)
+			internal static object SignData(object verifier, object data)
 			{
 				try
 				{
@@ -78,7 +78,7 @@ namespace HardwareInfo
 				return ((Stream)stream).Length;
 			}
 
-			internal static object ReadBytes2(object reader, int count)
+			internal static object ReadBytes(object reader, int count)
 			{
 				return ((BinaryReader)reader).ReadBytes(count);
 			}

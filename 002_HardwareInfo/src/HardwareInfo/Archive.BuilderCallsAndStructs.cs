@@ -68,7 +68,7 @@ namespace HardwareInfo
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal static object GetStateValue(object bridge) { return ((CallBridge)bridge).GetSections(); }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            internal static void AttachConfigSource(object host, object record) { ((ChannelHost)host).Add2((LicenseRecord)record); }
+            internal static void AttachConfigSource(object host, object record) { ((ChannelHost)host).Add((LicenseRecord)record); }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal static object ConcatThreeStrings(object first, object second, object third) { return (string)first + (string)second + (string)third; }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -94,7 +94,7 @@ namespace HardwareInfo
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal static object ProcessMemoryStream(object archive, object stream, bool flag) { return ((Archive)archive).EncryptStream((MemoryStream)stream, flag); }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            internal static object CombineNodes(object first, object second) { return ActivationBuilder.ComputeHash4(first, second); }
+            internal static object SignData(object first, object second) { return ActivationBuilder.SignData(first, second); }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal static void WriteStreamBytes(object stream, object buffer, int offset, int count) { ((Stream)stream).Write((byte[])buffer, offset, count); }
             /// <summary>

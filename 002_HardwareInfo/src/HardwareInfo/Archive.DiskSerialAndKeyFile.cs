@@ -283,7 +283,7 @@ namespace HardwareInfo
 					{
 						// Read raw data in the file
 						SetKeyBytes(new byte[GetStreamLength(GetBaseStream(reader))]);
-						SetKeyBytes((byte[])ReadBytes2(reader, (int)GetStreamLength(GetBaseStream(reader))));
+						SetKeyBytes((byte[])ReadBytes(reader, (int)GetStreamLength(GetBaseStream(reader))));
 						isBinary = true;
 						isLoaded = true;
 					}

@@ -129,7 +129,7 @@ namespace HardwareInfo {
                     line = line.Trim();
                     if (line.StartsWith("[") && line.IndexOf(']') > 0) {
                         record = new LicenseRecord(line.Substring(1, line.IndexOf(']') - 1).Trim());
-                        sections.Add2(record);
+                        sections.Add(record);
                         continue;
                     }
                     int split = line.IndexOf('=');
@@ -155,7 +155,7 @@ namespace HardwareInfo {
                     writer.WriteStartTag(record.GetKey());
                     record.WriteTo(writer);
                 }
-                writer.Flush2();
+                writer.Flush();
             }
 
             /// <summary>

@@ -16,11 +16,11 @@ namespace HardwareInfo {
             /// itemCount at 3 the key ends in "3" and itemCount becomes 4. The counter advances
             /// outside the guard, so each call uses up a number whether or not an entry is added.
             /// </summary>
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] public void Rebuild(string e) { string o; ReportEntry p; if (!ShouldSkip()) { o = (string)ConcatText(Strings.Lookup.GetString(13982), (object)itemCount); p = new ReportEntry(o, null, NodeKind.Comment, e); AddEntry(store, o, p); } itemCount++; }
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] public void AddComment(string e) { string o; ReportEntry p; if (!ShouldSkip()) { o = (string)ConcatText(Strings.Lookup.GetString(13982), (object)itemCount); p = new ReportEntry(o, null, NodeKind.Comment, e); AddEntry(store, o, p); } itemCount++; }
             /// <summary>
             /// Adds a comment entry with no text, which still uses up one number from itemCount.
             /// </summary>
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] public void Reset2() { Rebuild(null); }
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] public void AddBlankComment() { AddComment(null); }
             /// <summary>
             /// A key that is not present is ignored rather than passed to RemoveEntry.
             /// </summary>
@@ -73,10 +73,10 @@ namespace HardwareInfo {
             /// ArgumentException is raised before anything is added, so the table is left unchanged
             /// when the check fails.
             /// </summary>
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] public void Add2(LicenseRecord e) { if (ContainsEntry(items, GetEntryKey(e))) { throw new ArgumentException(Strings.Lookup.GetString(14002)); } AddToTable(items, GetEntryKey(e), e); }
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] public void Remove2(string e) { RemoveFromTable(items, e); }
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] public void Add(LicenseRecord e) { if (ContainsEntry(items, GetEntryKey(e))) { throw new ArgumentException(Strings.Lookup.GetString(14002)); } AddToTable(items, GetEntryKey(e), e); }
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] public void Remove(string e) { RemoveFromTable(items, e); }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] public void CopyTo(Array e, int o) { CopyToTable(items, e, o); }
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] public void CopyTo2(LicenseRecord[] e, int o) { CopyToCollection(items, e, o); }
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] public void CopyTo(LicenseRecord[] e, int o) { CopyToCollection(items, e, o); }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] public IEnumerator GetEnumerator() { return (IEnumerator)GetEnumeratorOf(items); }
             /// <summary>
             /// Every member delegates to items, so it must be non-null. ShouldInitialize always
@@ -157,7 +157,7 @@ namespace HardwareInfo {
             /// value.
             /// </summary>
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] public void Close() { CloseWriter(innerWriter); state = WriteState.Closed; }
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] public void Flush2() { FlushWriter(innerWriter); }
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] public void Flush() { FlushWriter(innerWriter); }
             /// <summary>
             /// Returns the inner writer's ToString, not the indent buffer. For a StringWriter, that
             /// is the text written so far.

@@ -95,7 +95,7 @@ namespace HardwareInfo
 
         internal static object GetRecord(object bridge) { return ((CallBridge)bridge).GetSections(); }
 
-        internal static void AddRecord(object host, object record) { ((ChannelHost)host).Add2((LicenseRecord)record); }
+        internal static void AddRecord(object host, object record) { ((ChannelHost)host).Add((LicenseRecord)record); }
 
         internal static void WriteRecord(object record, object name, object value, object comment) { ((LicenseRecord)record).SetValue((string)name, (string)value, (string)comment); }
 

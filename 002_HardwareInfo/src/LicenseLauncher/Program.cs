@@ -38,7 +38,7 @@ namespace LicenseLauncher
 			if (ActivateRunningInstance())
 				return;
 			var execDirectory = Path.GetDirectoryName(typeof(Program).Assembly.Location);
-			var licenseManager = new LicenseManager2(execDirectory);
+			var licenseManager = new LicenseLoader(execDirectory);
 			Application.EnableVisualStyles();
 			Application.SetCompatibleTextRenderingDefault(false);
 			// Throws if the provider declines the license, so the window never opens.

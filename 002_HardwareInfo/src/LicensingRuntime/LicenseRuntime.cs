@@ -15,7 +15,7 @@ namespace LicensingRuntime
 	{
 		/// <summary>
 		/// The runtime holds no evaluation length in this part, so the plainest one is kept here:
-		/// the 30 days that LicenseManager2's own comments count with.
+		/// the 30 days that LicenseLoader's own comments count with.
 		/// </summary>
 		private const int TrialDays = 30;
 

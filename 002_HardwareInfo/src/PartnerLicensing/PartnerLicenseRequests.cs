@@ -152,7 +152,7 @@ namespace BinarySerialization
 {
     internal static class BinarySerializer
     {
-        public static void Serialize2(object item, object stream)
+        public static void Serialize(object item, object stream)
         {
             System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
             formatter.Serialize((System.IO.Stream) stream, item);

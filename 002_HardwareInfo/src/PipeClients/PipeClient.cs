@@ -20,7 +20,7 @@ namespace PipeClients
             using (NamedPipeClientStream stream = new NamedPipeClientStream(".", LicenseConstants.PipeConfiguration.PipeName, PipeDirection.Out))
             {
                 stream.Connect();
-                BinarySerializer.Serialize2(result.ToDictionary(), stream);
+                BinarySerializer.Serialize(result.ToDictionary(), stream);
             }
         }
     }

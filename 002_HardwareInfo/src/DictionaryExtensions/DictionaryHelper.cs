@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 
 namespace DictionaryExtensions
 {
-	internal static class DictionaryExtensions2
+	internal static class DictionaryHelper
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static TValue GetValueOrFallback<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, object key, object fallback)

@@ -11,7 +11,7 @@ using Editions;
 
 namespace Licensing
 {
-	public sealed partial class LicenseManager2
+	public sealed partial class LicenseLoader
 	{
 		private readonly object licenseDirectory;
 
@@ -68,12 +68,12 @@ namespace Licensing
 			Dictionary<string, string> values = GetLicenseValues();
 			// Each field falls back to a fixed string when its key is absent from the license
 			// table.
-			string payload = DictionaryExtensions2.GetValueOrFallback<string, string>(values, StringTable.StringTable.Get(6004), StringTable.StringTable.Get(6032));
-			string expiration = DictionaryExtensions2.GetValueOrFallback<string, string>(values, StringTable.StringTable.Get(6042), StringTable.StringTable.Get(6086));
+			string payload = DictionaryHelper.GetValueOrFallback<string, string>(values, StringTable.StringTable.Get(6004), StringTable.StringTable.Get(6032));
+			string expiration = DictionaryHelper.GetValueOrFallback<string, string>(values, StringTable.StringTable.Get(6042), StringTable.StringTable.Get(6086));
 			// A date without a zone is taken as UTC. An unparseable date makes DateTime.Parse
 			// throw FormatException.
 			DateTime expiresOn = ParseDate(expiration, GetInvariantFormat(), DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal);
-			string editionName = DictionaryExtensions2.GetValueOrFallback<string, string>(values, StringTable.StringTable.Get(6110), StringTable.StringTable.Get(6138));
+			string editionName = DictionaryHelper.GetValueOrFallback<string, string>(values, StringTable.StringTable.Get(6110), StringTable.StringTable.Get(6138));
 			LicenseEdition edition = ToEdition(editionName);
 			license.Payload = payload;
 			license.Edition = edition;
@@ -347,7 +347,7 @@ namespace Licensing
 		private static string GetAssemblyFileVersion()
 		{
 			// First throws if the assembly has no file version attribute.
-			AssemblyFileVersionAttribute assemblyFileVersionAttribute = Enumerable.First<AssemblyFileVersionAttribute>(Enumerable.Cast<AssemblyFileVersionAttribute>((IEnumerable)GetCustomAttributes2(GetExecutingAssembly(), GetTypeFromHandle(typeof(AssemblyFileVersionAttribute).TypeHandle), false)));
+			AssemblyFileVersionAttribute assemblyFileVersionAttribute = Enumerable.First<AssemblyFileVersionAttribute>(Enumerable.Cast<AssemblyFileVersionAttribute>((IEnumerable)GetCustomAttributes(GetExecutingAssembly(), GetTypeFromHandle(typeof(AssemblyFileVersionAttribute).TypeHandle), false)));
 			return (string)GetFileVersion(assemblyFileVersionAttribute);
 		}
 
@@ -393,7 +393,7 @@ namespace Licensing
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public LicenseManager2(string baseDirectory)
+		public LicenseLoader(string baseDirectory)
 		{
 			RecordActivity();
 			RegisterInstance(this);
@@ -600,7 +600,7 @@ namespace Licensing
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object GetCustomAttributes2(object assembly, Type attributeType, bool inherit)
+		internal static object GetCustomAttributes(object assembly, Type attributeType, bool inherit)
 		{
 			return ((Assembly)assembly).GetCustomAttributes(attributeType, inherit);
 		}
