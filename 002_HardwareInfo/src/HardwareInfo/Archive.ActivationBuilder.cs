@@ -16,15 +16,15 @@ namespace HardwareInfo
 			{
 				try
 				{
-					if (encryptor == null)
+					if (verifier == null)
 					{
-						encryptor = new CustomRsa();
+						verifier = new CustomRsa();
 					}
 				}
 				catch
 				{
 				}
-				return (CustomRsa)encryptor;
+				return (CustomRsa)verifier;
 			}
 
 			/// <summary>
@@ -58,7 +58,7 @@ namespace HardwareInfo
 				}
 			}
 
-			internal static void HandleFailure()
+			internal static void Initialize()
 			{
 				global::Bootstrap.Bootstrapper.Initialize();
 			}

@@ -26,11 +26,11 @@ namespace HardwareInfo
             internal bool IsOffline;
             internal bool IsBordered;
             internal bool IsDemo;
-            internal LicenseLevels.TrialLimits Justify;
+            internal LicenseLevels.TrialLimits TrialLimit;
             internal int Level;
             internal bool IsSigned;
             internal bool IsInvalid;
-            internal object IconData;
+            internal object KeyBytes;
             internal bool IsEnterprise;
             internal int MaxUsers;
             internal int GraceDays;

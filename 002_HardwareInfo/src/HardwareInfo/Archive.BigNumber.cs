@@ -7,7 +7,7 @@ namespace HardwareInfo
 	{
 		/// <summary>
 		/// The sign of a comparison. BigNumber's (sign, length) constructor takes it, and ModMath's
-		/// DivideValues hands it on.
+		/// CompareValues hands it on.
 		/// </summary>
 		internal enum DivisionResult
 		{
@@ -214,7 +214,7 @@ namespace HardwareInfo
 			/// <summary>
 			/// Compares the two numbers; the sign says which is greater.
 			/// </summary>
-			private static DivisionResult Divide(BigNumber left, BigNumber right)
+			private static DivisionResult Compare(BigNumber left, BigNumber right)
 			{
 				return (DivisionResult)Math.Sign(left.ToBig().CompareTo(right.ToBig()));
 			}
@@ -222,7 +222,7 @@ namespace HardwareInfo
 			/// <summary>
 			/// The quotient by a single word, beside RemainderUInt's remainder.
 			/// </summary>
-			private static BigNumber ApplyOperation(BigNumber value, uint divisor)
+			private static BigNumber DivideByWord(BigNumber value, uint divisor)
 			{
 				return BigNumber.FromBig(value.ToBig() / divisor);
 			}

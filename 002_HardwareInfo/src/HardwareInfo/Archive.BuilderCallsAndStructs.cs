@@ -35,16 +35,16 @@ namespace HardwareInfo
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal static void ClearAlgorithm(object algorithm) { ((AsymmetricAlgorithm)algorithm).Clear(); }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            internal static void ApplyConfig(object record, object first, object second, object third) { ((LicenseRecord)record).SetValue((string)first, (string)second, (string)third); }
+            internal static void SetRecordValue(object record, object first, object second, object third) { ((LicenseRecord)record).SetValue((string)first, (string)second, (string)third); }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            internal static object ReadEntryName(object builder) { return ((ActivationBuilder)builder).GetKeyBytes(); }
+            internal static object ReadKeyBytes(object builder) { return ((ActivationBuilder)builder).GetKeyBytes(); }
             /// <summary>
             /// A null operand concatenates as an empty string, so the result is never null.
             /// </summary>
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal static object ConcatStrings(object left, object right) { return (string)left + (string)right; }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            internal static object ReadEntryData(object builder) { return ((ActivationBuilder)builder).ReadText(); }
+            internal static object ReadKeyText(object builder) { return ((ActivationBuilder)builder).ReadText(); }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal static object GetHashtableEnumerator(object table) { return ((Hashtable)table).GetEnumerator(); }
             /// <summary>
@@ -68,7 +68,7 @@ namespace HardwareInfo
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal static object GetStateValue(object bridge) { return ((CallBridge)bridge).GetSections(); }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            internal static void AttachConfigSource(object host, object record) { ((ChannelHost)host).Add((LicenseRecord)record); }
+            internal static void AddSection(object host, object record) { ((ChannelHost)host).Add((LicenseRecord)record); }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal static object ConcatThreeStrings(object first, object second, object third) { return (string)first + (string)second + (string)third; }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -80,7 +80,7 @@ namespace HardwareInfo
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal static object ToBase64Text(object bytes) { return Convert.ToBase64String((byte[])bytes); }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            internal static void WriteStateTo(object bridge, object writer) { ((CallBridge)bridge).WriteTo((TextWriter)writer); }
+            internal static void WriteDocument(object bridge, object writer) { ((CallBridge)bridge).WriteTo((TextWriter)writer); }
             /// <summary>
             /// This copies the whole contents regardless of the current position, and it still
             /// works after the stream is closed.
@@ -92,7 +92,7 @@ namespace HardwareInfo
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal static void CloseStream(object stream) { ((Stream)stream).Close(); }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            internal static object ProcessMemoryStream(object archive, object stream, bool flag) { return ((Archive)archive).EncryptStream((MemoryStream)stream, flag); }
+            internal static object EncryptMemoryStream(object archive, object stream, bool flag) { return ((Archive)archive).EncryptStream((MemoryStream)stream, flag); }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal static object SignData(object first, object second) { return ActivationBuilder.SignData(first, second); }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -142,7 +142,7 @@ namespace HardwareInfo
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal static object TrimText(object text) { return ((string)text).Trim(); }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            internal static void ApplyStateText(object bridge, object text) { ((CallBridge)bridge).Save((string)text); }
+            internal static void SaveDocument(object bridge, object text) { ((CallBridge)bridge).Save((string)text); }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal static object ReadChannelValue(object host, object key) { return ((ChannelHost)host).GetItem((string)key); }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -247,7 +247,7 @@ namespace HardwareInfo
             public uint AccessTime;
             public uint WriteTime;
             public uint SizeHigh;
-            public uint SizeLow;
+            public uint SerialNumberOffset;
             public ReservedSlot Reserved;
             public uint Tag;
             public IntPtr Pointer;
@@ -273,13 +273,13 @@ namespace HardwareInfo
             public string FullPath;
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 132)]
             public string AlternateName;
-            public uint Flags;
+            public uint AddressLength;
             /// <summary>
             /// This array must hold exactly 8 bytes when the struct is marshalled to native memory,
             /// or marshalling throws.
             /// </summary>
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]
-            public byte[] Signature;
+            public byte[] Address;
             public int Size;
             public uint Timestamp;
             public uint Mode;

@@ -10,12 +10,12 @@ namespace HardwareInfo
 		internal partial class ColorConverter
 		{
 			/// <summary>
-			/// Processor id, machine UUID, disk serial and adapter address, each taken when its flag
+			/// Processor id, machine UUID, drive serial and adapter address, each taken when its flag
 			/// is set. A separator goes in only once the text is non-empty.
 			/// </summary>
 			internal static object CollectPrimarySource(bool first, bool second, bool third, bool fourth)
 			{
-				return JoinSources(new bool[] { first, second, third, fourth }, new Func<object>[] { ResolveSixthPart, ResolveSecondPart, GetSearchResults, ResolveFourthPart }, 8278);
+				return JoinSources(new bool[] { first, second, third, fourth }, new Func<object>[] { ReadProcessorId, ReadMachineUuid, ReadDriveSerial, ReadAdapterAddress }, 8278);
 			}
 
 			/// <summary>
@@ -23,15 +23,15 @@ namespace HardwareInfo
 			/// </summary>
 			internal static object CollectSecondarySource(bool first, bool second, bool third, bool fourth)
 			{
-				return JoinSources(new bool[] { first, second, third, fourth }, new Func<object>[] { ResolveFirstPart, ResolveSecondPart, GetSearchResults, ResolveFourthPart }, 8296);
+				return JoinSources(new bool[] { first, second, third, fourth }, new Func<object>[] { ReadBiosSerial, ReadMachineUuid, ReadDriveSerial, ReadAdapterAddress }, 8296);
 			}
 
 			/// <summary>
-			/// Processor id, board serial, drive serial and BIOS serial.
+			/// Processor id, board serial, disk serial and BIOS serial.
 			/// </summary>
 			internal static object CollectTertiarySource(bool first, bool second, bool third, bool fourth)
 			{
-				return JoinSources(new bool[] { first, second, third, fourth }, new Func<object>[] { ResolveSixthPart, ResolveThirdPart, ResolveFifthPart, ResolveFirstPart }, 8314);
+				return JoinSources(new bool[] { first, second, third, fourth }, new Func<object>[] { ReadProcessorId, ReadBoardSerial, ReadDiskSerial, ReadBiosSerial }, 8314);
 			}
 
 			/// <summary>
@@ -55,12 +55,12 @@ namespace HardwareInfo
 
 			internal static object CreatePrimaryAlias(bool first, bool second, bool third, bool fourth)
 			{
-				return BuildAlias(first, second, third, fourth, GetSearchResults, 8350);
+				return BuildAlias(first, second, third, fourth, ReadDriveSerial, 8350);
 			}
 
 			internal static object CreateSecondaryAlias(bool first, bool second, bool third, bool fourth)
 			{
-				return BuildAlias(first, second, third, fourth, ReadSourceText, 8534);
+				return BuildAlias(first, second, third, fourth, ReadMacAddress, 8534);
 			}
 
 			/// <summary>
@@ -74,9 +74,9 @@ namespace HardwareInfo
 			{
 				PrepareDigest();
 				MD5 md5 = new MD5CryptoServiceProvider();
-				string text = first ? AppendDigestBytes(md5, "", ResolveSixthPart(), 3, 11, table) : StringTable.StringTable.GetString(table + 22);
-				text = second ? AppendDigestBytes(md5, text, ResolveThirdPart(), 3, 11, table + 36) : AppendDigestBytes(md5, text, text, 15, 7, table + 58);
-				text = third ? AppendDigestBytes(md5, text, ResolveFifthPart(), 3, 11, table + 80) : AppendDigestBytes(md5, text, text, 2, 14, table + 102);
+				string text = first ? AppendDigestBytes(md5, "", ReadProcessorId(), 3, 11, table) : StringTable.StringTable.GetString(table + 22);
+				text = second ? AppendDigestBytes(md5, text, ReadBoardSerial(), 3, 11, table + 36) : AppendDigestBytes(md5, text, text, 15, 7, table + 58);
+				text = third ? AppendDigestBytes(md5, text, ReadDiskSerial(), 3, 11, table + 80) : AppendDigestBytes(md5, text, text, 2, 14, table + 102);
 				text = fourth ? AppendDigestBytes(md5, text, last(), 3, 11, table + 124) : AppendDigestBytes(md5, text, text, 1, 9, table + 146);
 				byte[] hash = md5.ComputeHash(Encoding.Unicode.GetBytes(text));
 				return text + hash[1].ToString(StringTable.StringTable.GetString(table + 168)) + hash[9].ToString(StringTable.StringTable.GetString(table + 176));

@@ -92,14 +92,14 @@ namespace HardwareInfo
 							bufferAddress = outBuffer.ToInt64();
 							serial = string.Empty;
 
-							// SizeLow is used as a byte offset from the start of outBuffer to a
+							// SerialNumberOffset is used as a byte offset from the start of outBuffer to a
 							// null-terminated ANSI serial. Zero means the device gave no serial,
 							// so it stays empty and the next drive is tried.
-							if (header.SizeLow != 0)
+							if (header.SerialNumberOffset != 0)
 							{
 								// Copy the null-terminated string from device
 								serial = (string)Marshal.PtrToStringAnsi(
-									new IntPtr(bufferAddress + header.SizeLow));
+									new IntPtr(bufferAddress + header.SerialNumberOffset));
 							}
 						}
 
@@ -236,7 +236,7 @@ namespace HardwareInfo
 
 		internal sealed partial class ActivationBuilder
 		{
-			private object encryptor;
+			private object verifier;
 			private object keyBytes;
 			private object keyText;
 			private bool isLoaded;
@@ -246,7 +246,7 @@ namespace HardwareInfo
 			{
 				// Key text starts empty. If random generation throws, keyBytes stays a zero-length
 				// array.
-				HandleFailure();
+				Initialize();
 				keyBytes = new byte[0];
 				keyText = "";
 				InitializeInstance(this);
@@ -259,7 +259,7 @@ namespace HardwareInfo
 
 					FillRandomBytes(random, ((byte[])keyBytes));
 
-					encryptor = new CustomRsa();
+					verifier = new CustomRsa();
 					isLoaded = false;
 				} 
 				catch 
@@ -313,7 +313,7 @@ namespace HardwareInfo
 							keyBytes = DecodeBase64(parts[0]);
 							keyText = parts[1];
 
-							encryptor = new CustomRsa();
+							verifier = new CustomRsa();
 							ImportXmlKey(GetVerifier(), keyText);
 
 							// If the imported text's length differs from the export with false,
@@ -359,7 +359,7 @@ namespace HardwareInfo
 
 							FillRandomBytes(random, ((byte[])keyBytes));
 
-							encryptor = new CustomRsa();
+							verifier = new CustomRsa();
 							isLoaded = false;
 						}
 						else if (GetTextLength(record) == 32)
@@ -393,7 +393,7 @@ namespace HardwareInfo
 							keyBytes = DecodeBase64(parts[0]);
 							keyText = parts[1];
 
-							encryptor = new CustomRsa();
+							verifier = new CustomRsa();
 							ImportXmlKey(GetVerifier(), keyText);
 
 							if (GetTextLength(keyText) != GetTextLength(ExportXmlKey(GetVerifier(), false)))
@@ -412,7 +412,7 @@ namespace HardwareInfo
 
 						FillRandomBytes(random, ((byte[])keyBytes));
 
-						encryptor = new CustomRsa();
+						verifier = new CustomRsa();
 						ImportXmlKey(GetVerifier(), keyText);
 
 						isLoaded = false;

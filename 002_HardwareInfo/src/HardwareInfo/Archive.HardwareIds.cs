@@ -43,28 +43,28 @@ namespace HardwareInfo
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static bool MoveNextItem(object enumerator) { return ((IEnumerator)enumerator).MoveNext(); }
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object GetSearchResults() { return DeviceInterop.GetSerialNumber(); }
+		internal static object ReadDriveSerial() { return DeviceInterop.GetSerialNumber(); }
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object ReplaceText(object text, object oldValue, object newValue) { return ((string)text).Replace((string)oldValue, (string)newValue); }
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object ReadSourceText() { return AdapterInfoReader.GetMacAddress(); }
+		internal static object ReadMacAddress() { return AdapterInfoReader.GetMacAddress(); }
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object ResolveFirstPart() { return GetFallbackValue(); }
+		internal static object ReadBiosSerial() { return GetBiosSerial(); }
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object ResolveSecondPart() { return GetCachedUuid(); }
+		internal static object ReadMachineUuid() { return GetCachedUuid(); }
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object ResolveThirdPart() { return GetSecondaryIdentifier(); }
+		internal static object ReadBoardSerial() { return GetBoardSerial(); }
 		/// <summary>
 		/// Null elements are treated as empty, but a null array throws.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object JoinStrings(object parts) { return string.Concat((string[])parts); }
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object ResolveFourthPart() { return GetNetworkAdapterAddress(); }
+		internal static object ReadAdapterAddress() { return GetNetworkAdapterAddress(); }
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object ResolveFifthPart() { return GetAdapterSerial(); }
+		internal static object ReadDiskSerial() { return GetDiskSerial(); }
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object ResolveSixthPart() { return ReadWmiValue(); }
+		internal static object ReadProcessorId() { return ReadWmiValue(); }
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object SubstringOf(object text, int startIndex, int length) { return ((string)text).Substring(startIndex, length); }
 		/// <summary>
@@ -93,11 +93,11 @@ namespace HardwareInfo
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object ForwardStreamTransformAlt(object archive, object stream, bool flag) { return ((Archive)archive).EncryptStream((System.IO.MemoryStream)stream, flag); }
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object ResolveEighthPart(object value) { return ComputeIdentifierText(value); }
+		internal static object ComputeIdentifierTextOf(object value) { return ComputeIdentifierText(value); }
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object ForwardKeyedTransform(object archive, object stream, object key, bool flag) { return ((Archive)archive).ProcessStreamWithKey((System.IO.MemoryStream)stream, (byte[])key, flag); }
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object ResolveSeventhPart(object value) { return ComputeHashText(value); }
+		internal static object ComputeHashTextOf(object value) { return ComputeHashText(value); }
 		/// <summary>
 		/// Text that is not valid Base64 throws FormatException.
 		/// </summary>

@@ -103,7 +103,7 @@ namespace HardwareInfo
                             WriteRecord(record, "SerialNumber", "", "");
                         }
                         // The record is added only after all of its fields are written.
-                        AddRecord(GetRecord(inventory), record);
+                        AddRecord(GetSections(inventory), record);
 
                         // Only the first instance is recorded.
                         break;
@@ -129,7 +129,7 @@ namespace HardwareInfo
                         {
                             WriteRecord(record, "SerialNumber", "", "");
                         }
-                        AddRecord(GetRecord(inventory), record);
+                        AddRecord(GetSections(inventory), record);
 
                         // Only the first motherboard is recorded.
                         break;
@@ -171,7 +171,7 @@ namespace HardwareInfo
                         {
                             WriteRecord(record, "SocketDesignation", "", "");
                         }
-                        AddRecord(GetRecord(inventory), record);
+                        AddRecord(GetSections(inventory), record);
 
                         // Only the first processor is recorded, even on machines with several
                         // sockets.
@@ -223,7 +223,7 @@ namespace HardwareInfo
             // Convert.ToByte throw.
             byte[] bytes_token = new byte[Convert.ToString(dt).Length / 3];
             int x = 0;
-            Archive license = new Archive();
+            Archive archive = new Archive();
             MemoryStream ms = new MemoryStream();
             for (x = 0; x < Convert.ToString(dt).Length / 3; x++)
             {
@@ -233,7 +233,7 @@ namespace HardwareInfo
             // Rewind after writing, so the transform reads from the first byte rather than from
             // the end.
             ms.Position = 0;
-            bytes_token = (byte[])ForwardStreamTransform(license, ms, true);
+            bytes_token = (byte[])ForwardStreamTransform(archive, ms, true);
             // The year is rebuilt by joining the decimal text of the first two bytes, so 20 and 24
             // give "2024".
             return new DateTime(Convert.ToInt32(bytes_token[0] + "" + bytes_token[1]), bytes_token[2], bytes_token[3]);
@@ -254,15 +254,15 @@ namespace HardwareInfo
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static string CompressAndEncode(object bytes_data)
+        public static string EncryptAndEncode(object bytes_data)
         {
             byte[] bytes = (byte[])bytes_data;
             MemoryStream ms = new MemoryStream();
             ms.Write(bytes, 0, bytes.Length);
             // Rewind after writing, so the transform sees the whole buffer.
             ms.Position = 0;
-            Archive license = new Archive();
-            return (string)ResolveEighthPart(ForwardStreamTransformAlt(license, ms, true));
+            Archive archive = new Archive();
+            return (string)ComputeIdentifierTextOf(ForwardStreamTransformAlt(archive, ms, true));
         }
     }
 }

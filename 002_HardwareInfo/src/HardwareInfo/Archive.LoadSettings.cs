@@ -91,11 +91,11 @@ namespace HardwareInfo
                 try
                 {
                     if (ReadConfigValue(record, Strings.Lookup.Get(34474)) != null)
-                        Justify = (LicenseDefinitions.TrialLimits) ParseEnum(GetTypeFromHandle(typeof(LicenseDefinitions.TrialLimits).TypeHandle), ReadConfigValue(record, Strings.Lookup.Get(34524)));
+                        TrialLimit = (LicenseDefinitions.TrialLimits) ParseEnum(GetTypeFromHandle(typeof(LicenseDefinitions.TrialLimits).TypeHandle), ReadConfigValue(record, Strings.Lookup.Get(34524)));
                     else
-                        Justify = LicenseDefinitions.TrialLimits.Trial_Days;
+                        TrialLimit = LicenseDefinitions.TrialLimits.Trial_Days;
                 }
-                catch { Justify = LicenseDefinitions.TrialLimits.Trial_Days; }
+                catch { TrialLimit = LicenseDefinitions.TrialLimits.Trial_Days; }
 
                 try
                 {
@@ -125,9 +125,9 @@ namespace HardwareInfo
                 catch { IsInvalid = true; }
 
                 if (IsInvalid)
-                    IconData = new ActivationBuilder().GetKeyBytes();
+                    KeyBytes = new ActivationBuilder().GetKeyBytes();
                 else
-                    IconData = FromBase64Text(ReadConfigValue(record, Strings.Lookup.Get(34942)));
+                    KeyBytes = FromBase64Text(ReadConfigValue(record, Strings.Lookup.Get(34942)));
 
                 try
                 {

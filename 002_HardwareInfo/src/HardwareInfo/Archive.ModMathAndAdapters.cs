@@ -9,13 +9,13 @@ namespace HardwareInfo
 		private sealed partial class ModMath
 		{
 			/// <summary>
-			/// Despite its name, this returns the inverse of value modulo modulus, found by the
-			/// extended Euclidean algorithm in single words. Example: value 3, modulus 7 gives 5,
+			/// Returns the inverse of value modulo modulus, found by the extended Euclidean
+			/// algorithm in single words. Example: value 3, modulus 7 gives 5,
 			/// because 3 * 5 = 15 = 2 * 7 + 1. It returns 0 when value is a multiple of modulus or
 			/// shares a factor with it.
 			/// </summary>
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			public static uint ModularPower(object value, uint modulus)
+			public static uint WordModularInverse(object value, uint modulus)
 			{
 				uint divisor = modulus;
 				uint remainder = RemainderUInt(value, modulus);
@@ -52,14 +52,14 @@ namespace HardwareInfo
 			/// ArithmeticException when none exists.
 			/// </summary>
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			public static BigNumber DivideBigNumbers(object value, object modulus)
+			public static BigNumber ModularInverse(object value, object modulus)
 			{
 				BigNumber modulusValue = (BigNumber)modulus;
 				// A single-word modulus takes the word path, which returns 0 instead of throwing
 				// when there is no inverse.
 				if (modulusValue.length == 1u)
 				{
-					return (BigNumber)WrapUInt(ModularPowerOf(value, modulusValue.digits[0]));
+					return (BigNumber)WrapUInt(WordModularInverseOf(value, modulusValue.digits[0]));
 				}
 				BigNumber[] coefficients = new BigNumber[2];
 				coefficients[0] = (BigNumber)WrapInt(0);
@@ -83,7 +83,7 @@ namespace HardwareInfo
 						coefficients[0] = coefficients[1];
 						coefficients[1] = next;
 					}
-					BigNumber[] division = (BigNumber[])PairValues(dividend, divisor);
+					BigNumber[] division = (BigNumber[])DivideWithRemainderOf(dividend, divisor);
 					quotients[0] = quotients[1];
 					quotients[1] = division[0];
 					remainders[0] = remainders[1];
@@ -128,9 +128,9 @@ namespace HardwareInfo
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			internal static DivisionResult DivideValues(object value, object divisor)
+			internal static DivisionResult CompareValues(object value, object other)
 			{
-				return Divide((BigNumber)value, (BigNumber)divisor);
+				return Compare((BigNumber)value, (BigNumber)other);
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -140,9 +140,9 @@ namespace HardwareInfo
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			internal static object ForwardOperation(object value, uint operand)
+			internal static object DivideByWordOf(object value, uint operand)
 			{
-				return ApplyOperation((BigNumber)value, operand);
+				return DivideByWord((BigNumber)value, operand);
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -176,9 +176,9 @@ namespace HardwareInfo
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			internal static uint ModularPowerOf(object value, uint modulus)
+			internal static uint WordModularInverseOf(object value, uint modulus)
 			{
-				return ModularPower(value, modulus);
+				return WordModularInverse(value, modulus);
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -194,7 +194,7 @@ namespace HardwareInfo
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			internal static object PairValues(object dividend, object divisor)
+			internal static object DivideWithRemainderOf(object dividend, object divisor)
 			{
 				return DivideWithRemainder((BigNumber)dividend, (BigNumber)divisor);
 			}
@@ -238,11 +238,11 @@ namespace HardwareInfo
 					else
 					{
 						AdapterInfoList info = (AdapterInfoList)PtrToStructure(buffer, TypeOf(typeof(AdapterInfoList).TypeHandle));
-						// info.Flags bounds the number of bytes taken from info.Signature. Each
+						// info.AddressLength bounds the number of bytes taken from info.Address. Each
 						// byte is formatted with the lookup string and appended in order.
-						for (int i = 0; i < info.Flags; i++)
+						for (int i = 0; i < info.AddressLength; i++)
 						{
-							address = (string)Concatenate(address, info.Signature[i].ToString(Strings.Lookup.GetString(13126)));
+							address = (string)Concatenate(address, info.Address[i].ToString(Strings.Lookup.GetString(13126)));
 						}
 						FreeMemory(buffer);
 					}

@@ -21,24 +21,24 @@ namespace HardwareInfo {
         /// One entry of a record: a name with its text, or a comment, and an optional comment text.
         /// </summary>
         internal sealed class ReportEntry {
-            private string source;
-            private string message;
-            private NodeKind severity;
-            private string detail;
+            private string name;
+            private string text;
+            private NodeKind kind;
+            private string comment;
 
             public ReportEntry(string e, string o, NodeKind p, string q) {
-                source = e;
-                message = o;
-                severity = p;
-                detail = q;
+                name = e;
+                text = o;
+                kind = p;
+                comment = q;
             }
 
-            public string GetSource() { return source; }
-            public string GetMessage() { return message; }
-            public void SetMessage(string e) { message = e; }
-            public NodeKind GetSeverity() { return severity; }
-            public string GetDetail() { return detail; }
-            public void SetDetail(string e) { detail = e; }
+            public string GetName() { return name; }
+            public string GetText() { return text; }
+            public void SetText(string e) { text = e; }
+            public NodeKind GetKind() { return kind; }
+            public string GetComment() { return comment; }
+            public void SetComment(string e) { comment = e; }
         }
 
         /// <summary>
@@ -100,7 +100,7 @@ namespace HardwareInfo {
                 for (int o = 0; o < CountOf(store); o++) {
                     object p = GetItemAt(store, o);
                     if (GetNodeKind(p) == NodeKind.Value) {
-                        e.WriteCompoundPair((string)GetNodeName(p), (string)GetNodeValue(p), ((ReportEntry)p).GetDetail());
+                        e.WriteCompoundPair((string)GetNodeName(p), (string)GetNodeValue(p), ((ReportEntry)p).GetComment());
                     }
                 }
             }
@@ -229,7 +229,7 @@ namespace HardwareInfo {
                 return e.Replace(Strings.Lookup.GetString(14338), "");
             }
 
-            internal static void ReportDiagnostics() { global::Bootstrap.Bootstrapper.Initialize(); }
+            internal static void Initialize() { global::Bootstrap.Bootstrapper.Initialize(); }
             internal static bool AlwaysTrue() { return true; }
             internal static bool AlwaysFalse() { return false; }
             internal static int GetBuilderLength(object e) { return ((StringBuilder)e).Length; }

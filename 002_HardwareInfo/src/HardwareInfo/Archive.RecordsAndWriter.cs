@@ -36,10 +36,10 @@ namespace HardwareInfo {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] internal static bool ShouldSkip() { return false; }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] internal static int CountOf(object e) { return ((LookupTable)e).Count; }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] internal static object LookupItem(object e, object o) { return ((LookupTable)e)[o]; }
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] internal static object GetNodeValue(object e) { return ((ReportEntry)e).GetMessage(); }
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] internal static object GetNodeValue(object e) { return ((ReportEntry)e).GetText(); }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] internal static object GetItemAt(object e, int o) { return ((LookupTable)e).GetItem(o); }
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] internal static NodeKind GetNodeKind(object e) { return ((ReportEntry)e).GetSeverity(); }
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] internal static object GetNodeName(object e) { return ((ReportEntry)e).GetSource(); }
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] internal static NodeKind GetNodeKind(object e) { return ((ReportEntry)e).GetKind(); }
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] internal static object GetNodeName(object e) { return ((ReportEntry)e).GetName(); }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] internal static int AddToList(object e, object o) { return ((ArrayList)e).Add(o); }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] internal static int ListCount(object e) { return ((ArrayList)e).Count; }
             /// <summary>
@@ -47,8 +47,8 @@ namespace HardwareInfo {
             /// otherwise.
             /// </summary>
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] internal static void CopyListTo(object e, object o, int p) { ((ArrayList)e).CopyTo((Array)o, p); }
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] internal static void SetNodeText(object e, object o) { ((ReportEntry)e).SetMessage((string)o); }
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] internal static void SetNodeLabel(object e, object o) { ((ReportEntry)e).SetDetail((string)o); }
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] internal static void SetNodeText(object e, object o) { ((ReportEntry)e).SetText((string)o); }
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] internal static void SetNodeLabel(object e, object o) { ((ReportEntry)e).SetComment((string)o); }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] internal static void AddEntry(object e, object o, object p) { ((LookupTable)e).Add(o, p); }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] internal static object ConcatText(object e, object o) { return string.Concat(e, o); }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] internal static void RemoveEntry(object e, object o) { ((LookupTable)e).Remove(o); }
@@ -83,7 +83,7 @@ namespace HardwareInfo {
             /// returns true, which means the table is always created here, before
             /// InitializeBase(this) runs.
             /// </summary>
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] public ChannelHost() { if (ShouldInitialize()) { TraceStartup(); items = new LookupTable(); } InitializeBase(this); }
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] public ChannelHost() { if (ShouldInitialize()) { Initialize(); items = new LookupTable(); } InitializeBase(this); }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] internal static object GetEntryAt(object e, int o) { return ((LookupTable)e).GetItem(o); }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] internal static bool ShouldInitialize() { return true; }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] internal static bool IsDisabled() { return false; }
@@ -102,7 +102,7 @@ namespace HardwareInfo {
             /// </summary>
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] internal static void CopyToCollection(object e, object o, int p) { ((ICollection)e).CopyTo((Array)o, p); }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] internal static object GetEnumeratorOf(object e) { return ((LookupTable)e).GetEnumerator(); }
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] internal static void TraceStartup() { global::Bootstrap.Bootstrapper.Initialize(); }
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] internal static void Initialize() { global::Bootstrap.Bootstrapper.Initialize(); }
         }
 
         internal partial class AttributeWriter : IDisposable {
@@ -151,7 +151,7 @@ namespace HardwareInfo {
             /// before InitializeBase(this), and SetIndent depends on it being non-null. The base
             /// stream is captured only through the StreamWriter cast.
             /// </summary>
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] public AttributeWriter(System.IO.TextWriter e) { System.IO.StreamWriter o; ReportDiagnostics(); attributeSeparator = ';'; nameValueSeparator = '='; headerText = Strings.Lookup.GetString(14114); bool p = AlwaysTrue(); if (!AlwaysFalse()) { buffer = new System.Text.StringBuilder(); InitializeBase(this); } innerWriter = e; o = e as System.IO.StreamWriter; if (o != null) { baseStream = GetBaseStream(o); } }
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] public AttributeWriter(System.IO.TextWriter e) { System.IO.StreamWriter o; Initialize(); attributeSeparator = ';'; nameValueSeparator = '='; headerText = Strings.Lookup.GetString(14114); bool p = AlwaysTrue(); if (!AlwaysFalse()) { buffer = new System.Text.StringBuilder(); InitializeBase(this); } innerWriter = e; o = e as System.IO.StreamWriter; if (o != null) { baseStream = GetBaseStream(o); } }
             /// <summary>
             /// The inner writer is closed first. If CloseWriter throws, state keeps its previous
             /// value.

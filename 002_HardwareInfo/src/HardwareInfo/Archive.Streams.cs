@@ -93,7 +93,7 @@ namespace HardwareInfo
             return stream.ToArray();
         }
 
-        internal static object GetRecord(object bridge) { return ((CallBridge)bridge).GetSections(); }
+        internal static object GetSections(object bridge) { return ((CallBridge)bridge).GetSections(); }
 
         internal static void AddRecord(object host, object record) { ((ChannelHost)host).Add((LicenseRecord)record); }
 
@@ -144,7 +144,7 @@ namespace HardwareInfo
             return "";
         }
 
-        private static string GetFallbackValue()
+        private static string GetBiosSerial()
         {
             return ReadWmiText("Win32_BIOS", "SerialNumber");
         }
@@ -161,7 +161,7 @@ namespace HardwareInfo
             return (string)cachedUuid;
         }
 
-        private static string GetSecondaryIdentifier()
+        private static string GetBoardSerial()
         {
             return ReadWmiText("Win32_BaseBoard", "SerialNumber");
         }
@@ -172,7 +172,7 @@ namespace HardwareInfo
         /// </summary>
         private static string GetNetworkAdapterAddress()
         {
-            string address = (string)ReadSourceText();
+            string address = (string)ReadMacAddress();
             if (address.Length == 0)
             {
                 address = ReadWmiText("Win32_NetworkAdapterConfiguration", "MACAddress").Replace(":", "");
@@ -180,7 +180,7 @@ namespace HardwareInfo
             return address;
         }
 
-        private static string GetAdapterSerial()
+        private static string GetDiskSerial()
         {
             return ReadWmiText("Win32_DiskDrive", "SerialNumber");
         }

@@ -22,15 +22,14 @@ namespace HardwareInfo
         {
             /// <summary>
             /// The DER DigestInfo prefix of the MD family, with the digest number at offset 13 left
-            /// zero. The two prefix names are the other way round from their contents; the signing
-            /// and verifying code uses them so.
+            /// zero.
             /// </summary>
-            private static readonly byte[] sha1Prefix = new byte[] { 0x30, 0x20, 0x30, 0x0C, 0x06, 0x08, 0x2A, 0x86, 0x48, 0x86, 0xF7, 0x0D, 0x02, 0x00, 0x05, 0x00, 0x04, 0x10 };
+            private static readonly byte[] mdPrefix = new byte[] { 0x30, 0x20, 0x30, 0x0C, 0x06, 0x08, 0x2A, 0x86, 0x48, 0x86, 0xF7, 0x0D, 0x02, 0x00, 0x05, 0x00, 0x04, 0x10 };
 
             /// <summary>
             /// The DER DigestInfo prefix of SHA-1.
             /// </summary>
-            private static readonly byte[] md5Prefix = new byte[] { 0x30, 0x21, 0x30, 0x09, 0x06, 0x05, 0x2B, 0x0E, 0x03, 0x02, 0x1A, 0x05, 0x00, 0x04, 0x14 };
+            private static readonly byte[] sha1Prefix = new byte[] { 0x30, 0x21, 0x30, 0x09, 0x06, 0x05, 0x2B, 0x0E, 0x03, 0x02, 0x1A, 0x05, 0x00, 0x04, 0x14 };
 
             private int keySizeBytes;
 
@@ -39,27 +38,27 @@ namespace HardwareInfo
             /// <summary>
             /// The public exponent.
             /// </summary>
-            private BigNumber primeQ;
+            private BigNumber publicExponent;
 
             /// <summary>
             /// P.
             /// </summary>
-            private BigNumber U8qTAaGrny;
+            private BigNumber primeP;
 
             /// <summary>
             /// Q.
             /// </summary>
-            private BigNumber exponentDq;
+            private BigNumber primeQ;
 
             /// <summary>
             /// DP.
             /// </summary>
-            private BigNumber coefficientQInv;
+            private BigNumber exponentDp;
 
             /// <summary>
             /// DQ.
             /// </summary>
-            private BigNumber P8WTrByryO;
+            private BigNumber exponentDq;
 
             private BigNumber inverseQ;
 

@@ -24,12 +24,12 @@ namespace HardwareInfo
             {
                 modulus = new BigNumber(parameters.Modulus);
                 keySizeBytes = parameters.Modulus.Length;
-                primeQ = new BigNumber(parameters.Exponent);
+                publicExponent = new BigNumber(parameters.Exponent);
 
-                U8qTAaGrny = parameters.P != null ? new BigNumber(parameters.P) : null;
-                exponentDq = parameters.Q != null ? new BigNumber(parameters.Q) : null;
-                coefficientQInv = parameters.DP != null ? new BigNumber(parameters.DP) : null;
-                P8WTrByryO = parameters.DQ != null ? new BigNumber(parameters.DQ) : null;
+                primeP = parameters.P != null ? new BigNumber(parameters.P) : null;
+                primeQ = parameters.Q != null ? new BigNumber(parameters.Q) : null;
+                exponentDp = parameters.DP != null ? new BigNumber(parameters.DP) : null;
+                exponentDq = parameters.DQ != null ? new BigNumber(parameters.DQ) : null;
                 inverseQ = parameters.InverseQ != null ? new BigNumber(parameters.InverseQ) : null;
                 privateExponent = parameters.D != null ? new BigNumber(parameters.D) : null;
             }
@@ -40,14 +40,14 @@ namespace HardwareInfo
                 RSAParameters tParam = new RSAParameters();
 
                 tParam.Modulus = modulus.GetBytes();
-                tParam.Exponent = primeQ.GetBytes();
+                tParam.Exponent = publicExponent.GetBytes();
 
                 if (includePrivateParameters)
                 {
-                    tParam.P = U8qTAaGrny.GetBytes();
-                    tParam.Q = exponentDq.GetBytes();
-                    tParam.DP = coefficientQInv.GetBytes();
-                    tParam.DQ = P8WTrByryO.GetBytes();
+                    tParam.P = primeP.GetBytes();
+                    tParam.Q = primeQ.GetBytes();
+                    tParam.DP = exponentDp.GetBytes();
+                    tParam.DQ = exponentDq.GetBytes();
                     tParam.InverseQ = inverseQ.GetBytes();
                     tParam.D = privateExponent.GetBytes();
                 }
@@ -71,7 +71,7 @@ namespace HardwareInfo
                 if (plainText >= modulus)
                     throw new ArgumentException(Strings.Lookup.Get(12062));
 
-                plainText = plainText.ModPow(primeQ, modulus);
+                plainText = plainText.ModPow(publicExponent, modulus);
 
                 return ZeroPadTo(plainText.GetBytes(), keySizeBytes);
             }
@@ -102,15 +102,15 @@ namespace HardwareInfo
             {
                 BigNumber modulusBi, p1, p2, p3, gcd;
 
-                modulusBi = U8qTAaGrny * exponentDq;
+                modulusBi = primeP * primeQ;
 
                 if (modulusBi != modulus)
                     return false;
 
-                p1 = U8qTAaGrny - 1;
-                p2 = exponentDq - 1;
+                p1 = primeP - 1;
+                p2 = primeQ - 1;
                 p3 = p1 * p2;
-                gcd = primeQ.Gcd(p3);
+                gcd = publicExponent.Gcd(p3);
 
                 if (gcd != 1)
                     return false;
@@ -277,14 +277,14 @@ namespace HardwareInfo
                         break;
 
                     case DigestAlgorithm.Sha1:
-                        Array.Copy(md5Prefix, 0, bRetArray, nPaddingLen + 3, 15);
+                        Array.Copy(sha1Prefix, 0, bRetArray, nPaddingLen + 3, 15);
                         Array.Copy(nData, 0, bRetArray, nPaddingLen + 3 + 15, nDataLen);
                         break;
 
                     case DigestAlgorithm.Md2:
                     case DigestAlgorithm.Md4:
                     case DigestAlgorithm.Md5:
-                        Array.Copy(sha1Prefix, 0, bRetArray, nPaddingLen + 3, 18);
+                        Array.Copy(mdPrefix, 0, bRetArray, nPaddingLen + 3, 18);
                         bRetArray[(nPaddingLen + 3) + 13] = (byte)nHashAlgo;
                         Array.Copy(nData, 0, bRetArray, nPaddingLen + 3 + 18, nDataLen);
                         break;

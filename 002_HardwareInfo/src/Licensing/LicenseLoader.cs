@@ -395,7 +395,7 @@ namespace Licensing
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public LicenseLoader(string baseDirectory)
 		{
-			RecordActivity();
+			Initialize();
 			RegisterInstance(this);
 			timestampFile = CombinePath(GetTempDirectory(), StringTable.StringTable.Get(6804));
 			appVersion = GetAppVersion();
@@ -654,7 +654,7 @@ namespace Licensing
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void RecordActivity()
+		internal static void Initialize()
 		{
 			Bootstrap.Bootstrapper.Initialize();
 		}
