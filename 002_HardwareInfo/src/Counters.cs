@@ -5,7 +5,7 @@ using System.Security.Cryptography;
 internal class Counters
 {
     /// <summary>
-    /// Static, so one set of counts, keyed by string, is shared process-wide.
+    /// Static, so one map of edition names to their indexes is shared process-wide.
     /// </summary>
-    internal static Dictionary<string, int> Counts;
+    internal static Dictionary<string, int> EditionIndexes;
 }

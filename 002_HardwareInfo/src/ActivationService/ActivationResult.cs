@@ -16,13 +16,11 @@ namespace ActivationService
       private set { latestVersion = value; }
     }
 
-    public ActivationResult(bool? isValid, string message, string userKey)
-      : base(userKey)
+    public ActivationResult(bool? isValid, string latestVersion, string errorText)
+      : base(errorText)
     {
       IsValid = isValid;
-      // The message argument is stored as LatestVersion; the result keeps no separate message
-      // text.
-      LatestVersion = message;
+      LatestVersion = latestVersion;
     }
   }
 }

@@ -7,14 +7,14 @@ namespace AssemblyResources
 {
     abstract class AssemblyResourceLocatorBase : ILicenseVerifier
     {
-        protected LicenseLoader resourceLocator;
+        protected LicenseLoader licenseLoader;
         public abstract OperationResult Verify(LicenseRequestHandler handler);
 
         protected AssemblyResourceLocatorBase()
         {
             // Every derived verifier gets a LicenseLoader bound to the path of the assembly
             // containing Program.
-            resourceLocator = new LicenseLoader(typeof(Program).Assembly.Location);
+            licenseLoader = new LicenseLoader(typeof(Program).Assembly.Location);
         }
     }
 }

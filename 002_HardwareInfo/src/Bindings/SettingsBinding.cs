@@ -7,22 +7,22 @@ namespace Bindings
     /// </summary>
     internal class SettingsBinding : OperationResult
     {
-        private readonly string label;
+        private readonly string licenseText;
 
-        public string GetLabel()
+        public string GetLicenseText()
         {
-            return label;
+            return licenseText;
         }
 
-        public SettingsBinding(string label)
+        public SettingsBinding(string licenseText)
         {
-            this.label = label;
+            this.licenseText = licenseText;
         }
 
-        public SettingsBinding(string label, string error)
+        public SettingsBinding(string licenseText, string error)
             : base(error)
         {
-            this.label = label;
+            this.licenseText = licenseText;
         }
     }
 }

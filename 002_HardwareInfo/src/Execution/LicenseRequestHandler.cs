@@ -23,7 +23,7 @@ namespace Execution
                 handleResult = new SessionState(exception.ToString());
             }
 
-            pipeClient.SendRequest(handleResult);
+            pipeClient.SendResult(handleResult);
         }
 
         // Constructors

@@ -21,7 +21,7 @@ namespace Forms
   {
     public const int ActivationMessageId = 1031;
 
-    private readonly LicenseLoader licenseProvider;
+    private readonly LicenseLoader licenseLoader;
 
     private DateTime loadTime;
 
@@ -55,7 +55,7 @@ namespace Forms
 
     public LicenseForm(LicenseLoader licenseManager)
     {
-      licenseProvider = licenseManager;
+      licenseLoader = licenseManager;
       InitializeComponent();
     }
 
@@ -82,7 +82,7 @@ namespace Forms
     protected override void OnLoad(EventArgs e)
     {
       base.OnLoad(e);
-      var licenseInfo = (LicenseInfo)licenseProvider.LoadLicense();
+      var licenseInfo = (LicenseInfo)licenseLoader.LoadLicense();
       CheckLicense(licenseInfo);
       LicenseInfoToForm(licenseInfo);
     }
@@ -98,13 +98,13 @@ namespace Forms
       // This message id is handled fully here and never reaches the base WndProc. It is public so
       // that other code can post it.
       if (e.Msg == ActivationMessageId) {
-        ResetForm();
+        RecheckAndBringForward();
         return;
       }
       base.WndProc(ref e);
     }
 
-    private void ResetForm()
+    private void RecheckAndBringForward()
     {
       var now = DateTime.Now;
       // The re-check runs at most once per second, so a burst of activation messages starts one
@@ -112,7 +112,7 @@ namespace Forms
       // re-checks.
       if ((now - loadTime).TotalSeconds >= 1) {
         loadTime = now;
-        CheckLicense((LicenseInfo)licenseProvider.LoadLicense());
+        CheckLicense((LicenseInfo)licenseLoader.LoadLicense());
       }
 
       if (WindowState == FormWindowState.Minimized) {
@@ -134,8 +134,8 @@ namespace Forms
       // A trial sends a null key. Any other edition sends the stored licence file.
       var key = licenseInfo.Edition == LicenseEdition.Trial
         ? null
-        : (string)licenseProvider.ReadLicenseFile();
-      var request = new ActivationRequest(key, licenseInfo.ExpiresOn, (string)licenseProvider.appVersion, (string)licenseProvider.hardwareId);
+        : (string)licenseLoader.ReadLicenseFile();
+      var request = new ActivationRequest(key, licenseInfo.ExpiresOn, (string)licenseLoader.appVersion, (string)licenseLoader.hardwareId);
       var worker = new BackgroundWorker();
       worker.DoWork += (s, o) => o.Result = DataSerializer.CheckActivation((ActivationRequest)o.Argument);
       // The handler runs on the thread that started the worker, so it can update controls
@@ -146,7 +146,7 @@ namespace Forms
         // A rejected key has its licence files deleted. Clearing NotExpired makes a hardware-bound
         // licence show as an invalid key when the form is refreshed.
         if (result.IsValid == false) {
-          licenseProvider.DeleteLicenseFiles();
+          licenseLoader.DeleteLicenseFiles();
           licenseInfo.NotExpired = false;
           LicenseInfoToForm(licenseInfo);
         }
@@ -168,7 +168,7 @@ namespace Forms
       SetReadOnlyText(textBoxEdition, licenseInfo.Edition.ToString());
       SetReadOnlyText(textBoxPayload, (string)licenseInfo.Payload);
       SetReadOnlyText(textBoxExpirationDate, licenseInfo.ExpiresOn.Date.ToLongDateString());
-      SetReadOnlyText(textBoxHardwareId, (string)licenseProvider.hardwareId);
+      SetReadOnlyText(textBoxHardwareId, (string)licenseLoader.hardwareId);
       labelCaption.ForeColor = Color.DarkRed;
       if (licenseInfo.Edition == LicenseEdition.Trial) {
         labelDevices.Visible = true;
@@ -267,7 +267,7 @@ namespace Forms
       string key = ShowKeyForm(false);
       // Licence keys shorter than 2000 characters are rejected. Hardware keys must be at most
       // 2000. A key of exactly 2000 passes both checks.
-      if (key == null || !IsThirdPartyKeyValid(key)) {
+      if (key == null || !IsCompanyKeyValid(key)) {
         return;
       }
 
@@ -277,7 +277,7 @@ namespace Forms
     private void buttonHardwareKey_Click(object sender, EventArgs e)
     {
       string key = ShowKeyForm(true);
-      if (key == null || !IsKeyValid(key, (string)licenseProvider.hardwareId)) {
+      if (key == null || !IsHardwareKeyValid(key, (string)licenseLoader.hardwareId)) {
         return;
       }
 
@@ -298,13 +298,13 @@ namespace Forms
 
     private void SaveLicenseKey(string key)
     {
-      var licenseInfo = (LicenseInfo)licenseProvider.ParseLicense(key, null);
+      var licenseInfo = (LicenseInfo)licenseLoader.ParseLicense(key, null);
       // Trial keys are parsed and shown but never saved.
       if (!licenseInfo.SignatureVerified) {
         ShowValidationError((string)licenseInfo.Metadata);
       }
       else if (licenseInfo.Edition != LicenseEdition.Trial) {
-        licenseProvider.SaveLicense(key);
+        licenseLoader.SaveLicense(key);
       }
 
       LicenseInfoToForm(licenseInfo);
@@ -312,12 +312,12 @@ namespace Forms
 
     private void SaveHardwareKey(string hardwareKey)
     {
-      var key = (string)licenseProvider.ReadLicenseFile();
+      var key = (string)licenseLoader.ReadLicenseFile();
       // A hardware key is parsed together with the stored licence key. It is saved only if that
       // pair is reported as not expired.
-      var licenseInfo = (LicenseInfo)licenseProvider.ParseLicense(key, hardwareKey);
+      var licenseInfo = (LicenseInfo)licenseLoader.ParseLicense(key, hardwareKey);
       if (licenseInfo.NotExpired) {
-        licenseProvider.SaveHardwareLicense(hardwareKey);
+        licenseLoader.SaveHardwareLicense(hardwareKey);
       }
       else {
         ShowValidationError((string)licenseInfo.Metadata);
@@ -329,8 +329,8 @@ namespace Forms
     private void buttonActivate_Click(object sender, EventArgs e)
     {
       SetBusy(true);
-      var key = (string)licenseProvider.ReadLicenseFile();
-      var hardwareId = (string)licenseProvider.hardwareId;
+      var key = (string)licenseLoader.ReadLicenseFile();
+      var hardwareId = (string)licenseLoader.hardwareId;
       var activationArgs = new ActivationArgs(key, hardwareId);
       var worker = new BackgroundWorker();
       worker.DoWork += (s, o) => o.Result = DataSerializer.Activate((ActivationArgs)o.Argument);
@@ -354,7 +354,7 @@ namespace Forms
 
     #endregion
 
-    private static bool IsThirdPartyKeyValid(string value)
+    private static bool IsCompanyKeyValid(string value)
     {
       if (value.Length < 2000) {
         ShowValidationError(Resources.LooksLikeNotCompanyLicense);
@@ -363,10 +363,10 @@ namespace Forms
       return true;
     }
 
-    private static bool IsKeyValid(string value, string str)
+    private static bool IsHardwareKeyValid(string value, string hardwareId)
     {
       if (value.Length > 2000) {
-        ShowValidationError(string.Format(Resources.LooksLikeNotHardwareLicense, str));
+        ShowValidationError(string.Format(Resources.LooksLikeNotHardwareLicense, hardwareId));
         return false;
       }
       return true;

@@ -15,7 +15,7 @@ namespace LicenseClient
     {
         private const int MinimalLicenseLength = 2000;
 
-        private readonly System.Guid licenseId;
+        private readonly System.Guid partnerId;
         private readonly string licenseCode;
 
         /// <summary>
@@ -28,15 +28,15 @@ namespace LicenseClient
             if (response.HasError)
                 return new SessionState(response.Error);
 
-            // An empty label comes from a NoContent reply or an empty OK body.
-            if (string.IsNullOrEmpty(response.GetLabel()))
+            // An empty license text comes from a NoContent reply or an empty OK body.
+            if (string.IsNullOrEmpty(response.GetLicenseText()))
             {
                 response = GetLicense();
                 if (response.HasError)
                     return new SessionState(response.Error);
             }
 
-            string license = response.GetLabel();
+            string license = response.GetLicenseText();
             // Text shorter than 2000 characters is rejected before parsing. For example, 1999
             // characters fails here.
             if (license.Length < MinimalLicenseLength)
@@ -50,7 +50,7 @@ namespace LicenseClient
 
         private SettingsBinding GetPartnerLicense()
         {
-            GetPartnerLicenseRequest request = new GetPartnerLicenseRequest(licenseId, licenseCode);
+            GetPartnerLicenseRequest request = new GetPartnerLicenseRequest(partnerId, licenseCode);
             HttpWebResponse response = (HttpWebResponse)request.SendRequest();
             HttpStatusCode statusCode = response.StatusCode;
 
@@ -81,7 +81,7 @@ namespace LicenseClient
 
         private SettingsBinding GetLicense()
         {
-            ProductLicenseRequest request = new ProductLicenseRequest(licenseId, licenseCode);
+            ProductLicenseRequest request = new ProductLicenseRequest(partnerId, licenseCode);
             HttpWebResponse response = (HttpWebResponse)request.SendRequest();
             HttpStatusCode statusCode = response.StatusCode;
 
@@ -109,17 +109,17 @@ namespace LicenseClient
         /// </summary>
         private OperationResult ApplyLicense(string license)
         {
-            LicenseInfo info = (LicenseInfo)resourceLocator.ParseLicense(license, null);
+            LicenseInfo info = (LicenseInfo)licenseLoader.ParseLicense(license, null);
             if (!info.SignatureVerified)
                 return new SessionState((string)info.Metadata);
 
-            resourceLocator.SaveLicense(license);
+            licenseLoader.SaveLicense(license);
             return (OperationResult)OperationResult.SuccessValue;
         }
 
-        public LicenseHandler(System.Guid licenseId, string licenseCode)
+        public LicenseHandler(System.Guid partnerId, string licenseCode)
         {
-            this.licenseId = licenseId;
+            this.partnerId = partnerId;
             this.licenseCode = licenseCode;
         }
     }

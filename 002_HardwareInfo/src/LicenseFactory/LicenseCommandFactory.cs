@@ -34,13 +34,13 @@ namespace LicenseFactory
 
         private ILicenseVerifier activateCommand(IList<KeyValuePair<string, string>> parameters)
         {
-            var authorizationParameter = parameters.FirstOrDefault(el => el.Key == CommandLineKeySet.PathToLicenceFileKey);
-            if (authorizationParameter.Equals(default(KeyValuePair<string, string>)))
+            var pathParameter = parameters.FirstOrDefault(el => el.Key == CommandLineKeySet.PathToLicenceFileKey);
+            if (pathParameter.Equals(default(KeyValuePair<string, string>)))
                 return new ErrorLicenseHandler(Resources.ErrPathToFileWithLicenseKeyIsNotDefined);
 
             // Surrounding spaces and quotes are stripped, so "\"C:\My Files\lic.key\"" becomes
             // C:\My Files\lic.key.
-            var activatecommand = new CompanyLicenseChecker(() => authorizationParameter.Value.Trim(' ', '"', '\''));
+            var activatecommand = new CompanyLicenseChecker(() => pathParameter.Value.Trim(' ', '"', '\''));
 
             return activatecommand;
         }

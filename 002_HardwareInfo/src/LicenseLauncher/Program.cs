@@ -29,7 +29,7 @@ namespace LicenseLauncher
 		public static void Main(string[] args)
 		{
 			if (args.Length != 0) {
-				int result = OpenForms(args);
+				int result = RunCommand(args);
 				Environment.Exit(result);
 				return;
 			}
@@ -47,11 +47,11 @@ namespace LicenseLauncher
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private static int OpenForms(object o)
+		private static int RunCommand(object args)
 		{
 			try {
-				ILicenseVerifier commandLineParser = new LicenseParser().Parse((string[]) o);
-				new LicenseRequestHandler().Handle(commandLineParser);
+				ILicenseVerifier command = new LicenseParser().Parse((string[]) args);
+				new LicenseRequestHandler().Handle(command);
 				return 0;
 			} catch (Exception) {
 				// Any failure in parsing or handling gives exit code 1. Success gives 0.

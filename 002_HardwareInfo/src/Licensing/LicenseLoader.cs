@@ -92,7 +92,7 @@ namespace Licensing
 			}
 			// The name-to-index map is built on the first call and reused afterwards. The eight
 			// names must be distinct or Add throws.
-			if (Counters.Counts == null)
+			if (Counters.EditionIndexes == null)
 			{
 				Dictionary<string, int> dictionary = new Dictionary<string, int>(8);
 				dictionary.Add(StringTable.StringTable.Get(6166), 0);
@@ -103,10 +103,10 @@ namespace Licensing
 				dictionary.Add(StringTable.StringTable.Get(6262), 5);
 				dictionary.Add(StringTable.StringTable.Get(6284), 6);
 				dictionary.Add(StringTable.StringTable.Get(6304), 7);
-				Counters.Counts = dictionary;
+				Counters.EditionIndexes = dictionary;
 			}
 			int index;
-			if (!Counters.Counts.TryGetValue(name, out index))
+			if (!Counters.EditionIndexes.TryGetValue(name, out index))
 			{
 				return LicenseEdition.Professional;
 			}

@@ -15,7 +15,7 @@ namespace PipeClients
         /// <summary>
         /// Waits for the caller's pipe server, then writes the result's dictionary to it.
         /// </summary>
-        public void SendRequest(OperationResult result)
+        public void SendResult(OperationResult result)
         {
             using (NamedPipeClientStream stream = new NamedPipeClientStream(".", LicenseConstants.PipeConfiguration.PipeName, PipeDirection.Out))
             {

@@ -41,7 +41,7 @@ namespace Lanlafen.Orm.LicenseManager
 
     private OperationResult ValidateLicense(string content)
     {
-      var licenseManager = (LicenseLoader) resourceLocator;
+      var licenseManager = (LicenseLoader) licenseLoader;
       // No hardware content is passed, so only the file's own signature decides the result.
       var license = (LicenseInfo) licenseManager.ParseLicense(content, null);
 

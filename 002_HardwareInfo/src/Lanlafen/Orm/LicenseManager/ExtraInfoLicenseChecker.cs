@@ -15,7 +15,7 @@ namespace Lanlafen.Orm.LicenseManager
 
     public override OperationResult Verify(LicenseRequestHandler handler)
     {
-      var licenseManager = (LicenseLoader) resourceLocator;
+      var licenseManager = (LicenseLoader) licenseLoader;
       var licenseText = (string) licenseManager.ReadLicenseFile();
 
       if (licenseText == null)
@@ -52,7 +52,7 @@ namespace Lanlafen.Orm.LicenseManager
     /// </summary>
     protected OperationResult ValidateContent(string content)
     {
-      var licenseManager = (LicenseLoader) resourceLocator;
+      var licenseManager = (LicenseLoader) licenseLoader;
       var licenseText = (string) licenseManager.ReadLicenseFile();
       var license = (LicenseInfo) licenseManager.ParseLicense(licenseText, content);
 

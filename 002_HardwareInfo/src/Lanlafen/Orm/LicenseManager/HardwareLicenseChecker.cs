@@ -10,7 +10,7 @@ namespace Lanlafen.Orm.LicenseManager
   {
     public override OperationResult Verify(LicenseRequestHandler handler)
     {
-      var licenseManager = (LicenseLoader) resourceLocator;
+      var licenseManager = (LicenseLoader) licenseLoader;
       var hardwareId = (string) licenseManager.hardwareId;
       var license = (LicenseInfo) licenseManager.LoadLicense();
 

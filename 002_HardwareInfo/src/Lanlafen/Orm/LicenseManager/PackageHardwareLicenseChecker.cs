@@ -17,7 +17,7 @@ namespace Lanlafen.Orm.LicenseManager
 
     public override OperationResult Verify(LicenseRequestHandler handler)
     {
-      var licenseManager = (LicenseLoader) resourceLocator;
+      var licenseManager = (LicenseLoader) licenseLoader;
       var licenseText = (string) licenseManager.ReadLicenseFile();
 
       if (licenseText == null)

@@ -17,7 +17,7 @@ namespace Lanlafen.Orm.LicenseManager
 
     public override OperationResult Verify(LicenseRequestHandler handler)
     {
-      var args = new ActivationArgs(companyIdentifier, (string) resourceLocator.hardwareId, partnerIdentifier);
+      var args = new ActivationArgs(companyIdentifier, (string) licenseLoader.hardwareId, partnerIdentifier);
       var outcome = DataSerializer.Activate(args);
 
       if (outcome.HasError)
