@@ -51,11 +51,11 @@ namespace HardwareInfo
             }
 
             /// <summary>
-            /// Taken over from the twin part's loader. The bytes are decrypted and read as a
-            /// document. Signed bytes hold a record with the payload and its signature: the payload
-            /// is loaded only when the owner's key verifies the signature, and otherwise this
+            /// As in part 001's CryptoHelper.CallBridge.ProcessBytes. The bytes are decrypted and
+            /// read as a document. Signed bytes hold a record with the payload and its signature: the
+            /// payload is loaded only when the owner's key verifies the signature, and otherwise this
             /// license's key is dropped. Unsigned bytes are loaded as they are. Returns whether the
-            /// bytes were loaded. The string-table entries follow the twin's, shifted as the rest of
+            /// bytes were loaded. The string-table entries follow part 001's, shifted as the rest of
             /// this part's table is.
             /// </summary>
             public bool ProcessBytes(byte[] data, bool signed, ArchiveBuilder owner)

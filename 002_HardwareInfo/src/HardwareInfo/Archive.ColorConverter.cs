@@ -37,7 +37,7 @@ namespace HardwareInfo
 			/// <summary>
 			/// Only the selected sources are queried. The three separators are consecutive
 			/// string-table entries six apart, starting at separator; like all entries added here they
-			/// follow the twin part's, shifted as the rest of this part's table is.
+			/// follow part 001's CryptoHelper's, shifted as the rest of this part's table is.
 			/// </summary>
 			private static object JoinSources(bool[] flags, Func<object>[] sources, int separator)
 			{
@@ -64,9 +64,9 @@ namespace HardwareInfo
 			}
 
 			/// <summary>
-			/// Taken over from the twin part. Each slot adds two formatted bytes of an MD5 and a
-			/// suffix: of its source when its flag is set, otherwise of the text built so far, at
-			/// other indexes. A closing pair hashes the whole text. table is the first of the
+			/// As part 001's CryptoHelper builds it. Each slot adds two formatted bytes of an MD5
+			/// and a suffix: of its source when its flag is set, otherwise of the text built so far,
+			/// at other indexes. A closing pair hashes the whole text. table is the first of the
 			/// builder's string-table entries; the others follow at the same distances in both
 			/// builders.
 			/// </summary>
@@ -116,7 +116,8 @@ namespace HardwareInfo
 			}
 
 			/// <summary>
-			/// Keys go to the machine store, as the twin part sets it before it builds a provider.
+			/// Keys go to the machine store, as part 001's CryptoHelper sets it before it builds a
+			/// provider.
 			/// </summary>
 			internal static void PrepareDigest()
 			{

@@ -19,8 +19,8 @@ namespace HardwareInfo
         private static object cachedUuid;
 
         /// <summary>
-        /// The key texts come from the string table; their entries follow the twin part's,
-        /// shifted as the rest of this part's table is.
+        /// The key texts come from the string table; their entries follow part 001's
+        /// CryptoHelper's, shifted as the rest of this part's table is.
         /// </summary>
         public Archive()
         {
@@ -44,7 +44,7 @@ namespace HardwareInfo
 
         /// <summary>
         /// Encrypts with the given key and the part's init vector (the alternate one when asked);
-        /// any failure gives a single zero byte, as the decrypting twins in Archive.cs do.
+        /// any failure gives a single zero byte, as the decrypting methods in Archive.cs do.
         /// </summary>
         public byte[] ProcessStreamWithKey(MemoryStream input, byte[] key, bool useAlternateInitVector)
         {

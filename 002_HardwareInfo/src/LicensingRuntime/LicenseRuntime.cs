@@ -125,8 +125,8 @@ namespace LicensingRuntime
 		/// <summary>
 		/// The runtime keeps no evaluation state, so it is kept in the plainest place: a file in
 		/// the user's local application data holding the first-run time and the latest time seen,
-		/// as the twin part keeps it. A missing file starts the evaluation now; a state that cannot
-		/// be read or kept counts as an evaluation that is over.
+		/// as part 001's HostInfo keeps it. A missing file starts the evaluation now; a state that
+		/// cannot be read or kept counts as an evaluation that is over.
 		/// </summary>
 		private static DateTime[] ReadEvaluation()
 		{
