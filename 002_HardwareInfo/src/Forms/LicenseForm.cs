@@ -82,7 +82,7 @@ namespace Forms
     protected override void OnLoad(EventArgs e)
     {
       base.OnLoad(e);
-      var licenseInfo = (LicenseInfo)licenseLoader.LoadLicense();
+      var licenseInfo = licenseLoader.LoadLicense();
       CheckLicense(licenseInfo);
       LicenseInfoToForm(licenseInfo);
     }
@@ -112,7 +112,7 @@ namespace Forms
       // re-checks.
       if ((now - loadTime).TotalSeconds >= 1) {
         loadTime = now;
-        CheckLicense((LicenseInfo)licenseLoader.LoadLicense());
+        CheckLicense(licenseLoader.LoadLicense());
       }
 
       if (WindowState == FormWindowState.Minimized) {
@@ -134,7 +134,7 @@ namespace Forms
       // A trial sends a null key. Any other edition sends the stored licence file.
       var key = licenseInfo.Edition == LicenseEdition.Trial
         ? null
-        : (string)licenseLoader.ReadLicenseFile();
+        : licenseLoader.ReadLicenseFile();
       var request = new ActivationRequest(key, licenseInfo.ExpiresOn, (string)licenseLoader.appVersion, (string)licenseLoader.hardwareId);
       var worker = new BackgroundWorker();
       worker.DoWork += (s, o) => o.Result = DataSerializer.CheckActivation((ActivationRequest)o.Argument);
@@ -293,12 +293,12 @@ namespace Forms
       }
 
       // Surrounding whitespace is removed before the length checks run.
-      return ((string)keyForm.GetInputText()).Trim();
+      return (keyForm.GetInputText()).Trim();
     }
 
     private void SaveLicenseKey(string key)
     {
-      var licenseInfo = (LicenseInfo)licenseLoader.ParseLicense(key, null);
+      var licenseInfo = licenseLoader.ParseLicense(key, null);
       // Trial keys are parsed and shown but never saved.
       if (!licenseInfo.SignatureVerified) {
         ShowValidationError((string)licenseInfo.Metadata);
@@ -312,10 +312,10 @@ namespace Forms
 
     private void SaveHardwareKey(string hardwareKey)
     {
-      var key = (string)licenseLoader.ReadLicenseFile();
+      var key = licenseLoader.ReadLicenseFile();
       // A hardware key is parsed together with the stored licence key. It is saved only if that
       // pair is reported as not expired.
-      var licenseInfo = (LicenseInfo)licenseLoader.ParseLicense(key, hardwareKey);
+      var licenseInfo = licenseLoader.ParseLicense(key, hardwareKey);
       if (licenseInfo.NotExpired) {
         licenseLoader.SaveHardwareLicense(hardwareKey);
       }
@@ -329,7 +329,7 @@ namespace Forms
     private void buttonActivate_Click(object sender, EventArgs e)
     {
       SetBusy(true);
-      var key = (string)licenseLoader.ReadLicenseFile();
+      var key = licenseLoader.ReadLicenseFile();
       var hardwareId = (string)licenseLoader.hardwareId;
       var activationArgs = new ActivationArgs(key, hardwareId);
       var worker = new BackgroundWorker();
@@ -345,11 +345,11 @@ namespace Forms
       SetBusy(false);
       var outcome = (ActivationOutcome)e.Result;
       if (outcome.HasError) {
-        MessageBox.Show((string)outcome.ErrorText, Resources.InternetActivationError, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        MessageBox.Show(outcome.ErrorText, Resources.InternetActivationError, MessageBoxButtons.OK, MessageBoxIcon.Error);
         return;
       }
 
-      SaveHardwareKey((string)outcome.GetKey());
+      SaveHardwareKey(outcome.GetKey());
     }
 
     #endregion

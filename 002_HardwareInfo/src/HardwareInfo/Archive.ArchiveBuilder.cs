@@ -66,7 +66,7 @@ namespace HardwareInfo
                 MemoryStream output = new MemoryStream(result.Length);
                 WriteStreamBytes(output, result, 0, result.Length);
                 SetStreamPosition(output, 0L);
-                CallBridge document = new CallBridge((Stream)output);
+                CallBridge document = new CallBridge(output);
                 CloseStream(output);
                 if (!signed)
                 {

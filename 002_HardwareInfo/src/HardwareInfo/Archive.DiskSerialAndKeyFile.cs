@@ -98,7 +98,7 @@ namespace HardwareInfo
 							if (header.SerialNumberOffset != 0)
 							{
 								// Copy the null-terminated string from device
-								serial = (string)Marshal.PtrToStringAnsi(
+								serial = Marshal.PtrToStringAnsi(
 									new IntPtr(bufferAddress + header.SerialNumberOffset));
 							}
 						}

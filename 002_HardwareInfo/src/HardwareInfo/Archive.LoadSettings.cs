@@ -173,7 +173,7 @@ namespace HardwareInfo
                         MemoryStream stream = new MemoryStream();
                         WriteStreamBytes(stream, bytes, 0, bytes.Length);
                         SetStreamPosition(stream, 0L);
-                        Archive = new CallBridge((Stream) stream);
+                        Archive = new CallBridge(stream);
                     }
                 }
                 catch { }

@@ -16,7 +16,7 @@ namespace HardwareInfo {
             /// itemCount at 3 the key ends in "3" and itemCount becomes 4. The counter advances
             /// outside the guard, so each call uses up a number whether or not an entry is added.
             /// </summary>
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] public void AddComment(string e) { string o; ReportEntry p; if (!ShouldSkip()) { o = (string)ConcatText(Strings.Lookup.GetString(13982), (object)itemCount); p = new ReportEntry(o, null, NodeKind.Comment, e); AddEntry(store, o, p); } itemCount++; }
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] public void AddComment(string e) { string o; ReportEntry p; if (!ShouldSkip()) { o = (string)ConcatText(Strings.Lookup.GetString(13982), itemCount); p = new ReportEntry(o, null, NodeKind.Comment, e); AddEntry(store, o, p); } itemCount++; }
             /// <summary>
             /// Adds a comment entry with no text, which still uses up one number from itemCount.
             /// </summary>
@@ -178,12 +178,12 @@ namespace HardwareInfo {
             /// formatted value. The char is boxed into the object array and concatenated as its
             /// one-character string, so the default gives "=".
             /// </summary>
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] public void WriteSeparatedPair(string e, string o) { ValidateState(); WritePrefixed((string)ConcatStringArray(new object[] { e, Strings.Lookup.GetString(14146), (object)nameValueSeparator, Strings.Lookup.GetString(14152), FormatValue(o) })); }
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] public void WriteSeparatedPair(string e, string o) { ValidateState(); WritePrefixed((string)ConcatStringArray(new object[] { e, Strings.Lookup.GetString(14146), nameValueSeparator, Strings.Lookup.GetString(14152), FormatValue(o) })); }
             /// <summary>
             /// Same layout as WriteSeparatedPair, with FormatLine(p) appended after the formatted
             /// value.
             /// </summary>
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] public void WriteCompoundPair(string e, string o, string p) { ValidateState(); WritePrefixed((string)ConcatStringArray(new object[] { e, Strings.Lookup.GetString(14158), (object)nameValueSeparator, Strings.Lookup.GetString(14164), FormatValue(o), FormatLine(p) })); }
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] public void WriteCompoundPair(string e, string o, string p) { ValidateState(); WritePrefixed((string)ConcatStringArray(new object[] { e, Strings.Lookup.GetString(14158), nameValueSeparator, Strings.Lookup.GetString(14164), FormatValue(o), FormatLine(p) })); }
         }
     }
 }

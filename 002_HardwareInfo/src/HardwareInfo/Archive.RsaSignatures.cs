@@ -54,7 +54,7 @@ namespace HardwareInfo
 						return false;
 					}
 					block[index + 13] = 0;
-					if (!this.SegmentsEqual(block, index, (byte[])mdPrefix, 0, 18))
+					if (!this.SegmentsEqual(block, index, mdPrefix, 0, 18))
 					{
 						return false;
 					}
@@ -62,7 +62,7 @@ namespace HardwareInfo
 				}
 				if (remaining == 35 && algorithm == DigestAlgorithm.Sha1)
 				{
-					if (!this.SegmentsEqual(block, index, (byte[])sha1Prefix, 0, 15))
+					if (!this.SegmentsEqual(block, index, sha1Prefix, 0, 15))
 					{
 						return false;
 					}

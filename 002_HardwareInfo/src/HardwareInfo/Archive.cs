@@ -41,12 +41,12 @@ namespace HardwareInfo
 
                 CryptoStream csDecrypt = new CryptoStream(msDecrypt, decryptor, CryptoStreamMode.Write);
 
-                byte[] data = (byte[])input.ToArray();
+                byte[] data = input.ToArray();
 
                 csDecrypt.Write(data, 0, data.Length);
                 csDecrypt.FlushFinalBlock();
 
-                byte[] result = (byte[])msDecrypt.ToArray();
+                byte[] result = msDecrypt.ToArray();
 
                 csDecrypt.Close();
                 msDecrypt.Close();
@@ -82,11 +82,11 @@ namespace HardwareInfo
 
                 MemoryStream msDecrypt = new MemoryStream();
                 CryptoStream csDecrypt = new CryptoStream(msDecrypt, decryptor, CryptoStreamMode.Write);
-                byte[] data = (byte[])input.ToArray();
+                byte[] data = input.ToArray();
 
                 csDecrypt.Write(data, 0, data.Length);
                 csDecrypt.FlushFinalBlock();
-                byte[] result = (byte[])msDecrypt.ToArray();
+                byte[] result = msDecrypt.ToArray();
                 csDecrypt.Close();
                 msDecrypt.Close();
 
@@ -120,7 +120,7 @@ namespace HardwareInfo
 
                 csEncrypt.Write(data, 0, data.Length);
                 csEncrypt.FlushFinalBlock();
-                byte[] returndata = (byte[])msEncrypt.ToArray();
+                byte[] returndata = msEncrypt.ToArray();
                 csEncrypt.Close();
                 msEncrypt.Close();
 
@@ -150,11 +150,11 @@ namespace HardwareInfo
 
                 MemoryStream msDecrypt = new MemoryStream();
                 CryptoStream csDecrypt = new CryptoStream(msDecrypt, decryptor, CryptoStreamMode.Write);
-                byte[] data = (byte[])input.ToArray();
+                byte[] data = input.ToArray();
 
                 csDecrypt.Write(data, 0, data.Length);
                 csDecrypt.FlushFinalBlock();
-                byte[] returndata = (byte[])msDecrypt.ToArray();
+                byte[] returndata = msDecrypt.ToArray();
                 csDecrypt.Close();
                 msDecrypt.Close();
 
@@ -197,7 +197,7 @@ namespace HardwareInfo
 
                 MemoryStream msDecrypt = new MemoryStream();
                 CryptoStream csDecrypt = new CryptoStream(msDecrypt, decryptor, CryptoStreamMode.Write);
-                byte[] data = (byte[])input.ToArray();
+                byte[] data = input.ToArray();
 
                 csDecrypt.Write(data, 0, data.Length);
                 csDecrypt.FlushFinalBlock();

@@ -51,7 +51,7 @@ namespace LicenseClient
         private SettingsBinding GetPartnerLicense()
         {
             GetPartnerLicenseRequest request = new GetPartnerLicenseRequest(partnerId, licenseCode);
-            HttpWebResponse response = (HttpWebResponse)request.SendRequest();
+            HttpWebResponse response = request.SendRequest();
             HttpStatusCode statusCode = response.StatusCode;
 
             // The whole OK body is taken as the license text.
@@ -82,7 +82,7 @@ namespace LicenseClient
         private SettingsBinding GetLicense()
         {
             ProductLicenseRequest request = new ProductLicenseRequest(partnerId, licenseCode);
-            HttpWebResponse response = (HttpWebResponse)request.SendRequest();
+            HttpWebResponse response = request.SendRequest();
             HttpStatusCode statusCode = response.StatusCode;
 
             // There is no NoContent branch here, so a 204 ends in the generic error below.
@@ -109,7 +109,7 @@ namespace LicenseClient
         /// </summary>
         private OperationResult ApplyLicense(string license)
         {
-            LicenseInfo info = (LicenseInfo)licenseLoader.ParseLicense(license, null);
+            LicenseInfo info = licenseLoader.ParseLicense(license, null);
             if (!info.SignatureVerified)
                 return new SessionState((string)info.Metadata);
 

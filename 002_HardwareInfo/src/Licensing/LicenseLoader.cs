@@ -305,7 +305,7 @@ namespace Licensing
 		{
 			// The search pattern includes hardwareId, so only files named for this machine's ID
 			// are found.
-			return Directory.GetFiles((string)licenseDirectory, string.Format(StringTable.StringTable.Get(6568), hardwareId, (object)pattern));
+			return Directory.GetFiles((string)licenseDirectory, string.Format(StringTable.StringTable.Get(6568), hardwareId, pattern));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -54,7 +54,7 @@ namespace PartnerLicensing
             }
             System.Text.StringBuilder builder = new System.Text.StringBuilder();
             foreach (System.Collections.Generic.KeyValuePair<string, string> parameter in parameters) {
-                builder.Append(builder.Length == 0 ? string.Format(StringTable.StringTable.Get(950), (object) parameter.Key, (object) parameter.Value) : string.Format(StringTable.StringTable.Get(930), (object) parameter.Key, (object) parameter.Value));
+                builder.Append(builder.Length == 0 ? string.Format(StringTable.StringTable.Get(950), parameter.Key, parameter.Value) : string.Format(StringTable.StringTable.Get(930), parameter.Key, parameter.Value));
             }
             return System.Text.Encoding.UTF8.GetBytes(builder.ToString());
         }

@@ -21,9 +21,9 @@ namespace App.InputDialogs
     /// <summary>
     /// For multi-line input the text keeps its line breaks.
     /// </summary>
-    public string GetInputText() => (string) InputDialog.GetControlText((object) this.inputTextBox);
+    public string GetInputText() => (string) InputDialog.GetControlText(this.inputTextBox);
 
-    public void SetInputText(string value) => InputDialog.SetControlText((object) this.inputTextBox, (object) value);
+    public void SetInputText(string value) => InputDialog.SetControlText(this.inputTextBox, value);
 
     /// <summary>
     /// Escape closes the form even when focus is in the multi-line box. A modal dialog closed this
@@ -32,7 +32,7 @@ namespace App.InputDialogs
     protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
     {
       if (keyData == Keys.Escape)
-        InputDialog.CloseForm((object) this);
+        InputDialog.CloseForm(this);
       // The key still goes to the base handler after the close request.
       return base.ProcessCmdKey(ref msg, keyData);
     }
@@ -44,7 +44,7 @@ namespace App.InputDialogs
     public InputDialog(bool acceptOnEnter)
     {
       InputDialog.InitializeEnvironment();
-      InputDialog.PrepareForm((object) this);
+      InputDialog.PrepareForm(this);
       this.SetAcceptOnEnter(acceptOnEnter);
       this.InitializeComponent();
     }
@@ -53,7 +53,7 @@ namespace App.InputDialogs
     {
       // components stays null unless something assigns it, so it is checked before disposing.
       if (disposing && this.components != null)
-        InputDialog.DisposeObject((object) this.components);
+        InputDialog.DisposeObject(this.components);
       base.Dispose(disposing);
     }
 
@@ -70,54 +70,54 @@ namespace App.InputDialogs
       this.inputTextBox = new TextBox();
       this.okButton = new Button();
       this.cancelButton = new Button();
-      InputDialog.SuspendControlLayout((object) this);
-      InputDialog.SetAnchor((object) this.inputTextBox, AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right);
-      InputDialog.SetFont((object) this.inputTextBox, (object) new Font(StringTable.StringTable.GetString(1740), 9f, FontStyle.Regular, GraphicsUnit.Point, (byte) 204));
-      InputDialog.SetLocation((object) this.inputTextBox, new Point(10, 10));
-      InputDialog.SetMargin((object) this.inputTextBox, new Padding(2));
-      InputDialog.SetMultiline((object) this.inputTextBox, true);
-      InputDialog.SetName((object) this.inputTextBox, (object) StringTable.StringTable.GetString(1760));
-      InputDialog.SetScrollBars((object) this.inputTextBox, ScrollBars.Both);
-      InputDialog.SetSize((object) this.inputTextBox, new Size(519, 309));
-      InputDialog.SetTabIndex((object) this.inputTextBox, 0);
-      InputDialog.SetWordWrap((object) this.inputTextBox, false);
-      InputDialog.SetAnchor((object) this.okButton, AnchorStyles.Bottom | AnchorStyles.Right);
-      InputDialog.SetDialogResult((object) this.okButton, DialogResult.OK);
-      InputDialog.SetLocation((object) this.okButton, new Point(346, 330));
-      InputDialog.SetMargin((object) this.okButton, new Padding(2));
-      InputDialog.SetName((object) this.okButton, (object) StringTable.StringTable.GetString(1784));
-      InputDialog.SetSize((object) this.okButton, new Size(89, 25));
-      InputDialog.SetTabIndex((object) this.okButton, 1);
-      InputDialog.SetControlText((object) this.okButton, (object) StringTable.StringTable.GetString(1808));
-      InputDialog.SetUseVisualStyleBackColor((object) this.okButton, true);
-      InputDialog.SetAnchor((object) this.cancelButton, AnchorStyles.Bottom | AnchorStyles.Right);
-      InputDialog.SetDialogResult((object) this.cancelButton, DialogResult.Cancel);
-      InputDialog.SetLocation((object) this.cancelButton, new Point(439, 330));
-      InputDialog.SetMargin((object) this.cancelButton, new Padding(2));
-      InputDialog.SetName((object) this.cancelButton, (object) StringTable.StringTable.GetString(1826));
-      InputDialog.SetSize((object) this.cancelButton, new Size(89, 25));
-      InputDialog.SetTabIndex((object) this.cancelButton, 2);
-      InputDialog.SetControlText((object) this.cancelButton, (object) StringTable.StringTable.GetString(1844));
-      InputDialog.SetUseVisualStyleBackColor((object) this.cancelButton, true);
-      InputDialog.SetAutoScaleDimensions((object) this, new SizeF(6f, 13f));
-      InputDialog.SetAutoScaleMode((object) this, AutoScaleMode.Font);
-      InputDialog.SetAutoScroll((object) this, true);
-      InputDialog.SetClientSize((object) this, new Size(539, 366));
-      InputDialog.AddControl(InputDialog.GetControls((object) this), (object) this.cancelButton);
-      InputDialog.AddControl(InputDialog.GetControls((object) this), (object) this.okButton);
-      InputDialog.AddControl(InputDialog.GetControls((object) this), (object) this.inputTextBox);
-      InputDialog.SetIcon((object) this, (object) (Icon) InputDialog.GetResourceObject((object) resources, (object) StringTable.StringTable.GetString(1858)));
-      InputDialog.SetFormMargin((object) this, new Padding(2));
-      InputDialog.SetMaximizeBox((object) this, false);
-      InputDialog.SetMinimizeBox((object) this, false);
-      InputDialog.SetControlName((object) this, (object) StringTable.StringTable.GetString(1882));
-      InputDialog.SetStartPosition((object) this, FormStartPosition.CenterParent);
-      InputDialog.SetControlText((object) this, (object) StringTable.StringTable.GetString(1908));
-      InputDialog.ResumeControlLayout((object) this, false);
-      InputDialog.PerformControlLayout((object) this);
+      InputDialog.SuspendControlLayout(this);
+      InputDialog.SetAnchor(this.inputTextBox, AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right);
+      InputDialog.SetFont(this.inputTextBox, new Font(StringTable.StringTable.GetString(1740), 9f, FontStyle.Regular, GraphicsUnit.Point, (byte) 204));
+      InputDialog.SetLocation(this.inputTextBox, new Point(10, 10));
+      InputDialog.SetMargin(this.inputTextBox, new Padding(2));
+      InputDialog.SetMultiline(this.inputTextBox, true);
+      InputDialog.SetName(this.inputTextBox, StringTable.StringTable.GetString(1760));
+      InputDialog.SetScrollBars(this.inputTextBox, ScrollBars.Both);
+      InputDialog.SetSize(this.inputTextBox, new Size(519, 309));
+      InputDialog.SetTabIndex(this.inputTextBox, 0);
+      InputDialog.SetWordWrap(this.inputTextBox, false);
+      InputDialog.SetAnchor(this.okButton, AnchorStyles.Bottom | AnchorStyles.Right);
+      InputDialog.SetDialogResult(this.okButton, DialogResult.OK);
+      InputDialog.SetLocation(this.okButton, new Point(346, 330));
+      InputDialog.SetMargin(this.okButton, new Padding(2));
+      InputDialog.SetName(this.okButton, StringTable.StringTable.GetString(1784));
+      InputDialog.SetSize(this.okButton, new Size(89, 25));
+      InputDialog.SetTabIndex(this.okButton, 1);
+      InputDialog.SetControlText(this.okButton, StringTable.StringTable.GetString(1808));
+      InputDialog.SetUseVisualStyleBackColor(this.okButton, true);
+      InputDialog.SetAnchor(this.cancelButton, AnchorStyles.Bottom | AnchorStyles.Right);
+      InputDialog.SetDialogResult(this.cancelButton, DialogResult.Cancel);
+      InputDialog.SetLocation(this.cancelButton, new Point(439, 330));
+      InputDialog.SetMargin(this.cancelButton, new Padding(2));
+      InputDialog.SetName(this.cancelButton, StringTable.StringTable.GetString(1826));
+      InputDialog.SetSize(this.cancelButton, new Size(89, 25));
+      InputDialog.SetTabIndex(this.cancelButton, 2);
+      InputDialog.SetControlText(this.cancelButton, StringTable.StringTable.GetString(1844));
+      InputDialog.SetUseVisualStyleBackColor(this.cancelButton, true);
+      InputDialog.SetAutoScaleDimensions(this, new SizeF(6f, 13f));
+      InputDialog.SetAutoScaleMode(this, AutoScaleMode.Font);
+      InputDialog.SetAutoScroll(this, true);
+      InputDialog.SetClientSize(this, new Size(539, 366));
+      InputDialog.AddControl(InputDialog.GetControls(this), this.cancelButton);
+      InputDialog.AddControl(InputDialog.GetControls(this), this.okButton);
+      InputDialog.AddControl(InputDialog.GetControls(this), this.inputTextBox);
+      InputDialog.SetIcon(this, (Icon) InputDialog.GetResourceObject(resources, StringTable.StringTable.GetString(1858)));
+      InputDialog.SetFormMargin(this, new Padding(2));
+      InputDialog.SetMaximizeBox(this, false);
+      InputDialog.SetMinimizeBox(this, false);
+      InputDialog.SetControlName(this, StringTable.StringTable.GetString(1882));
+      InputDialog.SetStartPosition(this, FormStartPosition.CenterParent);
+      InputDialog.SetControlText(this, StringTable.StringTable.GetString(1908));
+      InputDialog.ResumeControlLayout(this, false);
+      InputDialog.PerformControlLayout(this);
     }
 
-    internal static object GetControlText(object control) => (object) ((Control) control).Text;
+    internal static object GetControlText(object control) => ((Control) control).Text;
 
     internal static void SetControlText(object control, object value) => ((Control) control).Text = (string) value;
 
@@ -163,7 +163,7 @@ namespace App.InputDialogs
 
     internal static void SetClientSize(object form, Size value) => ((Form) form).ClientSize = value;
 
-    internal static object GetControls(object control) => (object) ((Control) control).Controls;
+    internal static object GetControls(object control) => ((Control) control).Controls;
 
     internal static void AddControl(object controls, object control) => ((Control.ControlCollection) controls).Add((Control) control);
 

@@ -41,9 +41,9 @@ namespace Lanlafen.Orm.LicenseManager
 
     private OperationResult ValidateLicense(string content)
     {
-      var licenseManager = (LicenseLoader) licenseLoader;
+      var licenseManager = licenseLoader;
       // No hardware content is passed, so only the file's own signature decides the result.
-      var license = (LicenseInfo) licenseManager.ParseLicense(content, null);
+      var license = licenseManager.ParseLicense(content, null);
 
       if (!license.SignatureVerified)
         return new SessionState((string) license.Metadata);

@@ -15,8 +15,8 @@ namespace Lanlafen.Orm.LicenseManager
 
     public override OperationResult Verify(LicenseRequestHandler handler)
     {
-      var licenseManager = (LicenseLoader) licenseLoader;
-      var licenseText = (string) licenseManager.ReadLicenseFile();
+      var licenseManager = licenseLoader;
+      var licenseText = licenseManager.ReadLicenseFile();
 
       if (licenseText == null)
         return new SessionState(Resources.ErrLicenseFileIsNotFoundInstalLicenseBeforeHardwareLockActivation);
@@ -38,12 +38,12 @@ namespace Lanlafen.Orm.LicenseManager
         ? new ActivationArgs(licenseText, hardwareId)
         : new ActivationArgs(licenseText, hardwareId, extraInfo);
 
-      var outcome = (ActivationOutcome) DataSerializer.Activate(args);
+      var outcome = DataSerializer.Activate(args);
 
       if (outcome.HasError)
         return new SessionState(outcome.ErrorText);
 
-      return ValidateContent((string) outcome.GetKey());
+      return ValidateContent(outcome.GetKey());
     }
 
     /// <summary>
@@ -52,9 +52,9 @@ namespace Lanlafen.Orm.LicenseManager
     /// </summary>
     protected OperationResult ValidateContent(string content)
     {
-      var licenseManager = (LicenseLoader) licenseLoader;
-      var licenseText = (string) licenseManager.ReadLicenseFile();
-      var license = (LicenseInfo) licenseManager.ParseLicense(licenseText, content);
+      var licenseManager = licenseLoader;
+      var licenseText = licenseManager.ReadLicenseFile();
+      var license = licenseManager.ParseLicense(licenseText, content);
 
       if (!license.NotExpired)
         return new SessionState((string) license.Metadata);

@@ -10,9 +10,9 @@ namespace Lanlafen.Orm.LicenseManager
   {
     public override OperationResult Verify(LicenseRequestHandler handler)
     {
-      var licenseManager = (LicenseLoader) licenseLoader;
+      var licenseManager = licenseLoader;
       var hardwareId = (string) licenseManager.hardwareId;
-      var license = (LicenseInfo) licenseManager.LoadLicense();
+      var license = licenseManager.LoadLicense();
 
       // A missing installed licence still gives a result that carries the hardware id, not an
       // error.

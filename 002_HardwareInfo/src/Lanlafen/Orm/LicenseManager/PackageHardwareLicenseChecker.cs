@@ -17,8 +17,8 @@ namespace Lanlafen.Orm.LicenseManager
 
     public override OperationResult Verify(LicenseRequestHandler handler)
     {
-      var licenseManager = (LicenseLoader) licenseLoader;
-      var licenseText = (string) licenseManager.ReadLicenseFile();
+      var licenseManager = licenseLoader;
+      var licenseText = licenseManager.ReadLicenseFile();
 
       if (licenseText == null)
         return new SessionState(Resources.ErrLicenseFileIsNotFoundInstalLicenseBeforeHardwareLockActivation);
