@@ -25,9 +25,7 @@ namespace Activation
             if (unsupportedArgs.Length != 0)
                 return new ErrorLicenseHandler(string.Format(Resources.ErrUnexpectedArgumentX, unsupportedArgs[0].Key));
 
-            ILicenseVerifier command = getCommand(parsedArgs);
-
-            return command;
+            return getCommand(parsedArgs);
         }
 
         private List<KeyValuePair<string, string>> tokenizeArgs(string[] args)
@@ -91,8 +89,7 @@ namespace Activation
         private KeyValuePair<string, string>[] filterparameters(IList<KeyValuePair<string, string>> parameters)
         {
             var supportedParameters = new string[] { CommandLineKeySet.Commandkey, CommandLineKeySet.CompanyIdentifierkey, CommandLineKeySet.FeaturesToActivateKey, CommandLineKeySet.PathToLicenceFileKey, CommandLineKeySet.PayloadKey, CommandLineKeySet.PartnerIdentifierKey };
-            var preparedparameters = parameters.Where(el => !supportedParameters.Contains(el.Key)).ToArray();
-            return preparedparameters;
+            return parameters.Where(el => !supportedParameters.Contains(el.Key)).ToArray();
         }
 
         public LicenseParser()

@@ -55,7 +55,7 @@ namespace HardwareInfo
 
 						if (GetPlatform(GetOSVersion()) == PlatformID.Win32NT)
 						{
-							driveHandle = CreateFile(drivePath, 0, 3, IntPtr.Zero, 3, 0, IntPtr.Zero);
+							driveHandle = CreateFile(drivePath, 0, 3, IntPtr.Zero, OpenExisting, 0, IntPtr.Zero);
 						}
 						else
 						{
@@ -66,7 +66,7 @@ namespace HardwareInfo
 
 						// -1 is the invalid handle value, returned when the drive is absent or
 						// cannot be opened. That drive is skipped.
-						if ((int)driveHandle == -1) 
+						if ((int)driveHandle == InvalidHandle) 
 						{
 							CloseHandle(driveHandle);
 							continue;
@@ -84,7 +84,7 @@ namespace HardwareInfo
 
 						serial = null;
 
-						if (DeviceIoControl(driveHandle, 2954240, queryBuffer, querySize, outBuffer, 1024, ref bytesReturned, IntPtr.Zero))
+						if (DeviceIoControl(driveHandle, StorageQueryControlCode, queryBuffer, querySize, outBuffer, 1024, ref bytesReturned, IntPtr.Zero))
 						{
 							header = (DescriptorHeader)Marshal.PtrToStructure(outBuffer, 
 								typeof(DescriptorHeader));

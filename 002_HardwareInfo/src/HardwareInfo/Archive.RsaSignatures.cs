@@ -199,8 +199,7 @@ namespace HardwareInfo
 				}
 				string text = reader.ReadString();
 				byte[] bytes = Convert.FromBase64String(text);
-				BigNumber value = new BigNumber(bytes);
-				result = value;
+				result = new BigNumber(bytes);
 				return true;
 			}
 

@@ -205,9 +205,7 @@ namespace HardwareInfo
                 msDecrypt.Close();
                 csDecrypt.Close();
 
-                var retBytes = new MemoryStream(msDecrypt.ToArray());
-
-                return retBytes;
+                return new MemoryStream(msDecrypt.ToArray());
             }
             catch
             {

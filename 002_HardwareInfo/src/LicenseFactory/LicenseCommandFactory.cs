@@ -40,9 +40,7 @@ namespace LicenseFactory
 
             // Surrounding spaces and quotes are stripped, so "\"C:\My Files\lic.key\"" becomes
             // C:\My Files\lic.key.
-            var activatecommand = new CompanyLicenseChecker(() => pathParameter.Value.Trim(' ', '"', '\''));
-
-            return activatecommand;
+            return new CompanyLicenseChecker(() => pathParameter.Value.Trim(' ', '"', '\''));
         }
 
         private ILicenseVerifier activateTrialCommand(IList<KeyValuePair<string, string>> parameters)

@@ -72,7 +72,7 @@ namespace LicenseLauncher
 			if (process != null) {
 				// The other copy must handle message 1031 on its main window. SendMessage waits
 				// until that copy returns.
-				SendMessage(process.MainWindowHandle, 1031, IntPtr.Zero, IntPtr.Zero);
+				SendMessage(process.MainWindowHandle, LicenseForm.ActivationMessageId, IntPtr.Zero, IntPtr.Zero);
 				return true;
 			}
 			return false;

@@ -14,8 +14,7 @@ namespace LicenseStubs
 
         public OperationResult Verify(LicenseRequestHandler request)
         {
-            SessionState result = new SessionState(errorMessage);
-            return result;
+            return new SessionState(errorMessage);
         }
 
         public ErrorLicenseHandler(string errorMessage)
