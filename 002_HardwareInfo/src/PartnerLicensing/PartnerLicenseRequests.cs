@@ -30,7 +30,7 @@ namespace PartnerLicensing
             return ReadResponse(request);
         }
 
-        protected string GenerateSecurityHash()
+        protected string GenerateSecurityData()
         {
             return System.DateTime.Now.ToString(System.Globalization.CultureInfo.InvariantCulture) + System.Guid.NewGuid();
         }
@@ -99,9 +99,9 @@ namespace GetPartnerLicense
         protected override System.Collections.Generic.IDictionary<string, string> BuildParameters()
         {
             System.Collections.Generic.Dictionary<string, string> parameters = new System.Collections.Generic.Dictionary<string, string>();
-            string securityHash = GenerateSecurityHash();
-            string signature = ComputeSignature(securityHash, (string) licenseKey);
-            parameters.Add(StringTable.StringTable.Get(1274), securityHash);
+            string securityData = GenerateSecurityData();
+            string signature = ComputeSignature(securityData, (string) licenseKey);
+            parameters.Add(StringTable.StringTable.Get(1274), securityData);
             parameters.Add(StringTable.StringTable.Get(1304), signature);
             parameters.Add(StringTable.StringTable.Get(1334), PartnerIdentifier.ToString());
             return parameters;
@@ -132,9 +132,9 @@ namespace PartnerLicensing
         protected override System.Collections.Generic.IDictionary<string, string> BuildParameters()
         {
             System.Collections.Generic.Dictionary<string, string> parameters = new System.Collections.Generic.Dictionary<string, string>();
-            string securityHash = GenerateSecurityHash();
-            parameters.Add(StringTable.StringTable.Get(1564), securityHash);
-            parameters.Add(StringTable.StringTable.Get(1594), ComputeSignature(securityHash, (string) licenseKey));
+            string securityData = GenerateSecurityData();
+            parameters.Add(StringTable.StringTable.Get(1564), securityData);
+            parameters.Add(StringTable.StringTable.Get(1594), ComputeSignature(securityData, (string) licenseKey));
             parameters.Add(StringTable.StringTable.Get(1624), PartnerIdentifier.ToString());
             parameters.Add(StringTable.StringTable.Get(1662), StringTable.StringTable.Get(1680));
             return parameters;
