@@ -82,7 +82,7 @@ namespace Checksums.Tests
     public void ClientCallsReturnTheClientsError()
     {
       // The service's address is a hidden string, so the client can't be made and says why.
-      var hardware = LicenseServiceHelper.FetchHardwareLicense(new dKsfuZGklC0nTpvly2.LicenseRequest("license", "id", "extra"));
+      var hardware = LicenseServiceHelper.FetchHardwareLicense(new LicenseRequest("license", "id", "extra"));
       Assert.True(hardware.HasError);
       Assert.Equal(string.Empty, hardware.GetKey());
       var status = LicenseServiceHelper.ValidateLicense(new LicenseRecord("license", DateTime.UtcNow, "1.0", "id"));

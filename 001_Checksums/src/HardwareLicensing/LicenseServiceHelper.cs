@@ -50,9 +50,9 @@ namespace HardwareLicensing {
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static global::YF0bLFlggJekFKXxx1.LicenseResult FetchHardwareLicense(object request)
+        public static global::LicenseModels.LicenseResult FetchHardwareLicense(object request)
         {
-            global::YF0bLFlggJekFKXxx1.LicenseResult result=null;
+            global::LicenseModels.LicenseResult result=null;
             try {
                 global::Lanlafen.Orm.Licensing.Service.ServiceSoapClient client=new global::Lanlafen.Orm.Licensing.Service.ServiceSoapClient((global::System.ServiceModel.Channels.Binding)GetBinding(), (global::System.ServiceModel.EndpointAddress)GetEndpointAddress());
                 try {
@@ -63,7 +63,7 @@ namespace HardwareLicensing {
                         response=InvokeGetHardwareLicenseExtended(client, ExtractLicense(request), ExtractHardwareId(request), ExtractMachineName(request), ExtractExtraInfo(request));
                     }
                     global::Lanlafen.Orm.Licensing.Service.HardwareLicenseInfo info=(global::Lanlafen.Orm.Licensing.Service.HardwareLicenseInfo)response;
-                    result=new global::YF0bLFlggJekFKXxx1.LicenseResult((string)GetHardwareLicenseText(info), (string)GetHardwareErrorText(info));
+                    result=new global::LicenseModels.LicenseResult((string)GetHardwareLicenseText(info), (string)GetHardwareErrorText(info));
                 }
                 finally {
                     if (client!=null) {
@@ -72,7 +72,7 @@ namespace HardwareLicensing {
                 }
             }
             catch (global::System.Exception exception) {
-                result=new global::YF0bLFlggJekFKXxx1.LicenseResult(string.Empty, (string)GetExceptionMessage(exception));
+                result=new global::LicenseModels.LicenseResult(string.Empty, (string)GetExceptionMessage(exception));
             }
             return result;
         }
@@ -294,7 +294,7 @@ namespace HardwareLicensing {
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object ExtractExtraInfo(object request)
         {
-            return ((global::dKsfuZGklC0nTpvly2.LicenseRequest)request).GetExtraInfo();
+            return ((global::LicenseModels.LicenseRequest)request).GetExtraInfo();
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -318,7 +318,7 @@ namespace HardwareLicensing {
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object ExtractMachineName(object request)
         {
-            return ((global::dKsfuZGklC0nTpvly2.LicenseRequest)request).GetMachineName();
+            return ((global::LicenseModels.LicenseRequest)request).GetMachineName();
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -1,4 +1,4 @@
-using dKsfuZGklC0nTpvly2;
+using LicenseModels;
 
 namespace ActivationService
 {

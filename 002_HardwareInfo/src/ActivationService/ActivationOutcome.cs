@@ -1,4 +1,4 @@
-using YF0bLFlggJekFKXxx1;
+using LicenseModels;
 
 namespace ActivationService
 {

@@ -1,6 +1,6 @@
 using HardwareLicensing;
+using LicenseModels;
 using LicenseStatusModels;
-using YF0bLFlggJekFKXxx1;
 
 namespace ActivationService
 {

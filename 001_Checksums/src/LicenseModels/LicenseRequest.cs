@@ -1,11 +1,11 @@
 using System;
 
-namespace dKsfuZGklC0nTpvly2
+namespace LicenseModels
 {
     /// <summary>
     /// A request for a hardware license; the extra info, when given, selects the extended call.
     /// </summary>
-    public class LicenseRequest : LicenseModels.LicenseDataBase
+    public class LicenseRequest : LicenseDataBase
     {
         private readonly string extraInfo;
 

@@ -1,4 +1,4 @@
-namespace YF0bLFlggJekFKXxx1
+namespace LicenseModels
 {
     /// <summary>
     /// A hardware license fetched from the service, or the error that stopped it.
