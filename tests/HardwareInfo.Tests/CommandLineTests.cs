@@ -65,7 +65,7 @@ namespace HardwareInfo.Tests
     }
 
     [Fact]
-    public void M1_ActivationRequestAnswersHardwareIdAndTrialLicense()
+    public void ActivationRequestAnswersHardwareIdAndTrialLicense()
     {
       // An evaluation started 10 days ago: the trial expires 30 - 10 + 1 days from today.
       var folder = Directory.CreateDirectory(Path.Combine(home, ".local", "share", "HardwareInfo")).FullName;
@@ -91,7 +91,7 @@ namespace HardwareInfo.Tests
     [InlineData("System.FormatException: String was not recognized as a valid DateTime.", "/command:activate", "/path:{home}/2000")]
     [InlineData("Unable to find the file {home}/missing.", "/command:activate", "/path:{home}/missing")]
     [InlineData("Path to the file with the license key is not defined.", "/command:activate")]
-    public void M2_ActivateCompanyLicense(string expectedStart, params string[] args)
+    public void ActivateCompanyLicense(string expectedStart, params string[] args)
     {
       foreach (var length in new[] { 1999, 2000 })
         File.WriteAllText(Path.Combine(home, length.ToString()), new string('A', length));
@@ -104,7 +104,7 @@ namespace HardwareInfo.Tests
     // With a company id the licensing service is asked; its address is hidden, so the client
     // answers its own error.
     [InlineData("Invalid URI: The format of the URI could not be determined.", "/command:activateTrial", "/companyId:acme")]
-    public void M3_ActivateTrial(string expectedStart, params string[] args)
+    public void ActivateTrial(string expectedStart, params string[] args)
     {
       AssertError(expectedStart, args);
     }
@@ -114,7 +114,7 @@ namespace HardwareInfo.Tests
     [InlineData("Partner identifier has incorrect format.", "/command:resetLicense", "/partnerId:not-a-guid")]
     // A good id reaches the partner-license request, whose hidden address fails to parse.
     [InlineData("System.UriFormatException: Invalid URI", "/command:resetLicense", "/partnerId:3f2504e0-4f89-11d3-9a0c-0305e82c3301")]
-    public void M4_ResetLicense(string expectedStart, params string[] args)
+    public void ResetLicense(string expectedStart, params string[] args)
     {
       AssertError(expectedStart, args);
     }
@@ -123,7 +123,7 @@ namespace HardwareInfo.Tests
     [InlineData("Unexpected argument bogus.", "/command:activationRequest", "/bogus:1")]
     [InlineData("Command name is not defined.", "/path:x", "command:activationRequest")]
     [InlineData("Command nope is not supported.", "/command:nope")]
-    public void M5_WrongArguments(string expectedStart, params string[] args)
+    public void WrongArguments(string expectedStart, params string[] args)
     {
       AssertError(expectedStart, args);
     }
